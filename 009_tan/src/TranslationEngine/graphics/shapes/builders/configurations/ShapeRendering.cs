@@ -1,0 +1,14 @@
+namespace translator.graphics.shapes.builders.configurations
+{
+    /// <summary>
+    /// Shape rendering values
+    /// </summary>
+    public enum ShapeRendering
+    {
+        auto,
+        optimizeSpeed,
+        crispEdges,
+        geometricPrecision,
+        inherit
+    }
+}

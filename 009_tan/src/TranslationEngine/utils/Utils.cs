@@ -1,0 +1,4 @@
+namespace translator.utils
+{
+    public enum Quadrant { First, Second, Third, Fourth }
+}

@@ -1,0 +1,14 @@
+# pragma warning disable 1591
+
+namespace translator.graphics.shapes.builders.configurations
+{
+	
+	
+	public enum FillRule
+	{
+		
+		NonZero,
+		
+		EvenOdd,
+	}
+}

@@ -1,0 +1,16 @@
+# pragma warning disable 1591
+
+namespace translator.graphics.shapes.builders.configurations
+{
+	
+	
+	public enum LineCap
+	{
+		
+		Butt,
+		
+		Round,
+		
+		Square,
+	}
+}

@@ -1,0 +1,263 @@
+using System;
+
+namespace translator.graphics
+{
+    public class StyleElement
+    {
+        private bool[] myStyles;
+        private String myFace;
+        
+        public StyleElement(String face)
+        {
+             myFace = face;
+             InitializeStyles(GetStyles(face));
+        }
+        public StyleElement(int[] fontStyles)
+        {
+            myFace = GetStylesString(fontStyles);
+            InitializeStyles(fontStyles);
+        }
+        private StyleElement(StyleElement otherStyle)
+        {
+            myStyles = (bool[])otherStyle.myStyles.Clone();
+            myFace = otherStyle.myFace;
+        }
+        private void InitializeStyles(int[] fontStyles)
+        {
+            myStyles = new bool[9];
+            for (int i = 0; i < fontStyles.Length; ++i)
+            {
+                myStyles[fontStyles[i]] = true;
+            }
+        }
+        private static String CalculateFace(bool[] styles)
+        {
+            int binStyles = 0;
+            for (int j=1; j < styles.Length; ++j)
+            {
+                if (styles[j])
+                {
+                    if (j == (styles.Length -1))
+                    {
+                        binStyles += (int)Math.Pow(2, 5);
+                        binStyles += (int)Math.Pow(2, 6);
+                    }
+                    else
+                    {
+                        binStyles += (int)Math.Pow(2, j-1);
+                    }
+
+                }
+            }
+            return Convert.ToString(binStyles);
+        }
+        public static String GetStylesString(int[] styles)
+        {
+            int binStyles = 0;
+            for (int j = 0; j < styles.Length; ++j)
+            {
+                if (styles[j] == 0)
+                {
+                }
+                else
+                {
+                    if (styles[j] != 8) //we only add to binStyles if it's not the Formula style
+                    {
+                        binStyles += (int)Math.Pow(2, (styles[j] - 1));
+                    }
+                    else //we add super+sub binary sums
+                    {
+                        binStyles += (int)Math.Pow(2, 5);
+                        binStyles += (int)Math.Pow(2, 6);
+                    }
+                }
+            }
+            return Convert.ToString(binStyles);
+        }
+
+        public int[] GetStyles(String style)
+        {
+            char[] binStyle = Convert.ToString(int.Parse(style), 2).ToCharArray();
+            int[] styles = new int[0];
+            if ((binStyle.Length >= 1) && (binStyle[binStyle.Length - 1] == '1'))
+            {
+                styles = AddStyle(styles, 1);
+            }
+            if ((binStyle.Length >= 2) && (binStyle[binStyle.Length - 2] == '1'))
+            {
+                styles = AddStyle(styles, 2);
+            }
+            if ((binStyle.Length >= 3) && (binStyle[binStyle.Length - 3] == '1'))
+            {
+                styles = AddStyle(styles, 3);
+            }
+            if ((binStyle.Length >= 4) && (binStyle[binStyle.Length - 4] == '1'))
+            {
+                styles = AddStyle(styles, 4);
+            }
+            if ((binStyle.Length >= 5) && (binStyle[binStyle.Length - 5] == '1'))
+            {
+                styles = AddStyle(styles, 5);
+            }
+            if ((binStyle.Length >= 7) && (binStyle[binStyle.Length - 6] == '1')  && (binStyle[binStyle.Length - 7] == '1' ))
+            {
+                styles = AddStyle(styles, 8);
+            }
+            else
+            {
+                if ((binStyle.Length >= 6) && (binStyle[binStyle.Length - 6] == '1'))
+                {
+                    styles = AddStyle(styles, 6);
+                }
+                if ((binStyle.Length >= 7) && (binStyle[binStyle.Length - 7] == '1'))
+                {
+                    styles = AddStyle(styles, 7);
+                }
+            }
+            
+            return styles;
+        }
+
+        private int[] AddStyle(int[] styles, int style)
+        {
+            int[] aux = new int[styles.Length];
+            Array.Copy(styles, 0, aux, 0, styles.Length);
+            styles = new int[styles.Length + 1];
+            Array.Copy(aux, 0, styles, 0, aux.Length);
+            styles[styles.Length - 1] = style;
+            return styles;
+        }
+
+        public StyleElement DerivePlain()
+        {
+            return Derive(0);
+        }
+        public StyleElement DeriveBold()
+        {
+            return Derive(1);
+        }
+        public StyleElement DeriveItalic()
+        {
+            return Derive(2);
+        }
+        public StyleElement DeriveUnderlined()
+        {
+            return Derive(3);
+        }
+        public StyleElement DeriveOutlined()
+        {
+            return Derive(4);
+        }
+        public StyleElement DeriveShadowed()
+        {
+            return Derive(5);
+        }
+        public StyleElement DeriveSubscript()
+        {
+            return Derive(6);
+        }
+        public StyleElement DeriveSuperscript()
+        {
+            return Derive(7);
+        }
+        public StyleElement DeriveFormula()
+        {
+            return Derive(8);
+        }
+        private StyleElement Derive(int style)
+        {
+            StyleElement ret = new StyleElement(this);
+
+            ret.myStyles[style] = !ret.myStyles[style];
+            if (ret.myStyles[style])
+            {
+                if (style == 0)
+                {
+                    //deactivate bold, italic, underlined, outlined and shadowed
+                    for (int i = 1; i <= 5 ; ++i)
+                    {
+                        ret.myStyles[i] = false;
+                    }
+                }
+                else if (style == 1 || style == 2 || style == 3 || style == 4 || style == 5)
+                {
+                    ret.myStyles[0] = false;
+                }
+                else if (style == 6 || style == 7 || style == 8)
+                {
+
+                    for (int i = 6; i <= 8; ++i)
+                    {
+                        if (i != style) //we exclude current
+                        {
+                            ret.myStyles[i] = false;
+                        }
+                    }
+                }
+            }
+            ret.myFace = CalculateFace(ret.myStyles);
+            return ret;
+        }
+        public override bool Equals(object other)
+        {
+            StyleElement otherStyle = (StyleElement)other;
+            return object.Equals(myStyles, otherStyle.myStyles);
+        }
+
+
+        public bool IsBold()
+        {
+            bool bold = myStyles[(int)ScribeFontStyles.BOLD];
+            return bold;
+        }
+        public bool IsItalic()
+        {
+            bool italic = myStyles[(int)ScribeFontStyles.ITALIC];
+            return italic;
+        }
+        public bool IsUnderlined()
+        {
+            bool underlined = myStyles[(int)ScribeFontStyles.UNDERLINED];
+            return underlined;
+        }
+        public bool IsOutlined()
+        {
+            bool outlined = myStyles[(int)ScribeFontStyles.OUTLINED];
+            return outlined;
+        }
+        public bool IsShadowed()
+        {
+            bool shadowed = myStyles[(int)ScribeFontStyles.SHADOWED];
+            return shadowed;
+        }
+        public bool IsSubscript()
+        {
+            bool subscript = myStyles[(int)ScribeFontStyles.SUBSCRIPT];
+            return subscript;
+        }
+        public bool IsSuperscript()
+        {
+            bool superscript = myStyles[(int)ScribeFontStyles.SUPERSCRIPT];
+            return superscript;
+        }
+        public bool IsFormula()
+        {
+            bool formula = myStyles[(int)ScribeFontStyles.FORMULA];
+            return formula;
+        }
+
+        public String Face
+        {
+            get
+            {
+                return myFace;
+            }
+        }
+
+
+
+
+
+
+    }
+}

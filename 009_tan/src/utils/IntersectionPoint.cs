@@ -1,0 +1,130 @@
+# pragma warning disable 1591
+
+namespace translator.utils
+{
+	using System;
+	using System.Collections.Generic;
+	
+	
+	public class IntersectionPoint : Point
+	{
+		
+		private String myId;
+		
+		private double myAlphaAngle;
+		
+		private double myBetaAngle;
+		
+		private List<Point> myBoundIntersection = new List<Point>();
+		
+		public IntersectionPoint(String id, double x, double y, double alphaAngel, double betaAngle) : 
+				this(id, x, y, 0.0, alphaAngel, betaAngle)
+		{
+		}
+		
+		public IntersectionPoint(String id, double x, double y, double z, double alphaAngel, double betaAngle) : 
+				base(x, y, z, false)
+		{
+				this.myId = id;
+				this.myAlphaAngle = alphaAngel;
+				this.myBetaAngle = betaAngle;
+		}
+		
+		public IntersectionPoint(IntersectionPoint point) : 
+				base(point.X, point.Y, point.Z, point.IsOmited)
+		{
+		}
+		
+		public virtual void CreateBound(double curveSpacing)
+		{
+				if (this.myBoundIntersection.Count == 0)
+				{
+						this.myBoundIntersection.Add(GeometricOperations.Offset(GeometricOperations.Offset(this, this.AlphaAngle, curveSpacing), this.BetaAngle, curveSpacing));
+						this.myBoundIntersection.Add(GeometricOperations.Offset(GeometricOperations.Offset(this, this.AlphaAngle, -curveSpacing), this.BetaAngle, curveSpacing));
+						this.myBoundIntersection.Add(GeometricOperations.Offset(GeometricOperations.Offset(this, this.AlphaAngle, curveSpacing), this.BetaAngle, -curveSpacing));
+						this.myBoundIntersection.Add(GeometricOperations.Offset(GeometricOperations.Offset(this, this.AlphaAngle, -curveSpacing), this.BetaAngle, -curveSpacing));
+				}
+		}
+		
+		public virtual Point FindClosestBound(Point point)
+		{
+				Point closestPoint = null;
+				double leastDistance = Double.MaxValue;
+				foreach(Point boundPoint in this.myBoundIntersection)
+				{
+						double atualDistance = GeometricOperations.Distance(boundPoint, point);
+						if (atualDistance < leastDistance)
+						{
+								closestPoint = new Point(boundPoint);
+								leastDistance = atualDistance;
+						}
+				}
+				
+				return closestPoint;
+		}
+		
+		public virtual Point GetOppositePoint(Point cornerPoint)
+		{
+				Point oppositePoint = null;
+				if (cornerPoint.Equals(this.myBoundIntersection[0]))
+				{
+						oppositePoint = new Point(this.myBoundIntersection[3]);
+				}
+				else
+				{
+						if (cornerPoint.Equals(this.myBoundIntersection[1]))
+						{
+								oppositePoint = new Point(this.myBoundIntersection[2]);
+						}
+						else
+						{
+								if (cornerPoint.Equals(this.myBoundIntersection[2]))
+								{
+										oppositePoint = new Point(this.myBoundIntersection[1]);
+								}
+								else
+								{
+										if (cornerPoint.Equals(this.myBoundIntersection[3]))
+										{
+												oppositePoint = new Point(this.myBoundIntersection[0]);
+										}
+								}
+						}
+				}
+				
+				return oppositePoint;
+		}
+		
+		public double AlphaAngle
+		{
+				get
+				{
+						return this.myAlphaAngle;
+				}
+		}
+		
+		public double BetaAngle
+		{
+				get
+				{
+						return this.myBetaAngle;
+				}
+		}
+		
+		public List<Point> BoundIntersection
+		{
+				get
+				{
+						return this.myBoundIntersection;
+				}
+		}
+		
+		public String Id
+		{
+				get
+				{
+						return this.myId;
+				}
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace translator
+{
+    public class ParsedBoundObject : ParsedElement
+    {
+        public ParsedBoundObject()
+        {
+        }
+
+    }
+}

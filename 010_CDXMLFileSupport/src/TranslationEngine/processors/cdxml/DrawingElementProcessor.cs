@@ -1,0 +1,107 @@
+using System;
+using translator.cdxml;
+using translator.utils;
+
+namespace translator.processors.cdxml
+{
+	public abstract class DrawingElementProcessor<E> : GraphicProcessor<E> where E : Environment
+	{
+		
+		protected override void Configure()
+		{
+			base.Configure();
+		}
+		
+		protected override void calculateBasicAttributes()
+		{
+			ParsedElement element = this.Element;
+			if(element.HasAttribute("Center3D")) {
+				this.d = CDXMLProcessor<E>.ParseCoords(element.GetAttribute("Center3D"), element);
+			} else {
+				//If not specified, calculate via points
+				CalculateDefaultCenter();
+			}
+			
+			if(element.HasAttribute("MajorAxisEnd3D")) {
+				this.majorAxisEnd = CDXMLProcessor<E>.ParseCoords(element.GetAttribute("MajorAxisEnd3D"), element);
+			} else {
+				//If not specified, calculate via points
+				CalculateDefaultMajorAxis();
+			}
+			
+			if(element.HasAttribute("MinorAxisEnd3D")) {
+				this.minorAxisEnd = CDXMLProcessor<E>.ParseCoords(element.GetAttribute("MinorAxisEnd3D"), element);
+			} else {
+				//If not specified, calculate via points
+				CalculateDefaultMinorAxis();
+			}
+		}
+		
+		private void CalculateDefaultCenter () {
+			var substilutedPoints = CDXMLProcessor<E>.ParsePoints(this.SUBSTITUTED_BOUNDING_BOX
+			                                                      , this.Element);
+			
+			if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Oval")
+				|| StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Orbital")) {
+				//Assuming that CDXML object the bound is always set to form a square (not rectangle)
+				
+				d = substilutedPoints[1];
+			} else if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Rectangle")) {
+				
+				var majorAxisLength = (GeometricOperations.Distance(substilutedPoints[1], substilutedPoints[0]));
+				var majorAxisAngle = (GeometricOperations.Angle(substilutedPoints[1], substilutedPoints[0]));
+				d = GeometricOperations.Offset(substilutedPoints[1], majorAxisAngle, majorAxisLength/2);
+			}
+		}
+
+		private void CalculateDefaultMajorAxis () {
+			var substilutedPoints = CDXMLProcessor<E>.ParsePoints(this.SUBSTITUTED_BOUNDING_BOX
+			                                                      , this.Element);
+			
+			if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Oval")
+				|| StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Orbital")) {
+
+				majorAxisEnd = substilutedPoints[0];
+				
+			} else if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Rectangle")) {
+				
+				//Calculate orthogonal point at the same heigh as D.
+				majorAxisEnd = new Point(substilutedPoints[0].X, d.Y);
+			}
+		}
+		
+		private void CalculateDefaultMinorAxis () {
+			var substilutedPoints = CDXMLProcessor<E>.ParsePoints(this.SUBSTITUTED_BOUNDING_BOX
+			                                                      , this.Element);
+			
+			if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Oval")
+				|| StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Orbital")) {
+				
+				//Calculate the line between center and the the forth point of bounding box
+				var axisLine = new Vector(substilutedPoints[0].Substract(substilutedPoints[1]));
+				var eccentriness = false;
+				if(this.Element.HasAttribute("OvalType")) {
+					var ovalType = this.Element.GetAttribute("OvalType");
+					
+					if (!ovalType.Contains("Circle")) {
+						eccentriness = true;	
+					}
+				} else if (this.Element.HasAttribute("OrbitalType")) {
+					eccentriness = true;
+				}
+				
+				if(eccentriness) {
+					//Apply eccentricity
+					axisLine = axisLine.ScaleTo(axisLine.GetLength() * GraphicProcessor<E>.DEFAULT_OVAL_ECCENTRICITY);
+				}
+				
+				minorAxisEnd = new Point(substilutedPoints[1].X - axisLine.Y, substilutedPoints[1].Y + axisLine.X);
+				
+			} else if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Rectangle")) {
+
+				minorAxisEnd = new Point(d.X, substilutedPoints[1].Y);
+			}
+		}
+		
+	}
+}
