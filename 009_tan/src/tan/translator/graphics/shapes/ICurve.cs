@@ -1,0 +1,9 @@
+namespace translator.graphics.shapes
+{
+    /// <summary>
+    /// Marks the shapes drawn as curves.
+    /// </summary>
+    public interface ICurve
+    {
+    }
+}
