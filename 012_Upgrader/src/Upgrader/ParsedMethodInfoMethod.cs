@@ -75,6 +75,7 @@ namespace Upgrader
                 {
                     MakeComments("Method to property change FAILED.");
                     
+                    methodType = METHODTYPE.TYPE_METHOD; return ToCodeString();     // keep the call
                 }
                 else if (paramsList.Count == 1)
                 {
@@ -123,6 +124,7 @@ namespace Upgrader
                 break;
             }
 
+            if (!foundNotchar && startmethod_index > 0) { saveIndex = -1; foundNotchar = true; }     // the call starts at column 0
             if (foundNotchar)
             {
                 methodName = trimmedExpr.Substring(saveIndex + 1, startmethod_index - saveIndex - 1);

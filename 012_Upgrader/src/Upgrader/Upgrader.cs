@@ -190,17 +190,18 @@ namespace Upgrader
             foreach (FullLineStructure fullLine in flsList)
             {
                 // write comments first
+                string code = fullLine.ToCodeString();      // first: it may add comments
                 comments = fullLine.Comments;
                 
                 // if the fullcodeline's comment is not empty, write '#' and comments
                 // in the end of the code line.
                 if (comments.Length > 0)
                 {
-                    sw.WriteLine(fullLine.ToCodeString() + " " + comments);
+                    sw.WriteLine(code + " " + comments);
                 }
                 else
                 {
-                    sw.WriteLine(fullLine.ToCodeString());
+                    sw.WriteLine(code);
                 }
             }
             sw.Close();
