@@ -8,7 +8,7 @@ namespace ChemDrawSVG
     class ChemDrawSVG
     {
         private const string DOMAIN_KEY = "translator.domains.XMLDomainConfiguration";
-        private const string LOG_FILE = "\\SVGConverter.log";
+        private const string LOG_FILE = "SVGConverter.log";
 
         static int Main(String[] args)
         {
@@ -52,7 +52,7 @@ namespace ChemDrawSVG
                 else if (args[i].StartsWith("-l") || (args[i].StartsWith("/l")))
                 {
                     debugging = true;
-                    debugFileName = args[i].Substring(2) + LOG_FILE;
+                    debugFileName = Path.Combine(args[i].Substring(2), LOG_FILE);
                     sw = new StreamWriter(debugFileName);
                 }
             }
@@ -84,6 +84,7 @@ namespace ChemDrawSVG
 
                 {
                     CDXMLConverter cdxml = new CDXMLConverter();
+                    cdxml.OutputPath = saveToStdOut ? "" : outputFilePath;
                     
                     cdxml.Convert(inputFilePath);
 

@@ -11,6 +11,9 @@ namespace svgrenderer
         private CDXMLReader reader = new CDXMLReader();
         private SVGWriter writer = new SVGWriter();
 
+        /// <summary>Where a file's SVG goes: null beside the input, "" standard output, else that path.</summary>
+        public String OutputPath;
+
         public CDXMLConverter()
         {
 
@@ -25,6 +28,10 @@ namespace svgrenderer
                 if (Directory.Exists(path))
                 {
                     DirectoryInfo dirInfo = new DirectoryInfo(path);
+                    foreach (FileInfo file in dirInfo.GetFiles())
+                    {
+                        new CDXMLConverter().Convert(file.FullName);
+                    }
                     foreach (DirectoryInfo dirc in dirInfo.GetDirectories())
                     {
 
@@ -35,17 +42,25 @@ namespace svgrenderer
                 {
                     if (path.EndsWith(".cdxml") || path.EndsWith(".CDXML"))
                     {
-                        Console.Out.WriteLine("Reading: " + path);
+                        TextWriter log = OutputPath == "" ? Console.Error : Console.Out;
+                        log.WriteLine("Reading: " + path);
                         try
                         {
                             reader.Read(path);
                             writer.CreateDocument(reader.Document);
-                            writer.Write(new FileInfo(String.Format("{0}.svg", path.Substring(0, path.LastIndexOf(".")))));
-                            Console.Out.WriteLine("The file has been generated: " + String.Format("{0}.svg", path.Substring(0, path.LastIndexOf("."))));
+                            if (OutputPath == "")
+                            {
+                                writer.Write();
+                                Console.Out.Write(writer.Data);
+                                return;
+                            }
+                            String svgPath = OutputPath ?? String.Format("{0}.svg", path.Substring(0, path.LastIndexOf(".")));
+                            writer.Write(new FileInfo(svgPath));
+                            log.WriteLine("The file has been generated: " + svgPath);
                         }
                         catch (TranslatorException e)
                         {
-                            Console.Out.WriteLine("Translation fail \"" + path + "\":\n");
+                            log.WriteLine("Translation fail \"" + path + "\":\n");
                             ExceptionUtils.WriteStackTrace(e, Console.Error);
                         }
                     }

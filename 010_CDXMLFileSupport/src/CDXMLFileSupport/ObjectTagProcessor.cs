@@ -20,7 +20,7 @@ namespace translator.processors.cdxml
 		{
 			IList<IShapeBuilderConfiguration> configurations = new List<IShapeBuilderConfiguration>();
 			objectTag = Element;
-			CDXMLEnvironment environment = (CDXMLEnvironment)Environment;
+			CDXMLEnvironment environment = (CDXMLEnvironment)(object)Environment;
 
 			foreach (ParsedElement textTag in objectTag.Elements)
 			{
@@ -37,11 +37,11 @@ namespace translator.processors.cdxml
 		protected override Point GetPosition()
 		{
 			Point pos;
-            ObjectTagCalculatingPosition calcPos = ObjectTagCalculatingPosition.GetInstance(objectTag.Owner);
+            ObjectTagCalculatingPosition calcPos = ObjectTagCalculatingPosition.GetInstance((ParsedElement)objectTag.Owner);
 			if (calcPos == null) {
 				pos = base.GetPosition();
 			} else if (StringUtils.EqualsIgnoreCase(objectTag.GetAttribute("PositioningType"), "auto") && objectTag.HasAttribute("PositioningOffset")) {
-				CDXMLEnvironment environment = (CDXMLEnvironment)Environment;
+				CDXMLEnvironment environment = (CDXMLEnvironment)(object)Environment;
 				ParsedElement element = Element;
 
 				String boundBoxStr = element.GetAttribute("BoundingBox");

@@ -22,7 +22,7 @@ namespace translator.processors.cdxml
         protected override void Process()
         {
             ParsedElement element = this.Element;
-            SplineConfiguration conf1 = BuildLobeSpline(orbitalRotation, deltaX, deltaY, false);
+            SplineConfiguration conf1 = BuildLobeSpline(center, deltaX, deltaY, false);
             conf1.Color = Color;
             conf1.ZOrder = zOrder;
             if (orbitalType.IndexOf("Filled") == -1)
@@ -37,7 +37,7 @@ namespace translator.processors.cdxml
                 conf1.IsFill = true;
                 conf1.FillColor = Color;
             }
-            SplineConfiguration conf2 = BuildLobeSpline(orbitalRotation, -deltaX, -deltaY, false);
+            SplineConfiguration conf2 = BuildLobeSpline(center, -deltaX, -deltaY, false);
             conf2.StrokeWidth = lineWidth;
             conf2.Color = Color;
             conf2.ZOrder = zOrder;

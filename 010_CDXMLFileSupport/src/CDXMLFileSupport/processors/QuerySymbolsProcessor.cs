@@ -88,7 +88,7 @@ namespace translator.processors.cdxml
             segments.Add(new QuadraticCurveConfiguration(new Point(topLeft.X, topLeft.Y + padding), new Point(topLeft.X + padding, topLeft.Y), new Point(topLeft.X, topLeft.Y)));
 
             SplineConfiguration conf = new SplineConfiguration(segments);
-            conf.LineJoin = LineJoin.BevelJoin;
+            conf.LineJoin = LineJoin.Bevel;
             conf.StrokeWidth = LineWidth;
             conf.Color = Color;
             conf.ZOrder = ZOrder;

@@ -57,11 +57,11 @@ namespace svgrenderer.shapes.converters
             {
                 lineElement.SetAttribute("style", shape.StrokeStyle);
             }
-            if (((Shape)segment).LineCap == LineCap.ROUND)
+            if (((Shape)segment).LineCap == LineCap.Round)
             {
                 lineElement.SetAttribute("stroke-linecap", "round");
             }
-            else if (((Shape)segment).LineCap == LineCap.SQUARE)
+            else if (((Shape)segment).LineCap == LineCap.Square)
             {
                 lineElement.SetAttribute("stroke-linecap", "square");
             }

@@ -163,6 +163,11 @@ namespace translator.processors.cdxml
 			return color;
 		}
 		 
+		public static translator.utils.Point ParseCoords(String pointsCoordinates)
+		{
+			return ParseCoords(pointsCoordinates, null);
+		}
+
 		public static translator.utils.Point ParseCoords(String pointsCoordinates, translator.ParsedElement element)
 		{
 			double xOffset = 0, yOffset = 0;

@@ -65,7 +65,7 @@ namespace translator.processors.cdxml {
             }
 
             if (cdxmlParser != null) {
-                ovalPoints = CDXMLProcessor<E>.ParsePoints(cdxmlParser, currentClassElement);
+                ovalPoints = CDXMLProcessor<E>.ParsePoints(SUBSTITUTED_BOUNDING_BOX, currentClassElement);
             }
         }
 

@@ -98,7 +98,7 @@ namespace translator.processors.cdxml
         /// </summary>
         protected override void Validate()
         {
-            double constraint = 0.3 * ((translator.cdxml.CDXMLEnvironment)Environment).BondLength;
+            double constraint = 0.3 * ((translator.cdxml.CDXMLEnvironment)(object)Environment).BondLength;
             if (pipeDiameter < MIN_PIPE_DIAMETER)
             {
                 pipeDiameter = MIN_PIPE_DIAMETER;
@@ -496,7 +496,7 @@ namespace translator.processors.cdxml
         protected override List<IShapeBuilderConfiguration> CreateSplines(List<List<Point>> shapes)
         {
             List<IShapeBuilderConfiguration> configurations = base.CreateSplines(shapes);
-            translator.cdxml.CDXMLEnvironment env = (translator.cdxml.CDXMLEnvironment)Environment;
+            translator.cdxml.CDXMLEnvironment env = (translator.cdxml.CDXMLEnvironment)(object)Environment;
 
             int halfNumOfCurveParameters = (int)((Convert.ToDouble(helixCurveParameters.Count) / Convert.ToDouble(2)) + 0.5);
             int cylinderCPCount = halfNumOfCurveParameters / 2;

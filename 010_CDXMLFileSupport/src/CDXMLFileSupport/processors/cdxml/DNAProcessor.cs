@@ -26,7 +26,7 @@ namespace translator.processors.cdxml
 
         override protected void Validate()
         {
-            CDXMLEnvironment cdxmlEnvironment = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment cdxmlEnvironment = (CDXMLEnvironment)(object)Environment;
             double DNAWaveHeightMinValue = (cdxmlEnvironment.BondLength) * CONVERT_PERCENTAGE_MIN_VALUE;
             double DNAWaveLenghtMinValue = (cdxmlEnvironment.BondLength) * CONVERT_PERCENTAGE_MIN_VALUE_LENGHT;
             double DNAWaveWidthMinValue = (cdxmlEnvironment.BondLength) * CONVERT_PERCENTAGE_MIN_VALUE;
@@ -61,7 +61,7 @@ namespace translator.processors.cdxml
 
         protected void ProcessParameters()
         {
-            CDXMLEnvironment environment = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment environment = (CDXMLEnvironment)(object)Environment;
             programParameters.Add(new CDPParam(waveHeight));
             programParameters.Add(new CDPParam(waveLength / 2));
             programParameters.Add(new CDPParam(waveWidth));
@@ -165,7 +165,7 @@ namespace translator.processors.cdxml
         override protected List<IShapeBuilderConfiguration> CreateSplines(List<List<Utils.Point>> shapes)
         {
             List<IShapeBuilderConfiguration> resultingShapes = base.CreateSplines(shapes);
-            CDXMLEnvironment cdxmlEnvironment = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment cdxmlEnvironment = (CDXMLEnvironment)(object)Environment;
 
             Color upperColor = null;
             Color lowerColor = null;

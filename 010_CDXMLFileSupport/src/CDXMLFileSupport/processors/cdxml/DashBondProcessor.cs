@@ -24,7 +24,7 @@ namespace translator.processors.cdxml
         override protected void Process()
         {
             ParsedElement element = Element;
-            CDXMLEnvironment cdxmlEnvironment = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment cdxmlEnvironment = (CDXMLEnvironment)(object)Environment;
             if (element.HasAttribute("B")
                             && element.HasAttribute("Display"))
             {

@@ -35,7 +35,7 @@ namespace translator.processors.cdxml
 
         new protected void InitializeBondJoinPoints()
         {
-            CDXMLEnvironment cdxmlEnvironment = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment cdxmlEnvironment = (CDXMLEnvironment)(object)Environment;
             base.InitializeBondJoinPoints();
             if (cdxmlEnvironment.GetBondJoinPointBeginResults(Element.Id) != null)
             {
@@ -62,7 +62,7 @@ namespace translator.processors.cdxml
                 && element.HasAttribute("Display"))
             {
                 List<Utils.Point> triangulePoints = new List<Utils.Point>();
-                CDXMLEnvironment cdxmlEnvironment = (CDXMLEnvironment)Environment;
+                CDXMLEnvironment cdxmlEnvironment = (CDXMLEnvironment)(object)Environment;
                 InitializeBondJoinPoints();
                 double headSize = ARROW_HEAD_WIDTH * cdxmlEnvironment.LineWidth;
                 double centerSize = ARROW_CENTER_SIZE * cdxmlEnvironment.LineWidth;

@@ -140,7 +140,7 @@ namespace translator.processors.cdxml
             innerConfiguration.IsClosed = true;
             innerConfiguration.IsDashed = Dashed;
             innerConfiguration.DashLength = DashLength;
-            innerConfiguration.LineJoin = LineJoin.ROUND;
+            innerConfiguration.LineJoin = LineJoin.Round;
             innerConfiguration.StrokeWidth = Width;
             resultingConfigurations.Add(innerConfiguration);
 
@@ -157,17 +157,17 @@ namespace translator.processors.cdxml
 
         private List<SegmentConfiguration> ProcessCurvedHollowArrow(List<SegmentConfiguration> segments)
         {
-            majorAxisAngle = GeometricOperations.Angle(d, majorAxisEnd);
-            minorAxisAngle = GeometricOperations.Angle(d, minorAxisEnd);
+            majorAxisAngle = GeometricOperations.Angle(center, majorAxisEnd);
+            minorAxisAngle = GeometricOperations.Angle(center, minorAxisEnd);
 
-            headBasePoint = CalculateBasePoint(arrowStart, arrowEnd, d, angularSize, arrowCenterSize, true);
-            tailBasePoint = CalculateBasePoint(arrowStart, arrowEnd, d, angularSize, arrowCenterSize, false);
+            headBasePoint = CalculateBasePoint(arrowStart, arrowEnd, center, angularSize, arrowCenterSize, true);
+            tailBasePoint = CalculateBasePoint(arrowStart, arrowEnd, center, angularSize, arrowCenterSize, false);
 
             double headAngle = GeometricOperations.Angle(arrowStart, headBasePoint);
             double tailAngle = GeometricOperations.Angle(arrowEnd, tailBasePoint);
 
-            double tailMajorAxisAngle = GeometricOperations.Angle(arrowEnd, d);
-            double headMajorAxisAngle = GeometricOperations.Angle(arrowStart, d);
+            double tailMajorAxisAngle = GeometricOperations.Angle(arrowEnd, center);
+            double headMajorAxisAngle = GeometricOperations.Angle(arrowStart, center);
 
             double minusAngle = Math.Acos(GeometricOperations.Cosine(arrowStart, arrowEnd, headBasePoint)) * 2;
 
@@ -281,7 +281,7 @@ namespace translator.processors.cdxml
                 ((angularSize < 0) ? endTopBegin : startTopBegin),
                 ((angularSize < 0) ? majorAxisEndOut : majorAxisEndIn),
                 ((angularSize < 0) ? minorAxisEndOut : minorAxisEndIn),
-                d,
+                center,
                 false,
                 between));
 
@@ -296,7 +296,7 @@ namespace translator.processors.cdxml
                 ((angularSize < 0) ? endBottomBegin : startBottomBegin),
                 ((angularSize < 0) ? majorAxisEndIn : majorAxisEndOut),
                 ((angularSize < 0) ? minorAxisEndIn : minorAxisEndOut),
-                d,
+                center,
                 true,
                 between));
 
@@ -318,7 +318,7 @@ namespace translator.processors.cdxml
                     (isHead ? bottomTail : endTopBegin),
                     majorAxisEndOut,
                     minorAxisEndOut,
-                    d,
+                    center,
                     isHead,
                     minusAngle));
             }
@@ -329,7 +329,7 @@ namespace translator.processors.cdxml
                     (isHead ? startTopBegin : topHead),
                     majorAxisEndIn,
                     minorAxisEndIn,
-                    d,
+                    center,
                     !isHead,
                     minusAngle));
             }
@@ -347,7 +347,7 @@ namespace translator.processors.cdxml
                     (isHead ? topTail : endBottomBegin),
                     majorAxisEndIn,
                     minorAxisEndIn,
-                    d,
+                    center,
                     !isHead,
                     minusAngle));
             }
@@ -358,7 +358,7 @@ namespace translator.processors.cdxml
                     (isHead ? startBottomBegin : bottomHead),
                     majorAxisEndOut,
                     minorAxisEndOut,
-                    d,
+                    center,
                     isHead,
                     minusAngle));
             }
@@ -373,7 +373,7 @@ namespace translator.processors.cdxml
                 (angularSize < 0) ? topTail : bottomHead,
                 (angularSize < 0) ? majorAxisEndIn : majorAxisEndOut,
                 (angularSize < 0) ? minorAxisEndIn : minorAxisEndOut,
-                d,
+                center,
                 (angularSize < 0)));
 
             segments.Add(new SegmentConfiguration(
@@ -385,7 +385,7 @@ namespace translator.processors.cdxml
                 (angularSize < 0) ? bottomTail : topHead,
                 (angularSize < 0) ? majorAxisEndOut : majorAxisEndIn,
                 (angularSize < 0) ? minorAxisEndOut : minorAxisEndIn,
-                d,
+                center,
                 (angularSize >= 0)));
             
             return segments;

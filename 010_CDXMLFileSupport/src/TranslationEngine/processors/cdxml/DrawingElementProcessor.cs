@@ -6,6 +6,11 @@ namespace translator.processors.cdxml
 {
 	public abstract class DrawingElementProcessor<E> : GraphicProcessor<E> where E : Environment
 	{
+		// the element's bounding box, whose points stand in for the center and axis ends it does not give
+		protected string SUBSTITUTED_BOUNDING_BOX
+		{
+			get { return this.Element.GetAttribute("BoundingBox"); }
+		}
 		
 		protected override void Configure()
 		{
@@ -16,7 +21,7 @@ namespace translator.processors.cdxml
 		{
 			ParsedElement element = this.Element;
 			if(element.HasAttribute("Center3D")) {
-				this.d = CDXMLProcessor<E>.ParseCoords(element.GetAttribute("Center3D"), element);
+				this.center = CDXMLProcessor<E>.ParseCoords(element.GetAttribute("Center3D"), element);
 			} else {
 				//If not specified, calculate via points
 				CalculateDefaultCenter();
@@ -45,12 +50,12 @@ namespace translator.processors.cdxml
 				|| StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Orbital")) {
 				//Assuming that CDXML object the bound is always set to form a square (not rectangle)
 				
-				d = substilutedPoints[1];
+				center = substilutedPoints[1];
 			} else if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Rectangle")) {
 				
 				var majorAxisLength = (GeometricOperations.Distance(substilutedPoints[1], substilutedPoints[0]));
 				var majorAxisAngle = (GeometricOperations.Angle(substilutedPoints[1], substilutedPoints[0]));
-				d = GeometricOperations.Offset(substilutedPoints[1], majorAxisAngle, majorAxisLength/2);
+				center = GeometricOperations.Offset(substilutedPoints[1], majorAxisAngle, majorAxisLength/2);
 			}
 		}
 
@@ -66,7 +71,7 @@ namespace translator.processors.cdxml
 			} else if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Rectangle")) {
 				
 				//Calculate orthogonal point at the same heigh as D.
-				majorAxisEnd = new Point(substilutedPoints[0].X, d.Y);
+				majorAxisEnd = new Point(substilutedPoints[0].X, center.Y);
 			}
 		}
 		
@@ -99,7 +104,7 @@ namespace translator.processors.cdxml
 				
 			} else if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Rectangle")) {
 
-				minorAxisEnd = new Point(d.X, substilutedPoints[1].Y);
+				minorAxisEnd = new Point(center.X, substilutedPoints[1].Y);
 			}
 		}
 		

@@ -15,11 +15,11 @@ namespace translator.processors.cdxml
 		public Point Center
 		{
 			set {
-				this.d = value;
+				this.center = value;
 			}
 			
 			get {
-				return this.d;
+				return this.center;
 			}
 		}
 		
@@ -56,7 +56,7 @@ namespace translator.processors.cdxml
 			}
 		}
 
-		protected Point d;
+		protected Point center;
 		protected Point majorAxisEnd;
 		protected Point minorAxisEnd;
 		
@@ -80,7 +80,7 @@ namespace translator.processors.cdxml
 		
 		protected override void Cleanup()
 		{
-			this.d = null;
+			this.center = null;
 			this.majorAxisEnd = null;
 			this.minorAxisEnd = null;
 			this.shadowSize = 0;
@@ -93,7 +93,7 @@ namespace translator.processors.cdxml
 			ParsedElement element = this.Element;
 			if(element.HasAttribute("Center3D"))
 			{
-				this.d = CDXMLProcessor<E>.ParseCoords(element.GetAttribute("Center3D"), element);
+				this.center = CDXMLProcessor<E>.ParseCoords(element.GetAttribute("Center3D"), element);
 			}
 			
 			if(element.HasAttribute("MajorAxisEnd3D"))
@@ -111,7 +111,7 @@ namespace translator.processors.cdxml
 		{
 			if(this.matrix == null)
 			{
-				this.matrix = GetMatrix(this.minorAxisEnd, this.majorAxisEnd, this.d);
+				this.matrix = GetMatrix(this.minorAxisEnd, this.majorAxisEnd, this.center);
 			}
 			
 			return this.matrix;

@@ -88,7 +88,7 @@ namespace translator.processors.cdxml
 		{
 			
 			base.Configure();
-			CDXMLEnvironment env = (CDXMLEnvironment) this.myEnvironment;
+			CDXMLEnvironment env = (CDXMLEnvironment)(object) this.myEnvironment;
 			ParsedElement element = this.Element;
 			if (element.HasAttribute("LineType")) {
 				lineType = element.GetAttribute("LineType");

@@ -77,7 +77,7 @@ namespace translator.processors.cdxml
         protected override List<IShapeBuilderConfiguration> CreateSplines(List<List<Point>> shapes)
         {
             List<IShapeBuilderConfiguration> splines = base.CreateSplines(shapes);
-            CDXMLEnvironment environment = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment environment = (CDXMLEnvironment)(object)Environment;
 
             ((SplineConfiguration)splines[0]).IsClosed = false;
 
@@ -107,7 +107,7 @@ namespace translator.processors.cdxml
             {
                 spline.IsFill = false;
                 spline.IsShaded = Shaded;
-                spline.ConfigurationGradient = RadialGradient.GetOvalGradient(Element.Id, Color.FadeRGB(Color, fadePercent));
+                spline.ConfigurationGradient = RadialGradient.GetOvalGradient(Element.Id, translator.graphics.Color.FadeRGB(Color, fadePercent));
             }
 
             return splines;

@@ -32,7 +32,7 @@ namespace translator.processors.cdxml
         /// </summary>
         protected override void Process()
         {
-            CDXMLEnvironment environment = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment environment = (CDXMLEnvironment)(object)Environment;
             
             InitializeBondJoinPoints();
 
@@ -72,7 +72,7 @@ namespace translator.processors.cdxml
         private List<IShapeBuilderConfiguration> CrossWavyBondProcess(
             List<IShapeBuilderConfiguration> configurations, ParsedElement crossBond)
         {
-            CDXMLEnvironment environment = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment environment = (CDXMLEnvironment)(object)Environment;
 
             List<IShapeBuilderConfiguration> newConfigurations = null;
 

@@ -34,7 +34,7 @@ namespace translator.processors.cdxml
                 Point headPoint = ParseCoords(element.GetAttribute("Head3D"), element);
                 Point tailPoint = ParseCoords(element.GetAttribute("Tail3D"), element);
                 
-                List<SegmentConfiguration> segments = ((CDXMLEnvironment)Environment).GetWavySegments(headPoint, tailPoint,
+                List<SegmentConfiguration> segments = ((CDXMLEnvironment)(object)Environment).GetWavySegments(headPoint, tailPoint,
                     boldWidth);
 
                 SplineConfiguration splineWavy = new SplineConfiguration(segments);

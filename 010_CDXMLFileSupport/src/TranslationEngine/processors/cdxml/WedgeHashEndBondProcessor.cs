@@ -31,7 +31,7 @@ namespace translator.processors.cdxml
 		/// </summary>
 		protected override void Process()
 		{
-			CDXMLEnvironment environment = (CDXMLEnvironment)Environment;
+			CDXMLEnvironment environment = (CDXMLEnvironment)(object)Environment;
 
 			IShapeBuilderConfiguration wedgeBond = null;
 			List<IShapeBuilderConfiguration> shapeConfigurations = new List<IShapeBuilderConfiguration>();

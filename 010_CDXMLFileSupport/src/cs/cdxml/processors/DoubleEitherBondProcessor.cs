@@ -19,7 +19,7 @@ namespace translator.processors.cdxml
         {
             IShapeBuilderConfiguration resultingConfigurationLocal = null;
             ParsedElement parsedBond = Element;
-            CDXMLEnvironment env = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment env = (CDXMLEnvironment)(object)Environment;
             if (parsedBond.HasAttribute("E") && parsedBond.HasAttribute("B") && parsedBond.HasAttribute("Display"))
             {
                 InitializeBondJoinPoints();
@@ -118,7 +118,7 @@ namespace translator.processors.cdxml
 
         protected void InitializeBondJoinPoints()
         {
-            CDXMLEnvironment env = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment env = (CDXMLEnvironment)(object)Environment;
             base.InitializeBondJoinPoints();
 
             ParsedElement parsedBond = Element;
@@ -148,7 +148,7 @@ namespace translator.processors.cdxml
         private Line CalculatePointWidth(double beginX, double beginY, double endX, double endY)
         {
             double angle = GeometricOperations.Angle(beginX, beginY, endX, endY);
-            CDXMLEnvironment env = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment env = (CDXMLEnvironment)(object)Environment;
             Point left = GeometricOperations.Offset(endX, endY, angle - Math.PI / 2.0, env.LineWidth / 2.0);
             Point right = GeometricOperations.Offset(endX, endY, angle + Math.PI / 2.0, env.LineWidth / 2.0);
             return new Line(left, right);

@@ -33,7 +33,7 @@ namespace translator.processors.cdxml
         {
             base.Configure();
 
-            CDXMLEnvironment env = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment env = (CDXMLEnvironment)(object)Environment;
             ParsedElement element = Element;
 
             if (element.HasAttribute("BoundingBox"))

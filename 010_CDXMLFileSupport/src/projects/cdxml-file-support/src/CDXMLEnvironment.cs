@@ -15,6 +15,7 @@ using GdiPlusHelper.Dom;
 
 using Point = translator.utils.Point;
 using Font = System.Drawing.Font;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace translator.cdxml
 {

@@ -41,7 +41,7 @@ namespace translator.processors.cdxml
 		protected override void Configure()
 		{
 			base.Configure();
-			CDXMLEnvironment environment = (CDXMLEnvironment)Environment;
+			CDXMLEnvironment environment = (CDXMLEnvironment)(object)Environment;
 			translator.ParsedElement element = Element;
 
 			position = ParseCoords(environment.GetCoords(element.Id), null);
@@ -68,7 +68,7 @@ namespace translator.processors.cdxml
 		protected override void Process()
 		{
 			translator.ParsedElement element = Element;
-			CDXMLEnvironment environment = (CDXMLEnvironment)(Environment);
+			CDXMLEnvironment environment = (CDXMLEnvironment)(object)(Environment);
 			double diameter;
 			if (element.HasAttribute("HDot") && StringUtils.EqualsIgnoreCase(element.GetAttribute("HDot"), "Yes")
 				|| element.HasAttribute("HDash") && StringUtils.EqualsIgnoreCase(element.GetAttribute("HDash"), "Yes"))
@@ -181,7 +181,7 @@ namespace translator.processors.cdxml
 						SplineConfiguration spline = new SplineConfiguration(seg);
 						spline.Color = this.color;
 						spline.StrokeWidth = currentLineWidth;
-						spline.LineCap = LineCap.ROUND;
+						spline.LineCap = LineCap.Round;
 						spline.ZOrder = zOrder;
 						ResultingConfiguration = spline;
 					}
@@ -303,7 +303,7 @@ namespace translator.processors.cdxml
 		private int FindHDashDirection()
 		{
 			translator.ParsedElement element = Element;
-			CDXMLEnvironment environment = (CDXMLEnvironment)(Environment);
+			CDXMLEnvironment environment = (CDXMLEnvironment)(object)(Environment);
 
 			double straightUp = 0;
 			double straightDown = 0;

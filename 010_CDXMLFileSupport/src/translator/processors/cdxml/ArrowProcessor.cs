@@ -50,7 +50,7 @@ namespace translator.processors.cdxml
         /// </summary>
         protected override void Process()
         {
-            CDXMLEnvironment env = (CDXMLEnvironment)myEnvironment;
+            CDXMLEnvironment env = (CDXMLEnvironment)(object)myEnvironment;
             CompositeShapeConfiguration arrowResultingConfig = null;
 
             base.Process();
@@ -518,10 +518,10 @@ namespace translator.processors.cdxml
 
                 /* We need to rotate it in the opposite direction. */
                 // Making a translation for fixing distortions in the plane because of Matrix2D.
-                Point fixedPoint = this.matrix.Transform(d);
+                Point fixedPoint = this.matrix.Transform(center);
                 matrix2D.Translate(-(float)fixedPoint.X, -(float)fixedPoint.Y);
                 double moveOffset = 0;
-                double currentArcLength = angularSize * System.Math.PI * GeometricOperations.Distance(d, arrowStart);
+                double currentArcLength = angularSize * System.Math.PI * GeometricOperations.Distance(center, arrowStart);
                 if (currentArcLength != 0)
                 {
                     moveOffset = 1 - System.Math.Abs(180 * arrowHeadWidth / currentArcLength);
@@ -535,7 +535,7 @@ namespace translator.processors.cdxml
                 aux.Y = rotatedPoint.Y;
 
                 basePointOffsetted = inverseMatrix.Transform(aux);
-                endVector = new translator.utils.Vector(basePointOffsetted.Substract(d));
+                endVector = new translator.utils.Vector(basePointOffsetted.Substract(center));
 
                 if (endVector.GetLength() > 0)
                 {

@@ -68,11 +68,11 @@ namespace translator.processors.cdxml
         /// <exclude/>
         protected override void Process()
         {
-            CDXMLEnvironment castEnvironmentProperty = (CDXMLEnvironment)environment;
+            CDXMLEnvironment castEnvironmentProperty = (CDXMLEnvironment)(object)Environment;
 
             List<IShapeBuilderConfiguration> allConfigurations = new List<IShapeBuilderConfiguration>();
 
-            ParsedElement stoichiometryGridElement = this.element;
+            ParsedElement stoichiometryGridElement = this.Element;
 
             List<Point> pageWidthPoints = ParsePoints(stoichiometryGridElement.GetAttribute("PageWidth"), stoichiometryGridElement);
 
@@ -297,7 +297,7 @@ namespace translator.processors.cdxml
 
                     SplineConfiguration rowShape = new SplineConfiguration(segments);
 
-                    rowShape.LineJoin = LineJoin.MITER;
+                    rowShape.LineJoin = LineJoin.Miter;
 
                     rowShape.IsClosed = true;
 
@@ -307,7 +307,7 @@ namespace translator.processors.cdxml
 
                     if (!isSetTextTitle)
                     {
-                        CompositeTextConfiguration textTitle = new CompositeTextConfiguration(this.element.Id + gridType);
+                        CompositeTextConfiguration textTitle = new CompositeTextConfiguration(this.Element.Id + gridType);
 
                         TextConfiguration textLine =
                             new TextConfiguration(verticalInitX + rowSegmentXOffset, horizontalInitY - gridWcaptionWithd / 2, ROW_TEXT_SIZE);

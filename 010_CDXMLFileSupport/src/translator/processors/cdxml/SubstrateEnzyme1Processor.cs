@@ -51,7 +51,7 @@ namespace translator.processors.cdxml
         {
             base.Configure();
 
-            double enzymeReceptorSize = Double.Parse(element.GetAttribute("EnzymeReceptorSize")) * RECEPTOR_SIZE_SCALE_FACTOR;
+            double enzymeReceptorSize = Double.Parse(Element.GetAttribute("EnzymeReceptorSize")) * RECEPTOR_SIZE_SCALE_FACTOR;
 
             programParameters.Add(new CDPParam(BIO_SHAPE_ENZYME_RECEPTOR_A_CONTROL));
 

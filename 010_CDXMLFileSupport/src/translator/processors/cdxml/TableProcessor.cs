@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Text;
 using translator.cdxml;
@@ -27,9 +28,9 @@ namespace translator.processors.cdxml
         /// <exclude/>
         protected override void Process()
         {
-            CDXMLEnvironment castEnvironmentProperty = (CDXMLEnvironment)environment;
+            CDXMLEnvironment castEnvironmentProperty = (CDXMLEnvironment)(object)Environment;
 
-            ParsedElement tableElement = this.element;
+            ParsedElement tableElement = this.Element;
 
             string line;
 
@@ -79,7 +80,7 @@ namespace translator.processors.cdxml
                 RectangleConfiguration background =
                     new RectangleConfiguration(initBoundsPoint, finalyBoundsPoint);
 
-                background.ShapeRendering = ShapeRendering.SIMPLE;
+                background.ShapeRendering = ShapeRendering.crispEdges;
 
                 background.Color = ConvertColor(castEnvironmentProperty.BackgroundColor);
 
@@ -175,7 +176,7 @@ namespace translator.processors.cdxml
                         SegmentConfiguration segment =
                             new SegmentConfiguration(new Point(segmentInitX, segmentInitY), new Point(segmentInitX, segmentFinalyY));
 
-                        segment.ShapeRendering = ShapeRendering.SIMPLE;
+                        segment.ShapeRendering = ShapeRendering.crispEdges;
 
                         line = CreateId(segmentInitX, segmentInitY, segmentFinalyY);
 
@@ -299,7 +300,7 @@ namespace translator.processors.cdxml
                         SegmentConfiguration segment =
                             new SegmentConfiguration(new Point(segmentInitX - initX, verticalLineCoordinate), new Point(segmentFinalyX + finalyX, verticalLineCoordinate));
 
-                        segment.ShapeRendering = ShapeRendering.SIMPLE;
+                        segment.ShapeRendering = ShapeRendering.crispEdges;
 
                         segment.StrokeWidth = borderProperty.StrokeWidth;
 

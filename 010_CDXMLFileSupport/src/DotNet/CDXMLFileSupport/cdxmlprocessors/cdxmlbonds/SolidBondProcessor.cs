@@ -231,7 +231,7 @@ namespace translator.processors.cdxml
 
             dif = marginWidth;
 
-            if (quad == Quadrant.UpLeft || quad == Quadrant.DownLeft)
+            if (quad == Quadrant.Second || quad == Quadrant.Third)
             {
                 dif *= -1;
             }
@@ -239,7 +239,7 @@ namespace translator.processors.cdxml
             bondPoints.Add(new Point(pointBeginBond.X, pointBeginCenter.Y + dif));
             bondPoints.Add(new Point(pointBeginBond.X + med, pointBeginCenter.Y + dif));
 
-            if (quad == Quadrant.UpRight || quad == Quadrant.DownLeft)
+            if (quad == Quadrant.First || quad == Quadrant.Third)
             {
                 bondPoints.Add(new Point(pointBeginBond.X + med, pointCenter - med));
                 bondPoints.Add(new Point(pointEndBond.X + med, pointCenter - med));
@@ -253,7 +253,7 @@ namespace translator.processors.cdxml
             bondPoints.Add(new Point(pointEndBond.X + med, pointEndCenter.Y - dif));
             bondPoints.Add(new Point(pointEndBond.X - med, pointEndCenter.Y - dif));
 
-            if (quad == Quadrant.UpRight || quad == Quadrant.DownLeft)
+            if (quad == Quadrant.First || quad == Quadrant.Third)
             {
                 bondPoints.Add(new Point(pointEndBond.X - med, pointCenter + med));
                 bondPoints.Add(new Point(pointBeginBond.X - med, pointCenter + med));
@@ -328,7 +328,7 @@ namespace translator.processors.cdxml
 
                 Quadrant bondQuadrant = GeometricOperations.quadrant(pointBeginBond.X, pointBeginBond.Y, pointEndBond.X, pointEndBond.Y);
 
-                if(bondQuadrant == Quadrant.UpLeft || bondQuadrant == Quadrant.UpRight)
+                if(bondQuadrant == Quadrant.Second || bondQuadrant == Quadrant.First)
                 {
                     bondPoints.Add(pointBeginLeftBond);
                     bondPoints.Add(pointRectLeftLBeginBond);

@@ -106,7 +106,7 @@ namespace translator.processors.cdxml
       protected override void Process()
       {
          bool success = true;
-         CDXMLEnvironment local_environment = (CDXMLEnvironment)Environment;
+         CDXMLEnvironment local_environment = (CDXMLEnvironment)(object)Environment;
          ParsedElement local_element = Element;
 
          SplineConfiguration tlcPlateConfiguration = null; 
@@ -188,7 +188,7 @@ namespace translator.processors.cdxml
 
             tlcPlateConfiguration.Color = this.Color;
             tlcPlateConfiguration.StrokeWidth = this.lineWidth;
-            tlcPlateConfiguration.LineJoin = LineJoin.LjACUTE;
+            tlcPlateConfiguration.LineJoin = LineJoin.Miter;
 
             listConfigurations.Add(tlcPlateConfiguration);
            

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using translator.utils;
 using CDPoint = translator.utils.Point;
+using translator.processors.cdxml;
 
 namespace translator.processors
 {

@@ -10,6 +10,7 @@ using translator.graphics.shapes.builders;
 using translator.graphics.shapes.builders.configurations;
 using translator.utils;
 using translator.grammar;
+using Point = translator.utils.Point;
 
 namespace translator.processors.cdxml
 {

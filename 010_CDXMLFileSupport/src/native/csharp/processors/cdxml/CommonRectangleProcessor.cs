@@ -96,7 +96,7 @@ namespace translator.processors.cdxml
 			base.Configure();
 			// we need CDXML environment for using the "retaining" attributes.
 			ParsedElement element = Element;
-			CDXMLEnvironment e = (CDXMLEnvironment) Environment;
+			CDXMLEnvironment e = (CDXMLEnvironment)(object)Environment;
 			// parse the attributes of the element
 			if(element.HasAttribute("LineWidth"))
 				LineWidth = Double.Parse(element.GetAttribute("LineWidth"));

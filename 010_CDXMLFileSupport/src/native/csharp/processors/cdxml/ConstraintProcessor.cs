@@ -50,7 +50,7 @@ namespace translator.processors.cdxml
 		{
 			base.Configure();
 
-			CDXMLEnvironment e = (CDXMLEnvironment) Environment;
+			CDXMLEnvironment e = (CDXMLEnvironment)(object)Environment;
 			
 			this.type = Element.GetAttribute("ConstraintType");
 			this.constraintMax = Double.Parse(Element.GetAttribute("ConstraintMax"));
@@ -95,7 +95,7 @@ namespace translator.processors.cdxml
 		{
 
             translator.graphics.shapes.builders.configurations.IShapeBuilderConfiguration result = null;
-			CDXMLEnvironment e = (CDXMLEnvironment) Environment;
+			CDXMLEnvironment e = (CDXMLEnvironment)(object)Environment;
 			if(this.type.Equals("ExclusionSphere"))
 			{
                 List<IShapeBuilderConfiguration> shapesList = new List<IShapeBuilderConfiguration>();
@@ -242,7 +242,7 @@ namespace translator.processors.cdxml
 
         private void CalcPropertiesFromGeometries(Vector startVec, Vector endVec)
         {
-            CDXMLEnvironment e = (CDXMLEnvironment)this.Environment;
+            CDXMLEnvironment e = (CDXMLEnvironment)(object)this.Environment;
             double radius = (GeometricOperations.Distance(startVec) + GeometricOperations.Distance(endVec)) / 2 / 2;
             radius = Math.Min(radius, e.BondLength);
 

@@ -44,7 +44,7 @@ namespace translator.processors.cdxml
 
                 if(symbolType != null)
                 {
-                    if (symbolType.EqualsIgnoreCase("DoubleDagger"))
+                    if (StringUtils.EqualsIgnoreCase(symbolType, "DoubleDagger"))
                     {
                         Point lineTwoStart = new Point(symbolStart.X - symbolSize - spacing, symbolStart.Y + symbolSize);
                         Point lineTwoEnd = new Point(symbolStart.X + symbolSize + spacing, symbolStart.Y + symbolSize);

@@ -48,7 +48,7 @@ namespace translator.processors.cdxml
 
         protected override void Process()
         {
-            CDXMLEnvironment environment = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment environment = (CDXMLEnvironment)(object)Environment;
 			ParsedElement element = Element;
 
             List<SegmentConfiguration> segments = new List<SegmentConfiguration>();
@@ -84,7 +84,7 @@ namespace translator.processors.cdxml
                 spline = new SplineConfiguration(segments);
                 spline.Color = color;
                 spline.StrokeWidth = lineWidth;
-                spline.LineJoin = LineJoin.NONE;
+                spline.LineJoin = LineJoin.Bevel;
                 shapes.Add(spline);
             }
             

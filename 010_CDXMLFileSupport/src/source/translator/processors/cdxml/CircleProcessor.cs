@@ -40,7 +40,7 @@ namespace translator.processors.cdxml
         // Procesa la forma Oval, haciendo el apaño de calcular el minorAxisEnd.
         protected override void Process()
         {
-            CDXMLEnvironment environment = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment environment = (CDXMLEnvironment)(object)Environment;
             IShapeBuilderConfiguration result = null;
             CircleConfiguration circle = null;
             IShapeBuilderConfiguration result1 = null;

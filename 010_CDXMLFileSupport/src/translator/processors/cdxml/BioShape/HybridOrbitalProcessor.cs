@@ -14,7 +14,7 @@ namespace translator.processors.cdxml
 		{                   
 			#region Variables
 			ParsedElement ele = Element;
-			SplineConfiguration primaryLobe = BuildLobeSpline(d, -(2 * deltaX)/5, -(2 * deltaY)/5, false);
+			SplineConfiguration primaryLobe = BuildLobeSpline(center, -(2 * deltaX)/5, -(2 * deltaY)/5, false);
 			SplineConfiguration secondaryLobe = null;
 			
 			if(orbitalType.StartsWith("hybridPlus"))
@@ -42,7 +42,7 @@ namespace translator.processors.cdxml
 			primaryLobe.Color = color;
 			primaryLobe.ZOrder = zOrder;
 			
-			secondaryLobe = BuildLobeSpline(d, deltaX, deltaY, false);
+			secondaryLobe = BuildLobeSpline(center, deltaX, deltaY, false);
 			
 			if(orbitalType.StartsWith("hybridMinus"))
 			{

@@ -354,7 +354,7 @@ namespace translator.processors.cdxml
 
 		protected override void Process()
 		{
-			CDXMLEnvironment cdxmlEnv = (CDXMLEnvironment)Environment;
+			CDXMLEnvironment cdxmlEnv = (CDXMLEnvironment)(object)Environment;
 			
 			double bioShapeBoundingBoxWidth = GeometricOperations.Distance(position, majorAxis) * 2;
 			double bioShapeBoundingBoxHeight = GeometricOperations.Distance(position, minorAxis) * 2;
@@ -595,7 +595,7 @@ namespace translator.processors.cdxml
 				// Add properties
 				newSpline.StrokeWidth = bioShapeWidth;
 				newSpline.IsFill = true;
-				newSpline.LineJoin = LineJoin.JOIN_ROUND;
+				newSpline.LineJoin = LineJoin.Round;
 				newSpline.IsClosed = true;
 				
 				if (fillType.Equals("Solid")) // inherit color

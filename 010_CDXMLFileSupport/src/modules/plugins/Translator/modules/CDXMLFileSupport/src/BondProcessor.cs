@@ -128,7 +128,7 @@ namespace translator.processors.cdxml
 
         protected override void Configure()
         {
-            var cdxmlenv = (CDXMLEnvironment)Environment;
+            var cdxmlenv = (CDXMLEnvironment)(object)Environment;
             base.Configure();
 
             var bond = Element;
@@ -206,7 +206,7 @@ namespace translator.processors.cdxml
 
         private double CalculateMargin(String nodeId)
         {
-            CDXMLEnvironment cdxmlenv = (CDXMLEnvironment)Environment;
+            CDXMLEnvironment cdxmlenv = (CDXMLEnvironment)(object)Environment;
             String nodeMargin = cdxmlenv.GetNodeMarginWidth(nodeId);
 
             double margin;
@@ -223,7 +223,7 @@ namespace translator.processors.cdxml
 
         protected Point GetBeginTextClosestPoint()
         {
-            var cdxmlenv = (CDXMLEnvironment)Environment;
+            var cdxmlenv = (CDXMLEnvironment)(object)Environment;
             var bond = Element;
 
             Point closestPoint = null;
@@ -262,7 +262,7 @@ namespace translator.processors.cdxml
 
         protected void RecalculateBondJoinPoints()
         {
-            var cdxmlenv = (CDXMLEnvironment)Environment;
+            var cdxmlenv = (CDXMLEnvironment)(object)Environment;
 
             if (!Element.HasAttribute("BeginAttach") && !cdxmlenv.IsBeginJoined(Element))
             {
@@ -279,7 +279,7 @@ namespace translator.processors.cdxml
 
         protected virtual void InitializeBondJoinPoints()
         {
-            var cdxmlenv = (CDXMLEnvironment)Environment;
+            var cdxmlenv = (CDXMLEnvironment)(object)Environment;
             var bond = Element;
 
             var joinResultBegin = cdxmlenv.GetBondJoinPointBeginResults(bond.Id);
@@ -432,7 +432,7 @@ namespace translator.processors.cdxml
 
         protected Point GetEndTextClosestPoint() {
 
-            var cdxmlenv = (CDXMLEnvironment)Environment;
+            var cdxmlenv = (CDXMLEnvironment)(object)Environment;
             var bond = Element;
 
             Point closestPoint = null;
@@ -470,7 +470,7 @@ namespace translator.processors.cdxml
 
         private Point RecalculatePositionWithRightAlignment(CompositeTextConfiguration attached, Point position, int attachedIndex, bool above)
         {
-            var cdxmlenv = (CDXMLEnvironment)Environment;
+            var cdxmlenv = (CDXMLEnvironment)(object)Environment;
             var x = position.X;
             var y = position.Y;
             List<TextConfiguration> lines = new List<TextConfiguration>();
@@ -536,7 +536,7 @@ namespace translator.processors.cdxml
         }
         private Point RecalculatePositionWithLeftAlignment(CompositeTextConfiguration attached, Point position, int attachedIndex, bool above)
         {
-            var cdxmlenv = (CDXMLEnvironment)Environment;
+            var cdxmlenv = (CDXMLEnvironment)(object)Environment;
             var x = position.X;
             var y = position.Y;
             List<TextConfiguration> lines = new List<TextConfiguration>();
@@ -645,7 +645,7 @@ namespace translator.processors.cdxml
 
         public CompositeTextConfiguration GetBeginAttached(ParsedElement bond)
         {
-            var cdxmlenv = (CDXMLEnvironment)Environment;
+            var cdxmlenv = (CDXMLEnvironment)(object)Environment;
             CompositeTextConfiguration attachedText = null;
             if (bond.HasAttribute("B"))
             {
@@ -660,7 +660,7 @@ namespace translator.processors.cdxml
         }
         public CompositeTextConfiguration GetEndAttached(ParsedElement bond)
         {
-            var cdxmlenv = (CDXMLEnvironment)Environment;
+            var cdxmlenv = (CDXMLEnvironment)(object)Environment;
             CompositeTextConfiguration attachedText = null;
             if (bond.HasAttribute("E"))
             {
@@ -1195,7 +1195,7 @@ namespace translator.processors.cdxml
 
         protected double CalculateDoublePositionOffset(ParsedElement crossBond, ParsedElement bond)
         {
-            var cdxmlenv = (CDXMLEnvironment)Environment;
+            var cdxmlenv = (CDXMLEnvironment)(object)Environment;
             var offset = 0.0;
             var beginBondPoint = ParseCoords(bond).Begin;
             var endBondPoint = ParseCoords(bond).End;
@@ -1229,7 +1229,7 @@ namespace translator.processors.cdxml
         protected List<Line> CreateOverlapLines(ParsedElement crossBond)
         {
 
-            var cdxmlenv = (CDXMLEnvironment)Environment;
+            var cdxmlenv = (CDXMLEnvironment)(object)Environment;
 
             var lines = new List<Line>();
 
@@ -1280,7 +1280,7 @@ namespace translator.processors.cdxml
 
         protected Point GetClosestPoint(Point beginPoint, ParsedElement textElement)
         {
-            var cdxmlenv = (CDXMLEnvironment)Environment;
+            var cdxmlenv = (CDXMLEnvironment)(object)Environment;
 
             var closestPoint = double.MaxValue;
             Point point = null;
@@ -1301,7 +1301,7 @@ namespace translator.processors.cdxml
         protected Point GetClosestPoint(Region bondArea, CompositeTextConfiguration text, Line bondLine, double margin)
         {
 
-            var cdxmlenv = (CDXMLEnvironment)Environment;
+            var cdxmlenv = (CDXMLEnvironment)(object)Environment;
 
             var window = new Control();
             var graphics = window.CreateGraphics();
@@ -2013,12 +2013,12 @@ namespace translator.processors.cdxml
         {
             var points = new List<Point>();
 
-            var overlapLEO = new Point(((CDXMLEnvironment)Environment).GetOverlapJoinPointLeft1(crossBond.Id));
-            var overlapPEO = new Point(((CDXMLEnvironment)Environment).GetOverlapJoinPointCenter1(crossBond.Id));
-            var overlapREO = new Point(((CDXMLEnvironment)Environment).GetOverlapJoinPointRight1(crossBond.Id));
-            var overlapLID = new Point(((CDXMLEnvironment)Environment).GetOverlapJoinPointLeft2(crossBond.Id));
-            var overlapPID = new Point(((CDXMLEnvironment)Environment).GetOverlapJoinPointCenter2(crossBond.Id));
-            var overlapRID = new Point(((CDXMLEnvironment)Environment).GetOverlapJoinPointRight2(crossBond.Id));
+            var overlapLEO = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointLeft1(crossBond.Id));
+            var overlapPEO = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointCenter1(crossBond.Id));
+            var overlapREO = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointRight1(crossBond.Id));
+            var overlapLID = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointLeft2(crossBond.Id));
+            var overlapPID = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointCenter2(crossBond.Id));
+            var overlapRID = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointRight2(crossBond.Id));
 
             /* Translate using the double position */
             var offset = CalculateDoublePositionOffset(crossBond, Element);
@@ -2136,8 +2136,8 @@ namespace translator.processors.cdxml
         {
             var bond = Element;
             IShapeBuilderConfiguration newConfiguration;
-            var cdxmlenv = (CDXMLEnvironment)Environment;
-            var env = (CDXMLEnvironment)myEnvironment;
+            var cdxmlenv = (CDXMLEnvironment)(object)Environment;
+            var env = (CDXMLEnvironment)(object)myEnvironment;
 
             if (bond.HasAttribute("B") && bond.HasAttribute("E"))
             {

@@ -86,7 +86,7 @@ namespace translator.processors.cdxml
 
 			if(Shadowed)
 			{
-				List<Point> shadowRectangleRoundedPoints = GetShadowRectangle(roundedRectanglePoints, LineWidth, majorAxisEnd, minorAxisEnd);
+				List<Point> shadowRectangleRoundedPoints = GetShadowRectangle(roundedRectanglePoints, center, majorAxisEnd, minorAxisEnd);
 				Region shadowRegion = ConvertRoundedRectangleToRegion(roundedRectanglePoints);
 				Region shadowRectangleRegion = ConvertRoundedRectangleToRegion(shadowRectangleRoundedPoints);
 				shadowRectangleRegion.Exclude(shadowRegion);

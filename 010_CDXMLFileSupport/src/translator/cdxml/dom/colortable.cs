@@ -1,0 +1,19 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace translator.cdxml.dom {
+	[Serializable()]
+	[DebuggerStepThrough()]
+	[DesignerCategory("code")]
+	[GeneratedCode("xsd", "2.0.50727.42")]
+	[XmlRoot(Namespace = "", IsNullable = false)]
+	[XmlType(AnonymousType = true)]
+	public class colortable {
+		private color[] colorField;
+		[XmlElement("color")]
+		public color[] color { get { return this.colorField; } set { this.colorField = value; } }
+	}
+}

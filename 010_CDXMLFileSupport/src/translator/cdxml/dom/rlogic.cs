@@ -1,0 +1,37 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace translator.cdxml.dom {
+	[Serializable()]
+	[DebuggerStepThrough()]
+	[DesignerCategory("code")]
+	[GeneratedCode("xsd", "2.0.50727.42")]
+	[XmlRoot(Namespace = "", IsNullable = false)]
+	[XmlType(AnonymousType = true)]
+	public class rlogic {
+		private object[] itemsField;
+		private string idField;
+		private string pField;
+		private string zField;
+		private string boundingBoxField;
+		private string colorField;
+		private string fgRGBAField;
+		[XmlElement("s", typeof(s))]
+		public object[] Items { get { return this.itemsField; } set { this.itemsField = value; } }
+		[XmlAttribute]
+		public string id { get { return this.idField; } set { this.idField = value; } }
+		[XmlAttribute]
+		public string p { get { return this.pField; } set { this.pField = value; } }
+		[XmlAttribute]
+		public string Z { get { return this.zField; } set { this.zField = value; } }
+		[XmlAttribute]
+		public string BoundingBox { get { return this.boundingBoxField; } set { this.boundingBoxField = value; } }
+		[XmlAttribute]
+		public string color { get { return this.colorField; } set { this.colorField = value; } }
+		[XmlAttribute]
+		public string fgRGBA { get { return this.fgRGBAField; } set { this.fgRGBAField = value; } }
+	}
+}
