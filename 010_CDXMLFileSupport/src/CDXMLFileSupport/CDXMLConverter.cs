@@ -35,7 +35,7 @@ namespace svgrenderer
                     foreach (DirectoryInfo dirc in dirInfo.GetDirectories())
                     {
 
-                        Convert(path + Path.DirectorySeparatorChar + dirc);
+                        Convert(dirc.FullName);
                     }
                 }
                 else
