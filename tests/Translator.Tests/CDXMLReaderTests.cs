@@ -15,7 +15,7 @@ namespace Translator.Tests
             System.Environment.SetEnvironmentVariable("translator.domain.DomainConfiguration", "translator.domains.XMLDomainConfiguration");
             System.Environment.SetEnvironmentVariable("file.configuration.path", Path.Combine(Drawing.Folder, "configuration.xml"));
             CDXMLReader reader = new CDXMLReader();
-            reader.Read(Path.Combine(Drawing.Folder, "data", "ethanol.cdxml"));
+            reader.Read(Path.Combine(Drawing.Folder, "data", "ethenol.cdxml"));
 
             Page page = Assert.Single(reader.Document.Pages);
             var contents = Assert.Single(page.Layers).Contents;

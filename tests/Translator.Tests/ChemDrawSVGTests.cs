@@ -9,10 +9,10 @@ namespace Translator.Tests
         [Fact]
         public void MainWritesTheDrawingAsSvg()
         {
-            string output = Path.Combine(Path.GetTempPath(), "ethanol-main.svg");
+            string output = Path.Combine(Path.GetTempPath(), "ethenol-main.svg");
             string log = Path.Combine(Path.GetTempPath(), "SVGConverter.log");
             File.Delete(log);
-            int result = Drawing.Run("-i" + Path.Combine(Drawing.Folder, "data", "ethanol.cdxml"),
+            int result = Drawing.Run("-i" + Path.Combine(Drawing.Folder, "data", "ethenol.cdxml"),
                 "-c" + Path.Combine(Drawing.Folder, "configuration.xml"), "-o" + output, "-l" + Path.GetTempPath());
 
             Assert.Equal(0, result);
@@ -23,7 +23,7 @@ namespace Translator.Tests
             Assert.Equal("100 100 100 60", svg.DocumentElement.GetAttribute("viewBox"));
             Assert.Equal(2, svg.SelectNodes("//s:g[@id='Solid']", ns).Count);
             Assert.NotNull(svg.SelectSingleNode("//s:tspan[text()='OH']", ns));
-            Assert.NotNull(svg.SelectSingleNode("//s:tspan[text()='Ethanol']", ns));
+            Assert.NotNull(svg.SelectSingleNode("//s:tspan[text()='Ethenol']", ns));
             Assert.Contains("Succeded", File.ReadAllText(log));
         }
     }

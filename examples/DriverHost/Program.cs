@@ -1,0 +1,42 @@
+// Example host: does the EvneRex host's part for the property drivers. It loads every
+// LanveTec.EvneRex.*.dll beside the exe, creates each public IDriver class by reflection, lists its
+// properties and computes each one for the molfile named on the command line.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using LanveTec.EvneRex.COEA;
+
+namespace DriverHost
+{
+    class Agent : IAppAgent
+    {
+        public string Structure { get; set; }
+    }
+
+    static class Program
+    {
+        static int Main(string[] args)
+        {
+            if (args.Length != 1) { Console.Error.WriteLine("usage: mono DriverHost.exe molecule.mol"); return 2; }
+            Agent agent = new Agent { Structure = File.ReadAllText(args[0]) };
+            string dir = Path.GetDirectoryName(typeof(Program).Assembly.Location);
+            foreach (string dll in Directory.GetFiles(dir, "LanveTec.EvneRex.*.dll").OrderBy(f => f))
+                foreach (Type type in Assembly.LoadFrom(dll).GetExportedTypes().Where(t => t.IsClass && !t.IsAbstract && typeof(IDriver).IsAssignableFrom(t)))
+                {
+                    IDriver driver;
+                    try { driver = (IDriver)Activator.CreateInstance(type); }
+                    catch (TargetInvocationException e) { Console.WriteLine("{0}: {1}", type.FullName, e.InnerException.Message); continue; }
+                    Console.WriteLine("{0} ({1})", driver.Name, driver.HelpString);
+                    foreach (IProperty p in driver.Properties())
+                    {
+                        string parameters = p.Parameters == null ? "" : string.Join(", ", p.Parameters.Select(q => q.Name + " = " + q.Value));
+                        Console.WriteLine("  {0} [{1}] {2}/{3} {4}: {5}", p.Name, p.Unit, p.Class, p.Numeric, parameters,
+                            Convert.ToString(p.ComputeValue(agent), CultureInfo.InvariantCulture));
+                    }
+                }
+            return 0;
+        }
+    }
+}
