@@ -12,6 +12,7 @@ namespace Translator.Tests
             string output = Path.Combine(Path.GetTempPath(), "ethenol-main.svg");
             string log = Path.Combine(Path.GetTempPath(), "SVGConverter.log");
             File.Delete(log);
+            File.Delete(output);
             int result = Drawing.Run("-i" + Path.Combine(Drawing.Folder, "data", "ethenol.cdxml"),
                 "-c" + Path.Combine(Drawing.Folder, "configuration.xml"), "-o" + output, "-l" + Path.GetTempPath());
 

@@ -723,6 +723,10 @@ namespace translator.cdxml
 						{
 							currentPage.AddElement( SetPageProperties( ParseGraphic( g, currentPage ) ) );
 						}
+						else
+						{
+							graphics[g.SupersededBy] = g;
+						}
 					}
 					catch(ElementNotSupportedException e) 
 					{
@@ -2359,6 +2363,11 @@ namespace translator.cdxml
 
                 xOffset = Convert.ToString(double.Parse(curBounds[0]) + localXOffset);
                 yOffset = Convert.ToString(double.Parse(curBounds[1]) + localYOffset);
+                // the page's bounding box is in its own coordinates too: move it where its content goes
+                resultant.X1 += double.Parse(curBounds[0]);
+                resultant.X2 += double.Parse(curBounds[0]);
+                resultant.Y1 += double.Parse(curBounds[1]);
+                resultant.Y2 += double.Parse(curBounds[1]);
 
                 if (superElement != null)
                 {
@@ -2889,7 +2898,7 @@ namespace translator.cdxml
 			element.Id = constraint.id;
 			element.Name = "Constraint";
 
-			element.AddAttribute("ConstraintTyep", constraint.ConstraintType);
+			element.AddAttribute("ConstraintType", constraint.ConstraintType);
 			element.AddAttribute("ConstraintMin", constraint.ConstraintMin);
 			element.AddAttribute("ConstraintMax", constraint.ConstraintMax);
 			element.AddAttribute("BasisObject", constraint.BasisObjects);

@@ -35,7 +35,7 @@ namespace translator.processors.cdxml
             RectangleConfiguration textFrame = new RectangleConfiguration(beginTextFramePoint, endGroupFramePoint);
             configurations.Add(textFrame);
 
-            SegmentConfiguration groupFrame = new SegmentConfiguration(beginGroupFramePoint, new translator.utils.Point(endGroupFramePoint.X, endTextFramePoint.Y));
+            SegmentConfiguration groupFrame = new SegmentConfiguration(new translator.utils.Point(beginGroupFramePoint.X, endTextFramePoint.Y), new translator.utils.Point(endGroupFramePoint.X, endTextFramePoint.Y));
             groupFrame.StrokeWidth = this.LineWidth;
             configurations.Add(groupFrame);
 

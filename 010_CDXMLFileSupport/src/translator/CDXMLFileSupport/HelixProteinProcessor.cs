@@ -159,9 +159,9 @@ namespace translator.processors.cdxml
                     fadePercent = int.Parse(Element.GetAttribute("FadePercent")) / 10;
                 }
 
-                if (Element.HasAttribute("None"))
+                if (Element.HasAttribute("FillType"))
                 {
-                    fillType = Element.GetAttribute("None");
+                    fillType = Element.GetAttribute("FillType");
                 }
 
                 if (Element.HasAttribute("LineType"))

@@ -20,8 +20,10 @@ namespace translator.cddom
             {
                 throw new CDDOMException("The shape can't be null");
             }
-            myContents.Add(content);
-            myContents.Sort();
+            // one insertion step: List.Sort needs a consistent comparer and CompareTo gives -1 both ways on equal ZOrder
+            int index = myContents.Count;
+            while (index > 0 && content.CompareTo(myContents[index - 1]) < 0) index--;
+            myContents.Insert(index, content);
             content.Layer = this;
         }
 

@@ -7,9 +7,10 @@ namespace translator.processors.cdxml
 	public abstract class DrawingElementProcessor<E> : GraphicProcessor<E> where E : Environment
 	{
 		// the element's bounding box, whose points stand in for the center and axis ends it does not give
+		// (an empty box for elements that have none, as constraints)
 		protected string SUBSTITUTED_BOUNDING_BOX
 		{
-			get { return this.Element.GetAttribute("BoundingBox"); }
+			get { return this.Element.HasAttribute("BoundingBox") ? this.Element.GetAttribute("BoundingBox") : "0 0 0 0"; }
 		}
 		
 		protected override void Configure()

@@ -345,6 +345,7 @@ namespace translator.processors.cdxml
 				                }
 			}
 			
+			path.CloseFigure();
 			region = new Region(path);
 			return region;
 		}

@@ -1886,7 +1886,8 @@ namespace translator.cdxml
                 
             }
             Matrix matrix = new Matrix();
-            matrix.Rotate((float)text.RotationAngle);
+            // about the first line's point, as TextConverter writes the rotation (not about 0,0)
+            if (text.Lines.Count > 0) matrix.RotateAt((float)text.RotationAngle, new PointF((float)text.Lines[0].X, (float)text.Lines[0].Y));
             if (text.Justification == TextConfiguration.theCenterJustification)
             {
                 matrix.Translate((float)(-longestTextLength/2), 0);

@@ -598,12 +598,12 @@ namespace translator.processors.cdxml
 				newSpline.LineJoin = LineJoin.Round;
 				newSpline.IsClosed = true;
 				
-				if (fillType.Equals("Solid")) // inherit color
+				if ("Solid".Equals(fillType)) // inherit color
 				{
 					// create inherited coloring
 					newSpline.FillColor = Color;
 				}
-				else if (fillType.Equals("None") && fadePercent == MAXIMUM_FADE_PERCENT / FADE_PERCENT_SCALE_FACTOR) // fully transparent
+				else if ("None".Equals(fillType) && fadePercent == MAXIMUM_FADE_PERCENT / FADE_PERCENT_SCALE_FACTOR) // fully transparent
 				{
 					// fully transparent coloring
 					newSpline.IsFill = false;

@@ -1966,6 +1966,7 @@ namespace translator.processors.cdxml
                 {
                     if (pathTypes[i] == pathPointNewStartMask)
                     {
+                        points.Add(new Point(pathPoints[i].X, pathPoints[i].Y)); // the figure's closing point is its last corner
                         configurations.Add(new SplineConfiguration(points, true));
                         points = new List<Point>();
                     }
@@ -2005,6 +2006,7 @@ namespace translator.processors.cdxml
                     }
                 }
             }
+            path.CloseFigure(); // libgdiplus gives no region scans for an open figure (GDI+ closes it)
 
             return path;
         }
@@ -2100,6 +2102,7 @@ namespace translator.processors.cdxml
 
                     }
                 }
+                path.CloseFigure();
 
                 area = new Region(path);
             }

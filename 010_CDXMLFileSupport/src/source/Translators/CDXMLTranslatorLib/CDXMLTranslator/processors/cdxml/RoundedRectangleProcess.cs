@@ -283,6 +283,7 @@ namespace translator.processors.cdxml
 										   new PointF((float)roundedPoints[TOP_LEFT_POINT_2].X,
 													  (float)roundedPoints[TOP_LEFT_POINT_2].Y));
 
+			roundedRectanglePath.CloseFigure();
 			resultingRegion = new Region(roundedRectanglePath);
 
 			return resultingRegion;

@@ -416,18 +416,18 @@ namespace translator.processors.cdxml
             shape.IsFill = true;
             lineWidthOvalBorder = Math.Round(lineWidthOvalBorder, OrnamentedShapeProcessor<E>.BORDER_WIDTH_DECIMAL_PRESITION);
             shape.StrokeWidth = lineWidthOvalBorder;
-            if (this.fillType.Equals("Solid"))
+            if ("Solid".Equals(this.fillType))
             {
                 shape.FillColor = Color;
             }
-            else if (this.fillType.Equals("Shaded"))
+            else if ("Shaded".Equals(this.fillType))
             {
                 shape.IsFill = false;
                 shape.IsShaded = this.Shaded; 
                 shape.StrokeWidth = LineWidth;
                 shape.ConfigurationGradient = translator.graphics.gradients.RadialGradient.GetOvalGradient(Element.Id, translator.graphics.Color.FadeRGB(Color, fadePercent));
             }
-            else if (this.fillType.Equals("None") && fadePercent == 1000)
+            else if ("None".Equals(this.fillType) && fadePercent == 1000)
             {
                 shape.IsFill = false;
             }
