@@ -1,6 +1,7 @@
 // Example host: does the EvneRex host's part for the property drivers. It loads every
 // LanveTec.EvneRex.*.dll beside the exe, creates each public IDriver class by reflection, lists its
-// properties and computes each one for the molfile named on the command line.
+// properties and computes each one for the molfile named on the command line, with the property
+// parameters set as the Name=value arguments after it say. An empty molfile is no structure.
 using System;
 using System.Globalization;
 using System.IO;
@@ -19,8 +20,13 @@ namespace DriverHost
     {
         static int Main(string[] args)
         {
-            if (args.Length != 1) { Console.Error.WriteLine("usage: mono DriverHost.exe molecule.mol"); return 2; }
-            Agent agent = new Agent { Structure = File.ReadAllText(args[0]) };
+            if (args.Length < 1 || args.Skip(1).Any(a => !a.Contains("=")))
+            {
+                Console.Error.WriteLine("usage: mono DriverHost.exe molecule.mol [\"Parameter Name=value\" ...]");
+                return 2;
+            }
+            string molfile = File.ReadAllText(args[0]);
+            Agent agent = new Agent { Structure = string.IsNullOrWhiteSpace(molfile) ? null : molfile };
             string dir = Path.GetDirectoryName(typeof(Program).Assembly.Location);
             foreach (string dll in Directory.GetFiles(dir, "LanveTec.EvneRex.*.dll").OrderBy(f => f))
                 foreach (Type type in Assembly.LoadFrom(dll).GetExportedTypes().Where(t => t.IsClass && !t.IsAbstract && typeof(IDriver).IsAssignableFrom(t)))
@@ -31,6 +37,9 @@ namespace DriverHost
                     Console.WriteLine("{0} ({1})", driver.Name, driver.HelpString);
                     foreach (IProperty p in driver.Properties())
                     {
+                        foreach (string setting in args.Skip(1))
+                            foreach (IParameter q in p.Parameters ?? Enumerable.Empty<IParameter>())
+                                if (q.Name == setting.Substring(0, setting.IndexOf('='))) q.Value = setting.Substring(setting.IndexOf('=') + 1);
                         string parameters = p.Parameters == null ? "" : string.Join(", ", p.Parameters.Select(q => q.Name + " = " + q.Value));
                         Console.WriteLine("  {0} [{1}] {2}/{3} {4}: {5}", p.Name, p.Unit, p.Class, p.Numeric, parameters,
                             Convert.ToString(p.ComputeValue(agent), CultureInfo.InvariantCulture));

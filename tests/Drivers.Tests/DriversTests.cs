@@ -7,7 +7,7 @@ using Xunit;
 public class DriversTests
 {
     // Heavy atoms only: the engines add the hydrogens by valence.
-    const string Ethanol = "ethanol\n\n\n  3  2  0  0  0  0  0  0  0  0999 V2000\n"
+    internal const string Ethanol = "ethanol\n\n\n  3  2  0  0  0  0  0  0  0  0999 V2000\n"
         + "    0.0000    0.0000    0.0000 C   0  0\n    1.5200    0.0000    0.0000 C   0  0\n"
         + "    2.0000    1.3500    0.0000 O   0  0\n  1  2  1  0\n  2  3  1  0\nM  END\n";
     const string Methane = "methane\n\n\n  1  0  0  0  0  0  0  0  0  0999 V2000\n"
