@@ -20,7 +20,8 @@ namespace DriverHost
     {
         static int Main(string[] args)
         {
-            if (args.Length < 1 || args.Skip(1).Any(a => !a.Contains("=")))
+            string[][] settings = args.Skip(1).Select(a => a.Split(new[] { '=' }, 2)).ToArray();
+            if (args.Length < 1 || settings.Any(setting => setting.Length < 2))
             {
                 Console.Error.WriteLine("usage: mono DriverHost.exe molecule.mol [\"Parameter Name=value\" ...]");
                 return 2;
@@ -37,9 +38,9 @@ namespace DriverHost
                     Console.WriteLine("{0} ({1})", driver.Name, driver.HelpString);
                     foreach (IProperty p in driver.Properties())
                     {
-                        foreach (string setting in args.Skip(1))
-                            foreach (IParameter q in p.Parameters ?? Enumerable.Empty<IParameter>())
-                                if (q.Name == setting.Substring(0, setting.IndexOf('='))) q.Value = setting.Substring(setting.IndexOf('=') + 1);
+                        foreach (IParameter q in p.Parameters ?? Enumerable.Empty<IParameter>())
+                            foreach (string[] setting in settings.Where(pair => pair[0] == q.Name))
+                                q.Value = setting[1];
                         string parameters = p.Parameters == null ? "" : string.Join(", ", p.Parameters.Select(q => q.Name + " = " + q.Value));
                         Console.WriteLine("  {0} [{1}] {2}/{3} {4}: {5}", p.Name, p.Unit, p.Class, p.Numeric, parameters,
                             Convert.ToString(p.ComputeValue(agent), CultureInfo.InvariantCulture));
