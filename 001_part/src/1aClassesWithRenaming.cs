@@ -17,7 +17,7 @@ internal static unsafe void SendEmail(FNEActivationHelperWin* helper, std.ak* in
 	string attachmentPath = null;
 	
 	mailto = "mailto:" + GetString(inToAddress);
-	mailto += "&subject=" + GetString(inSubject);
+	mailto += "?subject=" + GetString(inSubject);
 	
 	body = GetString(inBody);
 	
