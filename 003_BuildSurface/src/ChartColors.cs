@@ -94,7 +94,7 @@ internal partial class Module1
     {
         DataPointCollection dataPoints =
              awe(&thispoints->chartSeries).Points;
-        SelectDataPoint(thispoints, pBrushPt, true);
+        dataPoints.Remove(pBrushPt);
     }
 
     internal static unsafe void SetAllGroupsToSelected(ChartPoints* thispoints, bool bSelect)
