@@ -174,6 +174,8 @@ namespace LanveTec.EvneRex.MolTopology
 			{
 			    switch (name)
 			    {
+                    case "Balaban Index":
+                    case "Shape Coefficient":
                     case "Polar Surface Area":
                     case "Shape Attribute":
                     case "Sum Of Valence Degrees":
