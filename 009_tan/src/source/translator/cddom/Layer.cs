@@ -20,7 +20,7 @@ namespace translator.cddom
             {
                 throw new CDDOMException("The shape can't be null");
             }
-            // one insertion step: List.Sort needs a consistent comparer and CompareTo gives -1 both ways on equal ZOrder
+            // one insertion step keeps the adding order on equal ZOrder: List.Sort is not stable, and a Page gives -1 both ways beside a shape
             int index = myContents.Count;
             while (index > 0 && content.CompareTo(myContents[index - 1]) < 0) index--;
             myContents.Insert(index, content);

@@ -17,7 +17,7 @@ namespace translator.graphics.shapes
     /// </summary>
     public abstract class Shape : ILayerContent, IComparable
     {
-        const int EQUAL = -1;
+        const int EQUAL = 0;
         private string myId;
         private Layer myLayer;
         private string myStrokeStyle;
@@ -77,6 +77,7 @@ namespace translator.graphics.shapes
             if (shape is ILayerContent)
             {
                 ILayerContent inShape = (ILayerContent)shape;
+                compareResult = EQUAL;
                 if (inShape != this)
                 {
                     if ((inShape.ZOrder - this.ZOrder) == 0)
