@@ -285,8 +285,8 @@ namespace translator.utils
 
             iterations = 0;
             until = u;
-            double bezierFrom3rdOrder = cubicDBx * Math.Pow(u, 3) + cubicCBx * Math.Pow((u + cubicBBx * u + cubicABx), 2);
-            double diffBezierFrom3rdOrder = dByE * Math.Pow((u + dByD * u + dByC), 2);
+            double bezierFrom3rdOrder = cubicDBx * Math.Pow(u, 3) + cubicCBx * Math.Pow(u, 2) + cubicBBx * u + cubicABx;
+            double diffBezierFrom3rdOrder = dByE * Math.Pow(u, 2) + dByD * u + dByC;
 
             while (true)
             {
