@@ -200,8 +200,13 @@ namespace translator.graphics
         }
         public override bool Equals(object other)
         {
-            StyleElement otherStyle = (StyleElement)other;
-            return object.Equals(myStyles, otherStyle.myStyles);
+            StyleElement otherStyle = other as StyleElement;
+            if (otherStyle == null || myStyles.Length != otherStyle.myStyles.Length) return false;
+            for (int i = 0; i < myStyles.Length; ++i)
+            {
+                if (myStyles[i] != otherStyle.myStyles[i]) return false;
+            }
+            return true;
         }
 
 
