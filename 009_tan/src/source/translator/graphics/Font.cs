@@ -105,22 +105,22 @@ namespace translator.graphics
 
         public static double CalculateAscentPixel(System.Drawing.FontFamily fontFamily, double size)
         {
-            double unitHeight = fontFamily.GetCellAscent((FontStyle)(int)size);
-            double heightPixel = size*unitHeight/fontFamily.GetEmHeight((FontStyle)(int)size);
+            double unitHeight = fontFamily.GetCellAscent(FontStyle.Regular);
+            double heightPixel = size*unitHeight/fontFamily.GetEmHeight(FontStyle.Regular);
             return heightPixel;
         }
 
         public static double CalculateDescentPixel(System.Drawing.FontFamily fontFamily, double size)
         {
-            double unitHeight = fontFamily.GetCellDescent((FontStyle)(int)size);
-            double heightPixel = size*unitHeight/fontFamily.GetEmHeight((FontStyle)(int)size);
+            double unitHeight = fontFamily.GetCellDescent(FontStyle.Regular);
+            double heightPixel = size*unitHeight/fontFamily.GetEmHeight(FontStyle.Regular);
             return heightPixel;
         }
 
         public static double CalculateLineSpacingPixel(System.Drawing.FontFamily fontFamily, double size)
         {
-            double spacing = fontFamily.GetLineSpacing((FontStyle)(int)size);
-            double spacingPixel = size * spacing / fontFamily.GetEmHeight((FontStyle)(int)size);
+            double spacing = fontFamily.GetLineSpacing(FontStyle.Regular);
+            double spacingPixel = size * spacing / fontFamily.GetEmHeight(FontStyle.Regular);
             return spacingPixel;
         }
 
