@@ -15,10 +15,10 @@ namespace translator.graphics.shapes {
 		public override BoundingBox GetBoundingBox() {
 			GraphicsPath graphicsPath = new GraphicsPath(FillMode.Winding);
 			System.Drawing.PointF center = new System.Drawing.PointF((float)this.Center.X, (float)this.Center.Y);
-			graphicsPath.AddEllipse(new System.Drawing.RectangleF(center, new SizeF((float)myRadiusX * 2, (float)myRadiusY * 2)));
+			graphicsPath.AddEllipse(new System.Drawing.RectangleF(new System.Drawing.PointF(center.X - (float)myRadiusX, center.Y - (float)myRadiusY), new SizeF((float)myRadiusX * 2, (float)myRadiusY * 2)));
 			Matrix matrix = new Matrix();
-			double rotationAngle = utils.GeometricOperations.DegreesToRadians(myRotationAngle);
-			matrix.Rotate((float)rotationAngle);
+			double rotationAngle = myRotationAngle;
+			matrix.RotateAt((float)rotationAngle, center);
 			graphicsPath.Transform(matrix);
 			System.Drawing.RectangleF boundingRectangle = graphicsPath.GetBounds();
 			return new BoundingBox(new utils.Point(boundingRectangle.X - this.StrokeWidth, boundingRectangle.Y - this.StrokeWidth), boundingRectangle.Width + this.StrokeWidth * 2, boundingRectangle.Height + this.StrokeWidth * 2);
