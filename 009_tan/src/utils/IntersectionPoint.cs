@@ -33,6 +33,10 @@ namespace translator.utils
 		public IntersectionPoint(IntersectionPoint point) : 
 				base(point.X, point.Y, point.Z, point.IsOmited)
 		{
+				this.myId = point.myId;
+				this.myAlphaAngle = point.myAlphaAngle;
+				this.myBetaAngle = point.myBetaAngle;
+				this.myBoundIntersection = point.myBoundIntersection.ConvertAll(p => new Point(p));
 		}
 		
 		public virtual void CreateBound(double curveSpacing)
