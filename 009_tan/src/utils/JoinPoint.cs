@@ -122,7 +122,7 @@ namespace translator.utils
 										double distanceToCenter = GeometricOperations.Distance(myCenter, point);
 										if (distanceToCenter > lineSize)
 										{
-												arr[index].IsOmited = true;
+												point.IsOmited = true;
 										}
 								}
 								
