@@ -108,7 +108,7 @@ namespace translator.utils
 		{
 				Point scaledPoint = new Point();
 				double distance = GeometricOperations.Distance(this);
-				if (distance > Double.MinValue)
+				if (distance > 0)
 				{
 						scaledPoint = this.ByScalar(newLength / distance);
 				}
