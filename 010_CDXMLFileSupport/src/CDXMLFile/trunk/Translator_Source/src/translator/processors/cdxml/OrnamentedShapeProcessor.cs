@@ -70,7 +70,7 @@ namespace translator.processors.cdxml
 		{
 			base.Configure();
 			CDXMLEnvironment cdxmlEnvironment = (CDXMLEnvironment)(object)Environment;
-			this.elementSize = double.Parse(this.Element.GetAttribute("MembraneElementSize"));
+			double.TryParse(this.Element.GetAttribute("MembraneElementSize"), out this.elementSize);
             if (this.elementSize < OrnamentedShapeProcessor<E>.DEFAULT_MIN_VALUE_ELEMENT_SIZE)
             {
                 this.elementSize = OrnamentedShapeProcessor<E>.DEFAULT_MIN_VALUE_ELEMENT_SIZE;
