@@ -108,7 +108,7 @@ namespace translator.processors.cdxml
                     }
                     else
                     {
-                        Point lastPoint = new Point(path.GetLastPoint().X, path.GetLastPoint().Y);
+                        Point lastPoint = new Point(points[i - 1].X, points[i - 1].Y);
                         segments.Add(new SegmentConfiguration(lastPoint, new Point(points[i].X, points[i].Y)));
                     }
                 }
