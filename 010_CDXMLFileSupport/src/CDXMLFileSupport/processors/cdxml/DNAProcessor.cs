@@ -173,7 +173,7 @@ namespace translator.processors.cdxml
             if (dNACurveParameters.Count > 0)
             {
                 upperColor = dNACurveParameters[0].Color;
-                lowerColor = dNACurveParameters[1].Color;
+                lowerColor = dNACurveParameters[dNACurveParameters.Count > 1 ? 1 : 0].Color;
             }
 
             for (int literator = 0; literator < resultingShapes.Count; literator++)
