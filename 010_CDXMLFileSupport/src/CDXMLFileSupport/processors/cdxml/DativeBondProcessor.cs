@@ -43,6 +43,7 @@ namespace translator.processors.cdxml
                 this.bondCenterPoint = pointBeginCenter;
                 this.bondRightPoint = pointBeginRight;
 
+                this.originalAngle = Utils.GeometricOperations.Angle(pointBeginCenter, pointEndCenter);
                 if (attachmentPointOffsetBegin != 0)
                 {
                     this.bondLeftPoint = Utils.GeometricOperations.Offset(this.bondLeftPoint, this.originalAngle, attachmentPointOffsetBegin);
