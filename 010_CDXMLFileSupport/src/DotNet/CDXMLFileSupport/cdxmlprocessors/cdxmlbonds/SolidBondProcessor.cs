@@ -41,7 +41,7 @@ namespace translator.processors.cdxml
 
                 if (localEnv.GetBondJoinPointBeginResults(source.Id) != null)
                 {
-                    List<Point> bondPoints = new List<Point>();
+                    List<Point> bondPoints = GetBondLinearPoints();
 
                     Point beginCoordinates = CDXMLProcessor <CDXMLEnvironment>.ParseCoords(localEnv.GetCoords(source.GetAttribute("B")));
                     Point endCoordinates = CDXMLProcessor<CDXMLEnvironment>.ParseCoords(localEnv.GetCoords(source.GetAttribute("E")));
