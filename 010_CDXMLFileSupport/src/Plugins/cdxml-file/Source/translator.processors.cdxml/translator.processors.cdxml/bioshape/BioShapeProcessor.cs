@@ -660,9 +660,9 @@ namespace translator.processors.cdxml
 		protected List<translator.utils.Point> CalculateExtremeCoordinates(List<translator.utils.Point> points)
 		{
 			List<translator.utils.Point> extremeCoords = new List<translator.utils.Point>();
-			double xMax = 0;
+			double xMax = Double.MinValue;
 			double xMin = Double.MaxValue;
-			double yMax = 0;
+			double yMax = Double.MinValue;
 			double yMin = Double.MaxValue;
 
 			if (points.Count > 0)
@@ -766,7 +766,7 @@ namespace translator.processors.cdxml
 				}
 				else if (currentWord.Equals(COMMAND_COS))
 				{
-					if (stackSize > 0 && stack[stackSize - 1] != 0)
+					if (stackSize > 0)
 					{
 						stack = ProcessCommand(stack, Math.Cos( 0.017453292519943295/*torad*/ * stack[stackSize - 1]));
 					}
@@ -1215,8 +1215,8 @@ namespace translator.processors.cdxml
 				c.Point = point;
 				c.DragAngle = System.Convert.ToInt32(stack[stackSize - 1]);
 				programControlParameters.Add(c);
-				numberToRemove = 3;
-				stack.RemoveRange(stackSize - 3, numberToRemove);
+				numberToRemove = 4;
+				stack.RemoveRange(stackSize - 4, numberToRemove);
 			}
 			
 			return programControlParameters;
@@ -1366,7 +1366,7 @@ namespace translator.processors.cdxml
 					sinx = Math.Asin(distance / circleRadius);
 				}
 
-				translator.utils.Point unitDx = linePoint2.Substract(linePoint1).ByScalar(0);
+				translator.utils.Point unitDx = linePoint2.Substract(linePoint1).ByScalar(1);
 				unitDx = unitDx.ScaleTo(Math.Cos(sinx) * circleRadius);
 
 				result.IntersectionPoint1 = nearestPoint.Add(unitDx);
