@@ -150,7 +150,7 @@ namespace translator.processors.cdxml
 			if(intermediateMinorAxisEnd.Z != 0)
 			{
 				double angleZ = -Math.Atan2(intermediateMinorAxisEnd.Z, intermediateMinorAxisEnd.Y);
-				matrix.RotateZ(angleZ);
+				matrix.RotateX(angleZ);
 				
 				intermediateMinorAxisEnd = (Point)matrix.Transform(minorAxisEnd);
 			}
