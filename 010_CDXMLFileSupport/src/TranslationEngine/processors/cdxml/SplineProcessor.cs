@@ -220,7 +220,7 @@ namespace translator.processors.cdxml
 					textConfiguration = new SplineConfiguration(bezierCurves);
 				}
 				
-				if(this.Faded) {
+				if(this.Faded && this.color != null) {
 					this.fadePercent = (int.Parse(element.GetAttribute("FadePercent")))/10;
 					this.fadedColor = Color.FadeRGB(this.color, this.fadePercent);
 				}
