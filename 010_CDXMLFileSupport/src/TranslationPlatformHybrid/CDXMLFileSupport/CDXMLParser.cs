@@ -75,11 +75,11 @@ namespace translator.cdxml
 		/// <summary>
 		/// Default Height of a page
 		/// </summary>
-		private const double DEFAULT_BOTTOM = 540.0;
+		private const double DEFAULT_BOTTOM = 720.0;
 		/// <summary>
 		/// Default width of a page
 		/// </summary>
-		private const double DEFAULT_RIGHT = 720.0;
+		private const double DEFAULT_RIGHT = 540.0;
 		
 
 		/// <summary>
@@ -492,11 +492,11 @@ namespace translator.cdxml
 
 					if( type != null && StringUtils.EqualsIgnoreCase(type, "Diamond") || StringUtils.EqualsIgnoreCase(type, "Star") )
 					{
-						font fontToBeUsed = fonts[ labelFontIndex ];
-						element.AddAttribute("CharSet", fontToBeUsed.charset );
+						font fontToBeUsed = labelFontIndex != null ? fonts[ labelFontIndex ] : null;
+						element.AddAttribute("CharSet", fontToBeUsed != null ? fontToBeUsed.charset : DEFAULT_STRING_CHAR_SET );
 						if( StringUtils.EqualsIgnoreCase(type, "Diamond" ))
 						{
-							element.AddAttribute("Font", fontToBeUsed.name );
+							element.AddAttribute("Font", environment.LabelFont );
 						}
 					}
 
@@ -940,6 +940,9 @@ namespace translator.cdxml
         private string UnderscoreFileName() {
             StringBuilder underscoredFile = new StringBuilder();
             string fileNameBase;
+            if (environment.FileName == null) {
+                return underscoredFile.ToString();
+            }
             if (environment.FileName.Contains(".")) {
                 fileNameBase = environment.FileName.Substring(0, environment.FileName.LastIndexOf("."));
             } else {
@@ -2284,7 +2287,7 @@ namespace translator.cdxml
 					right = right - ((widthPages - 1) * overLap);
 				}
 
-				String newBounding = "0 0 " + bottom +" "+ right;
+				String newBounding = "0 0 " + right +" "+ bottom;
 				page.BoundingBox = newBounding;
 			}
 
