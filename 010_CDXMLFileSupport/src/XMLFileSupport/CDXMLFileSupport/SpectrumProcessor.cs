@@ -222,7 +222,7 @@ namespace translator.processors.cdxml
                     TextConfiguration line =
                         new TextConfiguration(XLogicalToxPhysical(tick),
                             YLogicalToyPhysical(yLogicalHigh + (BOUNDING_RECTANGLE_PERCENT * deltaY)) + GetXTickLengthShort(), 1);
-                    line.AddPart(Convert.ToString((int)tick), labelFont, cari);
+                    line.AddPart(tick.ToString("F" + decimals), labelFont, cari);
                     text.Justification = TextConfiguration.theCenterJustification;
                     text.AddLine(line);
                     parts.Add(text);
@@ -310,7 +310,7 @@ namespace translator.processors.cdxml
         /// </summary>
         private double XLogicalToxPhysical(double xCoordinate)
         {
-            if ((spectrumClass.Equals("NMR") && !xLabel.Equals("PPM")) ||
+            if ((spectrumClass.Equals("NMR") && !"PPM".Equals(xLabel)) ||
                 spectrumClass.Equals("UVVis"))
             {
                 return xPhysicalLow + ((xLogicalHigh - xCoordinate) * xRatio);
