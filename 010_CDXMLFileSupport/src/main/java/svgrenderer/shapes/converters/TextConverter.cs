@@ -97,6 +97,8 @@ namespace svgrenderer.shapes.converters
             foreach (Text childText in compositeText.Shapes)
             {
                 bool isNewLine = true;
+                subscript = false;
+                superscript = false;
                 XmlElement tspan = parentDocument.CreateElement("tspan", parentDocument.NamespaceURI);
                 XmlElement shadowTspan = null;
 
@@ -246,6 +248,8 @@ namespace svgrenderer.shapes.converters
                         }
 
                         XmlElement shadowTspanCurrent = (XmlElement) tspanCurrent.CloneNode(true);
+                        shadowTspanCurrent.RemoveAttribute("x");
+                        shadowTspanCurrent.RemoveAttribute("y");
                         shadowTspanCurrent.RemoveAttribute("fill");
                         if (stroke)
                         {
