@@ -453,7 +453,7 @@ namespace translator.processors.cdxml
                         start = int.Parse(bond.GetAttribute("EndAttach"));
                     }
                     var text = attachedText.Value;
-                    attachedText.Value = text.Substring(start, 1);
+                    if (text.Length > 0) attachedText.Value = text.Substring(start, 1);
 
                     var beginPoint = cdxmlenv.RelocateText(attachedText);
 
@@ -925,7 +925,7 @@ namespace translator.processors.cdxml
 
                         double width2;
 
-                        if (display.Equals("Bold"))
+                        if (display != null && display.Equals("Bold"))
                         {
                             width2 = boldWidth;
                             var boldOffset = (boldWidth / 2 - lineWidth / 2) / 2;
@@ -2104,7 +2104,14 @@ namespace translator.processors.cdxml
                 }
                 path.CloseFigure();
 
-                area = new Region(path);
+                if (area == null)
+                {
+                    area = new Region(path);
+                }
+                else
+                {
+                    area.Union(path);
+                }
             }
             else if (configuration is CompositeShapeConfiguration)
             {
@@ -2200,7 +2207,7 @@ namespace translator.processors.cdxml
                         start = int.Parse(bond.GetAttribute("EndAttach"));
                     }
                     var text = attachedTextEnd.Value;
-                    attachedTextEnd.Value = text.Substring(start, 1);
+                    if (text.Length > 0) attachedTextEnd.Value = text.Substring(start, 1);
 
                     var points = attachedTextEnd.GetAttribute("P");
 
