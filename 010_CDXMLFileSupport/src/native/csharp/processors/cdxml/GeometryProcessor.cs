@@ -30,6 +30,7 @@ namespace translator.processors.cdxml
 			if (IsPoint(Element))
 			{
 				position = GetPosition(Element);
+				basisPoints = new List<Point>();
 			}
 			else
 			{
