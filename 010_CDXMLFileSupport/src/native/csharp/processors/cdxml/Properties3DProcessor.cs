@@ -35,7 +35,7 @@ namespace translator.processors.cdxml
 			double dist = GeometricOperations.Distance(planeNormal);
 			//normal is not a unit vector so normalization is required
 			double distance = v1.DotProduct(planeNormal.ByScalar(1 / dist));
-			Point result = planeNormal.ByScalar(distance);
+			Point result = planeNormal.ByScalar(distance / dist);
 			return result;
 		}
 
