@@ -289,7 +289,7 @@ namespace translator.processors.cdxml
                 }
                 else
                 {
-                    configuration = null;
+                    continue;
                 }
             }
             foreach (Region region in bondPartsArea)
