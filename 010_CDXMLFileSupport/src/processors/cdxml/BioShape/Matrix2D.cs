@@ -23,8 +23,8 @@ namespace translator.processors.cdxml
         public Matrix2D InverseMatrix
         {
             get {
-                transform.Invert();
-                Matrix2D tMatrix = new Matrix2D(transform);
+                Matrix2D tMatrix = new Matrix2D(transform.Clone());
+                tMatrix.transform.Invert();
                 return tMatrix;
             }
         }
