@@ -965,7 +965,7 @@ namespace translator.cdxml
                                 {
                                     doMiter = true;
                                 }
-                                width = width2 = Double.Parse(bond.GetAttribute("LineWidth"));
+                                width = width2 = bond.HasAttribute("LineWidth") ? Double.Parse(bond.GetAttribute("LineWidth")) : this.LineWidth;
                             }
                             else if ("Solid" == display)
                             {
@@ -2040,6 +2040,7 @@ namespace translator.cdxml
             }
             else
             {
+                this.partTextFonts.Clear();
                 foreach (ParsedElement part in text.Elements)
                 {
                     if (part.Name.Equals("S"))
@@ -2187,7 +2188,7 @@ namespace translator.cdxml
                 {
                     if (areaSegments.PathTypes[i] == start)
                     {
-                        currentPoint = new Point(areaPoints[0].X, areaPoints[0].Y);
+                        currentPoint = new Point(areaPoints[i].X, areaPoints[i].Y);
                         initPoint = currentPoint;
                         continue;
                     }
@@ -2245,7 +2246,7 @@ namespace translator.cdxml
                 {
                     if (areaSegments.PathTypes[i] == start)
                     {
-                        currentPoint = new Point(areaPoints[0].X, areaPoints[0].Y);
+                        currentPoint = new Point(areaPoints[i].X, areaPoints[i].Y);
                         initialPoint = currentPoint;
                         continue;
                     }
