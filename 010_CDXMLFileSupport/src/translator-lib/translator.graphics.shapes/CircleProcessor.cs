@@ -1201,7 +1201,7 @@ namespace translator.processors.cdxml
         {
             var arrowHeadAngle = GeometricOperations.Angle(arrowCenter, arrowStart);
             var arrowLength = GeometricOperations.Distance(arrowCenter, arrowStart);
-            var arrowTailAngle = arrowHeadAngle + angularSize;
+            var arrowTailAngle = arrowHeadAngle + GeometricOperations.DegreesToRadians(angularSize);
             return GeometricOperations.Offset(arrowCenter, arrowTailAngle, arrowLength);
         }
 
