@@ -206,10 +206,11 @@ namespace translator.processors.cdxml
                     if (fadePercent > 0)
                     {
                         curveParameters.Filled = true;
+                        curveParameters.Faded = true;
                     }
                     else
                     {
-                        curveParameters.Filled = false;
+                        curveParameters.Filled = fillType.Equals("Solid");
                     }
 
                     curveParameters.FadePercent = fadePercent;
