@@ -99,9 +99,9 @@ namespace translator.processors.cdxml
                     }
                 }
 
-                reactantsHeight = ProcessGridHeight(reactantsElements.GetElements("Component")[0]);
+                reactantsHeight = reactantsElements.GetElements("Component").Count > 0 ? ProcessGridHeight(reactantsElements.GetElements("Component")[0]) : 0.0;
 
-                productsHeight = ProcessGridHeight(productsElements.GetElements("Component")[0]);
+                productsHeight = productsElements.GetElements("Component").Count > 0 ? ProcessGridHeight(productsElements.GetElements("Component")[0]) : 0.0;
 
                 if (reactantsHeight > productsHeight)
                 {
