@@ -627,7 +627,7 @@ namespace translator.processors.cdxml
 						
 						if (TextProcessor<E>.IsCloseParenthesis(theLabel[i]))
 							numberOfParentheses--;
-					} while ((i < ll && numberOfParentheses > 0));
+					} while ((i < ll - 1 && numberOfParentheses > 0));
 					
 					if (numberOfParentheses != 0) {
 						labelLen = 1;
