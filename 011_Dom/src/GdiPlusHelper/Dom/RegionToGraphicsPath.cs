@@ -144,7 +144,7 @@ namespace GdiPlusHelper.Dom
 			p1.VerticalNext = p0;
 		}
 		
-		private static void Swap (NPoint p, NPoint q)
+		private static void Swap (ref NPoint p, ref NPoint q)
 		{
 			NPoint m = p;
 			p = q;
@@ -185,10 +185,10 @@ namespace GdiPlusHelper.Dom
 
 						// 简化运算步骤
 						if (p.getX() > q.getX())
-							Swap (p, q);
+							Swap (ref p, ref q);
 
-						if (r.getX() > r.getX())
-							Swap (r, s);
+						if (r.getX() > s.getX())
+							Swap (ref r, ref s);
 
 						if (s.getX() <= p.getX() || q.getX() <= r.getX())
 							continue;
@@ -210,10 +210,10 @@ namespace GdiPlusHelper.Dom
 
 						// 简化运算步骤
 						if (p.getY() > q.getY())
-							Swap (p, q);
+							Swap (ref p, ref q);
 
-						if (r.getY() > r.getY())
-							Swap (r, s);
+						if (r.getY() > s.getY())
+							Swap (ref r, ref s);
 
 						if (!(s.getY() <= p.getY() || q.getY() <= r.getY()))
 						{
