@@ -33,10 +33,10 @@ namespace Upgrader.Tests
         [Fact]
         public void UpgradesAScriptWithTheShippedMaps()
         {
-            string text = Upgrade("from ChemScript12 import *\nm = StructureData.LoadData('C,O', \"smiles\")\nif m:\n    m.Clean()\n    print(m.Formula(1,\n        2))");
+            string text = Upgrade("from ChemScript12 import *\nm = StructureData.LoadData('C,O', \"smiles\")\nif m:\n    m.Clean()\n    print(m.Formula(1,\n        2)) # (unclosed");
             Assert.StartsWith("print('The program has been upgraded", text);
             Assert.Contains("def wait():", text);
-            Assert.EndsWith("\nfrom ChemScript16 import *\nm = StructureData.LoadData('C,O', \"smiles\")\nif m:\n    m.Clean()\n    print(m.Formula(1, 2))\n", text);
+            Assert.EndsWith("\nfrom ChemScript16 import *\nm = StructureData.LoadData('C,O', \"smiles\")\nif m:\n    m.Clean()\n    print(m.Formula(1, 2)) # (unclosed\n", text);
         }
 
         [Fact]

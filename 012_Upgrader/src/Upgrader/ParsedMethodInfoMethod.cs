@@ -104,7 +104,7 @@ namespace Upgrader
 
             startmethod_index = trimmedExpr.IndexOf('(', startIndex);
 
-            if (startmethod_index == -1)
+            if (startmethod_index == -1 || end < start)
                 return 0;
 
             real_endmethod_index = trimmedExpr.IndexOf(')', startmethod_index);
@@ -243,7 +243,7 @@ namespace Upgrader
                 index++;
             }
 
-            if (start != 0)
+            if (start != 0 && end > start)
             {
                 paramString = expr.Substring(start + 1, end - start - 1);
                 return line.Remove(start + 1, end - start - 1);
