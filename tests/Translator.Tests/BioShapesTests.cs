@@ -136,5 +136,17 @@ namespace Translator.Tests
 
             Assert.Single(Nodes("//s:tspan[text()='ori']"));
         }
+    
+
+        [Fact]
+        public void SolidHelixProteinIsFilledWithItsColour()
+        {
+            XmlNamespaceManager pageNs;
+            XmlDocument page = Drawing.ConvertPage("<bioshape id=\"10\" Z=\"1\" BoundingBox=\"20 290 200 400\" FillType=\"Solid\" xyz=\"110 340 0\" MajorAxisEnd3D=\"200 340 0\""
+                + " MinorAxisEnd3D=\"110 360 0\" BioShapeType=\"HelixProtein\" CylinderWidth=\"20\" CylinderHeight=\"30\" CylinderDistance=\"20\" PipeWidth=\"5\" HelixProteinExtra=\"10\"/>", out pageNs);
+            XmlElement[] paths = page.SelectNodes("//s:g[@id='HelixProtein']//s:path", pageNs).Cast<XmlElement>().ToArray();
+            Assert.Equal(12, paths.Length);
+            Assert.All(paths, p => Assert.Equal("rgb(0, 0, 0)", p.GetAttribute("fill")));
+        }
     }
 }

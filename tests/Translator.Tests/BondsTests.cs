@@ -157,5 +157,21 @@ namespace Translator.Tests
             // every shape, the turned caption too, lies inside the drawing's bounding box
             Assert.Equal("85 80 175 120", svg.DocumentElement.GetAttribute("viewBox"));
         }
+    
+
+        [Fact]
+        public void EachTextKeepsItsOwnLineSpacing()
+        {
+            // a caption after a larger text, and a line after a subscript: neither takes the other's height or shift
+            XmlNamespaceManager pageNs;
+            XmlDocument page = Drawing.ConvertPage("<t id=\"10\" p=\"100 100\" BoundingBox=\"100 80 200 102\"><s font=\"3\" size=\"30\" face=\"0\">Big</s></t>"
+                + "<t id=\"11\" p=\"100 150\" BoundingBox=\"100 142.5 140 170\"><s font=\"3\" size=\"10\" face=\"0\">first\nsecond</s></t>"
+                + "<t id=\"12\" p=\"100 200\" BoundingBox=\"100 192 140 225\"><s font=\"3\" size=\"10\" face=\"0\">CH</s><s font=\"3\" size=\"10\" face=\"32\">3</s>"
+                + "<s font=\"3\" size=\"10\" face=\"0\">\nOH</s></t>", out pageNs);
+            Func<string, XmlElement> line = text => (XmlElement)page.SelectSingleNode("//s:tspan[text()='" + text + "']", pageNs);
+            Assert.Equal("161.64", line("second").GetAttribute("y"));
+            Assert.Equal("216.19", line("OH").GetAttribute("y"));
+            Assert.False(line("OH").HasAttribute("dy"));
+        }
     }
 }

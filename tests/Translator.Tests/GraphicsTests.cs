@@ -92,5 +92,17 @@ namespace Translator.Tests
             Assert.Equal("11.5", Node("//s:g[@id='Oval']/s:circle[@cx='250' and @cy='250']").GetAttribute("r"));
             Assert.Equal("rgb(255, 255, 255)", Node("//s:g[@id='Oval']/s:path[starts-with(@d,'M275.5 250 C')]").GetAttribute("fill"));
         }
+    
+
+        [Fact]
+        public void ObjectsOfOneZOrderPaintInDrawingOrder()
+        {
+            XmlNamespaceManager pageNs;
+            XmlDocument page = Drawing.ConvertPage("<graphic id=\"10\" Z=\"1\" BoundingBox=\"100 100 40 40\" color=\"4\" GraphicType=\"Rectangle\" RectangleType=\"Filled\"/>"
+                + "<graphic id=\"11\" Z=\"1\" BoundingBox=\"120 120 60 60\" color=\"5\" GraphicType=\"Rectangle\" RectangleType=\"Filled\"/>"
+                + "<t id=\"12\" Z=\"1\" p=\"70 80\" BoundingBox=\"70 72 90 80\"><s font=\"3\" size=\"10\" face=\"0\" color=\"3\">AB</s></t>", out pageNs);
+            string[] painted = page.SelectNodes("//s:g[@id='page']//s:path/@fill | //s:g[@id='page']//s:tspan/text()", pageNs).Cast<XmlNode>().Select(n => n.Value).ToArray();
+            Assert.Equal(new[] { "rgb(255, 0, 0)", "rgb(0, 0, 255)", "AB" }, painted);
+        }
     }
 }
