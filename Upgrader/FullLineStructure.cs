@@ -17,7 +17,7 @@ namespace Upgrader
         protected FullLineStructureType type;
         protected List<FullLineStructure> objList = new List<FullLineStructure>();
         protected List<string> bracketsStringList = new List<string>();
-        protected List<string> quatsStringList = new List<string>();
+        protected List<string> quotesStringList = new List<string>();
         protected string comments = "";
 
         public virtual string Comments
@@ -51,10 +51,10 @@ namespace Upgrader
             set { bracketsStringList = value; }
         }
         
-        public List<string> QuatsStringList
+        public List<string> QuotesStringList
         {
-            get { return quatsStringList; }
-            set { quatsStringList = value; }
+            get { return quotesStringList; }
+            set { quotesStringList = value; }
         }
 
         public FullLineStructureType Type
@@ -86,7 +86,7 @@ namespace Upgrader
 
         /// <summary>
         /// Note: The line previously has QUATS beening replaced with QUAT#001, QUAT#002 and etc.
-        ///       This Parse function parse them back to quatsStringList
+        ///       This Parse function parse them back to quotesStringList
         /// </summary>
         /// <param name="codeLine"></param>
         /// <returns></returns>
@@ -98,14 +98,14 @@ namespace Upgrader
             while (true)
             {
                 ParsedMethodInfoMethod parsedMethodInfoMethod = new ParsedMethodInfoMethod();
-                parsedMethodInfoMethod.QuatsStringList = quatsStringList;
+                parsedMethodInfoMethod.QuotesStringList = quotesStringList;
 
                 int length;
                 actual_end = parsedMethodInfoMethod.FindMethod(line, end, out length);
                 
                 // if not found, add the left of the string and break;
                 ParsedMethodInfoString stringPart = new ParsedMethodInfoString();
-                stringPart.QuatsStringList = quatsStringList;
+                stringPart.QuotesStringList = quotesStringList;
                 if (actual_end == 0)
                 {
                     stringPart.Str = line.Substring(end);

@@ -140,7 +140,7 @@ namespace Upgrader
             foreach (String str in strList)
             {
                 fls = new FullLineStructure();
-                fls.QuatsStringList = quatsStringList;
+                fls.QuotesStringList = quotesStringList;
                 fls.Parse(str);
                 paramsList.Add(fls);
             }       

@@ -17,7 +17,7 @@ namespace Upgrader
                 string string_found = str.Substring(str.IndexOf("QUAT#"), 8);
 
                 int num = Int32.Parse(string_num);
-                string quats = quatsStringList[num - 1];
+                string quats = quotesStringList[num - 1];
 
                 str = str.Replace(string_found, quats);
             }

@@ -34,7 +34,7 @@ namespace Upgrader
         public static UpgradeFileType upgradeFileType;
 
         public static List<ClassInfo> classInfoList;
-        private List<String> quotsStringList;                     // quotstrings length have been replaced with QUAT#001, QUAT#002 and etc.
+        private List<String> quotesStringList;                     // quotstrings length have been replaced with QUAT#001, QUAT#002 and etc.
 
         private static int lastIndent = 0;
         private static string oldLine = "";
@@ -146,7 +146,7 @@ namespace Upgrader
                 modifiedNewline = FindQuotes(sPrevLine);
 
                 // finally, Parse for the whole line
-                fls.QuatsStringList = quotsStringList;
+                fls.QuotesStringList = quotesStringList;
                 fls.Parse(modifiedNewline);
 
                 flsList.Add(fls);
@@ -279,7 +279,7 @@ namespace Upgrader
 
             QuotesType qt = QuotesType.NoneQuotes;
 
-            quotsStringList = new List<string>();
+            quotesStringList = new List<string>();
 
             int index = 0;
             char saveChar = '\0';
@@ -306,13 +306,13 @@ namespace Upgrader
                         {
                             end = index;
 
-                            quotsStringList.Add(str.Substring(start + 1, end - start - 1));
+                            quotesStringList.Add(str.Substring(start + 1, end - start - 1));
                             str = str.Remove(start + 1, end - start - 1);
 
                             string quatStr = "QUAT#";
-                            if (quotsStringList.Count < 100) quatStr += "0";
-                            if (quotsStringList.Count < 10) quatStr += "0";
-                            quatStr += quotsStringList.Count;
+                            if (quotesStringList.Count < 100) quatStr += "0";
+                            if (quotesStringList.Count < 10) quatStr += "0";
+                            quatStr += quotesStringList.Count;
 
                             str = str.Insert(start + 1, quatStr);
 
@@ -342,13 +342,13 @@ namespace Upgrader
                         {
                             end = index;
 
-                            quotsStringList.Add(str.Substring(start + 1, end - start - 1));
+                            quotesStringList.Add(str.Substring(start + 1, end - start - 1));
                             str = str.Remove(start + 1, end - start - 1);
 
                             string quatStr = "QUAT#";
-                            if (quotsStringList.Count < 100) quatStr += "0";
-                            if (quotsStringList.Count < 10) quatStr += "0";
-                            quatStr += quotsStringList.Count;
+                            if (quotesStringList.Count < 100) quatStr += "0";
+                            if (quotesStringList.Count < 10) quatStr += "0";
+                            quatStr += quotesStringList.Count;
                             
                             str = str.Insert(start + 1, quatStr);
 
