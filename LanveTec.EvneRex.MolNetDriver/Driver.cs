@@ -47,9 +47,9 @@ namespace LanveTec.EvneRex.MolNetDriver
 			base.About();
 		}
 
-		void IDriver.About(IAppAgent a)
+		void IDriver.About(IAppAgent appAgent)
 		{
-			base.About(a);
+			base.About(appAgent);
 		}
 
 		IProperties IDriver.Properties()
@@ -62,14 +62,14 @@ namespace LanveTec.EvneRex.MolNetDriver
 			return base.Commands();
 		}
 
-		void IDriver.UpdateCommand(IAppAgent a, string s, ref bool b1, ref bool b2)
+		void IDriver.UpdateCommand(IAppAgent appAgent, string command, ref bool enabled, ref bool isChecked)
 		{
-			base.UpdateCommand(a, s, ref b1, ref b2);
+			base.UpdateCommand(appAgent, command, ref enabled, ref isChecked);
 		}
 
-		bool IDriver.OnComputePrepare(string s, IAppAgent a, Messager m)
+		bool IDriver.OnComputePrepare(string computeName, IAppAgent appAgent, Messager messager)
 		{
-			return base.OnComputePrepare(s, a, m);
+			return base.OnComputePrepare(computeName, appAgent, messager);
 		}
 
 		bool IDriver.OnCompute()

@@ -79,9 +79,9 @@ namespace LanveTec.EvneRex.MolTopology
             base.UpdateCommand(appAgent, commandName, ref commandEnabled, ref commandChecked);
         }
 
-        bool IDriver.OnComputePrepare(string characterSetDef, IAppAgent appAgent, LanveTec.EvneRex.COEA.Messager messager)
+        bool IDriver.OnComputePrepare(string computeName, IAppAgent appAgent, LanveTec.EvneRex.COEA.Messager messager)
         {
-            return base.OnComputePrepare(characterSetDef, appAgent, messager);
+            return base.OnComputePrepare(computeName, appAgent, messager);
         }
 
         bool IDriver.OnCompute()
@@ -197,7 +197,7 @@ namespace LanveTec.EvneRex.MolTopology
 				if(molStructure != null)
 				{
 					Topological Topo = driver.Topo;
-					(Topo as ITopological).InitMol(molStructure);
+					Topo.InitMol(molStructure);
 					switch (name)
 					{
 					    case "Balaban Index":
