@@ -200,30 +200,30 @@ namespace LanveTec.EvneRex.ChemPropStd
 			string structure = driver.GetStructure (appAgent);
 			if (structure == null) return null;
 			CChemPropStd ps = driver.PropStd;
-			((IChemPropStd)ps).InitMol (structure);
+			ps.InitMol (structure);
 			IParameter pr = parameters.Which (kProbeRadius);
 			if (pr != null) 
 			{
 				double radius = TextParser.ToDouble ((pr.Value).ToString());
-				if (radius > 0) ((IChemPropStd)ps).ConnollyProbeRadius = radius;
+				if (radius > 0) ps.ConnollyProbeRadius = radius;
 			}
 			switch (name) 
 			{
-			case "Connolly Accessible Area": return ((IChemPropStd)ps).ConnollyAccessibleArea;
-			case "Connolly Molecular Area": return ((IChemPropStd)ps).ConnollyMolecularArea;
-			case "Connolly Solvent Excluded Volume": return ((IChemPropStd)ps).ConnollySolventExcludedVolume;
-			case "Exact Mass": return ((IChemPropStd)ps).ExactMass;
-			case "Mass": return ((IChemPropStd)ps).Mass;
-			case "Mol Weight": return ((IChemPropStd)ps).MolWeight;
-			case "Mol Formula": return ((IChemPropStd)ps).MolFormula;
-			case "Mol Formula HTML": return ((IChemPropStd)ps).MolFormulaHTML;
-			case "Elemental Analysis": return ((IChemPropStd)ps).ElementalAnalysis;
-			case "m/z": return ((IChemPropStd)ps).MOverZ;
-			case "Formal Charge": return ((IChemPropStd)ps).FormalCharge;
-			case "Ovality": return ((IChemPropStd)ps).Ovality;
-			case "Principal Moment": return ((IChemPropStd)ps).PrincipalMoment;
-			case "Number of HBond Donors": return ((IChemPropStd)ps).NumHBondDonors;
-			case "Number of HBond Acceptors": return ((IChemPropStd)ps).NumHBondAcceptors;
+			case "Connolly Accessible Area": return ps.ConnollyAccessibleArea;
+			case "Connolly Molecular Area": return ps.ConnollyMolecularArea;
+			case "Connolly Solvent Excluded Volume": return ps.ConnollySolventExcludedVolume;
+			case "Exact Mass": return ps.ExactMass;
+			case "Mass": return ps.Mass;
+			case "Mol Weight": return ps.MolWeight;
+			case "Mol Formula": return ps.MolFormula;
+			case "Mol Formula HTML": return ps.MolFormulaHTML;
+			case "Elemental Analysis": return ps.ElementalAnalysis;
+			case "m/z": return ps.MOverZ;
+			case "Formal Charge": return ps.FormalCharge;
+			case "Ovality": return ps.Ovality;
+			case "Principal Moment": return ps.PrincipalMoment;
+			case "Number of HBond Donors": return ps.NumHBondDonors;
+			case "Number of HBond Acceptors": return ps.NumHBondAcceptors;
 			default: break;
 			}
 			return null;

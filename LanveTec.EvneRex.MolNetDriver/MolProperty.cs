@@ -100,17 +100,13 @@ namespace LanveTec.EvneRex.MolNetDriver
 				{
                     CMolNet mn = driver.MolNet;
                     mn.InitMol(structure);
-                    string s = null;
 					switch (name)
 					{
 						case "PKa":
-                            s = mn.PKa.ToString();
 							return mn.PKa.ToString();
 						case "LogP":
-                            s = mn.LogP.ToString();
                             return mn.LogP.ToString();
 						case "LogS":
-                            s = mn.LogS.ToString();
                             return mn.LogS.ToString();	
 					}
 				}
