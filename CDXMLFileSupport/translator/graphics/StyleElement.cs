@@ -61,7 +61,7 @@ namespace translator.graphics
                 }
                 else
                 {
-                    if (styles[j] != 8) //we only add to binStyles if it's not the Formula style
+                    if (styles[j] != (int)ScribeFontStyles.FORMULA) //we only add to binStyles if it's not the Formula style
                     {
                         binStyles += (int)Math.Pow(2, (styles[j] - 1));
                     }
@@ -130,39 +130,39 @@ namespace translator.graphics
 
         public StyleElement DerivePlain()
         {
-            return Derive(0);
+            return Derive((int)ScribeFontStyles.PLAIN);
         }
         public StyleElement DeriveBold()
         {
-            return Derive(1);
+            return Derive((int)ScribeFontStyles.BOLD);
         }
         public StyleElement DeriveItalic()
         {
-            return Derive(2);
+            return Derive((int)ScribeFontStyles.ITALIC);
         }
         public StyleElement DeriveUnderlined()
         {
-            return Derive(3);
+            return Derive((int)ScribeFontStyles.UNDERLINED);
         }
         public StyleElement DeriveOutlined()
         {
-            return Derive(4);
+            return Derive((int)ScribeFontStyles.OUTLINED);
         }
         public StyleElement DeriveShadowed()
         {
-            return Derive(5);
+            return Derive((int)ScribeFontStyles.SHADOWED);
         }
         public StyleElement DeriveSubscript()
         {
-            return Derive(6);
+            return Derive((int)ScribeFontStyles.SUBSCRIPT);
         }
         public StyleElement DeriveSuperscript()
         {
-            return Derive(7);
+            return Derive((int)ScribeFontStyles.SUPERSCRIPT);
         }
         public StyleElement DeriveFormula()
         {
-            return Derive(8);
+            return Derive((int)ScribeFontStyles.FORMULA);
         }
         private StyleElement Derive(int style)
         {
@@ -212,43 +212,35 @@ namespace translator.graphics
 
         public bool IsBold()
         {
-            bool bold = myStyles[(int)ScribeFontStyles.BOLD];
-            return bold;
+            return myStyles[(int)ScribeFontStyles.BOLD];
         }
         public bool IsItalic()
         {
-            bool italic = myStyles[(int)ScribeFontStyles.ITALIC];
-            return italic;
+            return myStyles[(int)ScribeFontStyles.ITALIC];
         }
         public bool IsUnderlined()
         {
-            bool underlined = myStyles[(int)ScribeFontStyles.UNDERLINED];
-            return underlined;
+            return myStyles[(int)ScribeFontStyles.UNDERLINED];
         }
         public bool IsOutlined()
         {
-            bool outlined = myStyles[(int)ScribeFontStyles.OUTLINED];
-            return outlined;
+            return myStyles[(int)ScribeFontStyles.OUTLINED];
         }
         public bool IsShadowed()
         {
-            bool shadowed = myStyles[(int)ScribeFontStyles.SHADOWED];
-            return shadowed;
+            return myStyles[(int)ScribeFontStyles.SHADOWED];
         }
         public bool IsSubscript()
         {
-            bool subscript = myStyles[(int)ScribeFontStyles.SUBSCRIPT];
-            return subscript;
+            return myStyles[(int)ScribeFontStyles.SUBSCRIPT];
         }
         public bool IsSuperscript()
         {
-            bool superscript = myStyles[(int)ScribeFontStyles.SUPERSCRIPT];
-            return superscript;
+            return myStyles[(int)ScribeFontStyles.SUPERSCRIPT];
         }
         public bool IsFormula()
         {
-            bool formula = myStyles[(int)ScribeFontStyles.FORMULA];
-            return formula;
+            return myStyles[(int)ScribeFontStyles.FORMULA];
         }
 
         public String Face

@@ -27,20 +27,16 @@ namespace translator.utils
 		
 		public Rectangle Inflate(double inflateFactor)
 		{
-				Rectangle rectangle = null;
 				myLeft = myLeft - inflateFactor;
 				myTop = myTop - inflateFactor;
 				myRight = myRight + inflateFactor;
 				myBottom = myBottom + inflateFactor;
-				rectangle = this;
-				return rectangle;
+				return this;
 		}
 		
 		public Point Center()
 		{
-				Point center = null;
-				center = new Point((Left + myRight) / 2, (Top + Bottom) / 2);
-				return center;
+				return new Point((Left + myRight) / 2, (Top + Bottom) / 2);
 		}
 		
 		public double Left

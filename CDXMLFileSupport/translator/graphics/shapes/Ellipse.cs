@@ -17,8 +17,7 @@ namespace translator.graphics.shapes {
 			System.Drawing.PointF center = new System.Drawing.PointF((float)this.Center.X, (float)this.Center.Y);
 			graphicsPath.AddEllipse(new System.Drawing.RectangleF(new System.Drawing.PointF(center.X - (float)myRadiusX, center.Y - (float)myRadiusY), new SizeF((float)myRadiusX * 2, (float)myRadiusY * 2)));
 			Matrix matrix = new Matrix();
-			double rotationAngle = myRotationAngle;
-			matrix.RotateAt((float)rotationAngle, center);
+			matrix.RotateAt((float)myRotationAngle, center);
 			graphicsPath.Transform(matrix);
 			System.Drawing.RectangleF boundingRectangle = graphicsPath.GetBounds();
 			return new BoundingBox(new utils.Point(boundingRectangle.X - this.StrokeWidth, boundingRectangle.Y - this.StrokeWidth), boundingRectangle.Width + this.StrokeWidth * 2, boundingRectangle.Height + this.StrokeWidth * 2);
