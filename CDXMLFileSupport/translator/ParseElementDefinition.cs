@@ -397,9 +397,9 @@ namespace translator
         public const string STOICHIOMETRY_GRID_POSITION = "P";
         public const string STOICHIOMETRY_GRID_COMPONENT = "Component";
         public const string STOICHIOMETRY_GRID_COMPONENT_VISIBLE_FALSE = "no";
-        public const string STOICHIOMETRY_GRID_COMPONENT_IS_REACTAN = "ComponentIsReactan";
-        public const string STOICHIOMETRY_GRID_COMPONENT_IS_REACTAN_TRUE = "yes";
-        public const string STOICHIOMETRY_GRID_COMPONENT_IS_REACTAN_FALSE = "no";
+        public const string STOICHIOMETRY_GRID_COMPONENT_IS_REACTANT = "ComponentIsReactan";
+        public const string STOICHIOMETRY_GRID_COMPONENT_IS_REACTANT_TRUE = "yes";
+        public const string STOICHIOMETRY_GRID_COMPONENT_IS_REACTANT_FALSE = "no";
         public const string STOICHIOMETRY_GRID_COMPONENT_WIDTH = "Width";
         public const string STOICHIOMETRY_GRID_COMPONENT_IS_HEADER = "Header";
         public const string STOICHIOMETRY_GRID_COMPONENT_IS_HEADER_TRUE = "yes";

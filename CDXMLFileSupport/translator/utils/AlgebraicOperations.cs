@@ -149,7 +149,7 @@ namespace translator.utils
             // Calculate the slope of the line (1:1) method
             Point before = new Point(PointAtIndex(points, index - 1, true));
             Point after = new Point(PointAtIndex(points, index + 1, true));
-            Point slope1_1 = after.Substract(before);
+            Point slope1_1 = after.Subtract(before);
             mag = GeometricOperations.Distance(slope1_1);
             if (mag > 0)
             {
@@ -160,7 +160,7 @@ namespace translator.utils
             // Calulate the slope of the line (2:2) method
             before = new Point(PointAtIndex(points, index - 2, true));
             after = new Point(PointAtIndex(points, index + 2, true));
-            Point slope2_2 = after.Substract(before);
+            Point slope2_2 = after.Subtract(before);
             mag = GeometricOperations.Distance(slope2_2);
             if (mag > 0)
             {
@@ -251,7 +251,7 @@ namespace translator.utils
 
         private static double IntersectBezierAndLine(CubicBezierSegment segment, double aComponent, double bComponent, Point point, double u)
         {
-            double minDistanceTreshold = 0.0001;
+            double minDistanceThreshold = 0.0001;
             double maxIterations = 5.0;
             double until = u;
             int iterations = 0;
@@ -301,11 +301,11 @@ namespace translator.utils
                     diffBezierFrom3rdOrder = dByE * u2 + dByD * u + dByC;
                 }
 
-                if (!(Math.Abs(bezierFrom3rdOrder) > minDistanceTreshold && iterations <= maxIterations))
+                if (!(Math.Abs(bezierFrom3rdOrder) > minDistanceThreshold && iterations <= maxIterations))
                     break;
             }
 
-            if (Math.Abs(bezierFrom3rdOrder) > minDistanceTreshold)
+            if (Math.Abs(bezierFrom3rdOrder) > minDistanceThreshold)
             {
                 u3 = Math.Pow(until, 3);
                 u2 = Math.Pow(until, 2);

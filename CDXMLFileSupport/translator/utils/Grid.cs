@@ -37,31 +37,31 @@ namespace translator.utils
 		
 		public virtual void AddPoint(Point point, String id)
 		{
-				GridSection atualSection = this.FindSection(point);
+				GridSection currentSection = this.FindSection(point);
 				Point lastPoint = null;
 				if (this.myLastPoints.ContainsKey(id))
 				{
 						lastPoint = this.myLastPoints[id];
 				}
 				
-				atualSection.AddPoint(point, id);
+				currentSection.AddPoint(point, id);
 				if (lastPoint != null)
 				{
 						int lastBeginX = this.myLastBeginsX[id];
 						int lastBeginY = this.myLastBeginsY[id];
 						Line line = new Line(id, lastPoint, point);
-						atualSection.AddLine(line);
-						if (!((atualSection.BeginX == lastBeginX) && (atualSection.BeginY == lastBeginY)))
+						currentSection.AddLine(line);
+						if (!((currentSection.BeginX == lastBeginX) && (currentSection.BeginY == lastBeginY)))
 						{
-								this.FindSection(new Point(lastBeginX, lastBeginY)).AddLine(line, atualSection.CurrentSeries);
+								this.FindSection(new Point(lastBeginX, lastBeginY)).AddLine(line, currentSection.CurrentSeries);
 						}
 						
-						if (!((atualSection.BeginX == lastBeginX) || (atualSection.BeginY == lastBeginY)))
+						if (!((currentSection.BeginX == lastBeginX) || (currentSection.BeginY == lastBeginY)))
 						{
-								int beginXDistance = lastBeginX - atualSection.BeginX;
-								int beginYDistance = lastBeginY - atualSection.BeginY;
-								this.FindSection(new Point(atualSection.BeginX + beginXDistance, atualSection.BeginY)).AddLine(line, atualSection.CurrentSeries);
-								this.FindSection(new Point(atualSection.BeginX, atualSection.BeginY + beginYDistance)).AddLine(line, atualSection.CurrentSeries);
+								int beginXDistance = lastBeginX - currentSection.BeginX;
+								int beginYDistance = lastBeginY - currentSection.BeginY;
+								this.FindSection(new Point(currentSection.BeginX + beginXDistance, currentSection.BeginY)).AddLine(line, currentSection.CurrentSeries);
+								this.FindSection(new Point(currentSection.BeginX, currentSection.BeginY + beginYDistance)).AddLine(line, currentSection.CurrentSeries);
 						}
 				}
 				
@@ -70,13 +70,13 @@ namespace translator.utils
 						this.myLastBeginsX.Remove(id);
 				}
 				
-				this.myLastBeginsX.Add(id, atualSection.BeginX);
+				this.myLastBeginsX.Add(id, currentSection.BeginX);
 				if (this.myLastBeginsY.ContainsKey(id))
 				{
 						this.myLastBeginsY.Remove(id);
 				}
 				
-				this.myLastBeginsY.Add(id, atualSection.BeginY);
+				this.myLastBeginsY.Add(id, currentSection.BeginY);
 				if (this.myLastPoints.ContainsKey(id))
 				{
 						this.myLastPoints.Remove(id);

@@ -17,21 +17,21 @@ namespace translator.utils
 		
 		private List<Point> myBoundIntersection = new List<Point>();
 		
-		public IntersectionPoint(String id, double x, double y, double alphaAngel, double betaAngle) : 
-				this(id, x, y, 0.0, alphaAngel, betaAngle)
+		public IntersectionPoint(String id, double x, double y, double alphaAngle, double betaAngle) : 
+				this(id, x, y, 0.0, alphaAngle, betaAngle)
 		{
 		}
 		
-		public IntersectionPoint(String id, double x, double y, double z, double alphaAngel, double betaAngle) : 
+		public IntersectionPoint(String id, double x, double y, double z, double alphaAngle, double betaAngle) : 
 				base(x, y, z, false)
 		{
 				this.myId = id;
-				this.myAlphaAngle = alphaAngel;
+				this.myAlphaAngle = alphaAngle;
 				this.myBetaAngle = betaAngle;
 		}
 		
 		public IntersectionPoint(IntersectionPoint point) : 
-				base(point.X, point.Y, point.Z, point.IsOmited)
+				base(point.X, point.Y, point.Z, point.IsOmitted)
 		{
 				this.myId = point.myId;
 				this.myAlphaAngle = point.myAlphaAngle;
@@ -56,11 +56,11 @@ namespace translator.utils
 				double leastDistance = Double.MaxValue;
 				foreach(Point boundPoint in this.myBoundIntersection)
 				{
-						double atualDistance = GeometricOperations.Distance(boundPoint, point);
-						if (atualDistance < leastDistance)
+						double currentDistance = GeometricOperations.Distance(boundPoint, point);
+						if (currentDistance < leastDistance)
 						{
 								closestPoint = new Point(boundPoint);
-								leastDistance = atualDistance;
+								leastDistance = currentDistance;
 						}
 				}
 				

@@ -82,11 +82,11 @@ namespace translator.utils
 								notCalculatedLines[notCalculatedLines.Count - 1].End};
 						foreach(GeometricLine line in notCalculatedLines)
 						{
-								Point intersection = GeometricOperations.Intersection(line.RightBegin, line.RightEnd, rightPoints[0], rightPoints[1]);
-								double angle = Math.Abs(GeometricOperations.Cosine(rightPoints[2].X, rightPoints[2].Y, rightPoints[3].X, rightPoints[3].Y, line.End.X, line.End.Y));
+								Point intersection = GeometricOperations.Intersection(line.RightBegin, line.RightEnd, rightPoints[LEFTBEGIN], rightPoints[LEFTEND]);
+								double angle = Math.Abs(GeometricOperations.Cosine(rightPoints[BEGIN].X, rightPoints[BEGIN].Y, rightPoints[END].X, rightPoints[END].Y, line.End.X, line.End.Y));
 								if (angle > COSINE_LIMIT)
 								{
-										intersection.IsOmited = true;
+										intersection.IsOmitted = true;
 								}
 								
 								rightPoints = new Point[] {
@@ -105,14 +105,14 @@ namespace translator.utils
 								{
 										if (Math.Abs(pre.Slope - line.Slope) < CD_TAN_10)
 										{
-												arr[index].IsOmited = true;
+												arr[index].IsOmitted = true;
 										}
 								}
 								else
 								{
 										if (Math.Abs(pre.Slope - line.Slope) < MINIMAL_SLOPE_DIFFERENCE)
 										{
-												arr[index].IsOmited = true;
+												arr[index].IsOmitted = true;
 										}
 								}
 
@@ -122,7 +122,7 @@ namespace translator.utils
 										double distanceToCenter = GeometricOperations.Distance(myCenter, point);
 										if (distanceToCenter > lineSize)
 										{
-												point.IsOmited = true;
+												point.IsOmitted = true;
 										}
 								}
 								
@@ -135,19 +135,19 @@ namespace translator.utils
 						{
 								Point p1 = arr[index];
 								Point p2 = arr[(index + 1) % arr.Count];
-								if ((p1.IsOmited && p2.IsOmited))
+								if ((p1.IsOmitted && p2.IsOmitted))
 								{
 										result = new JoinPointResult(new Point(line.RightBegin.X, line.RightBegin.Y), myCenter, new Point(line.LeftBegin.X, line.LeftBegin.Y), myNodeId);
 								}
 								else
 								{
-										if (p1.IsOmited)
+										if (p1.IsOmitted)
 										{
 												result = new JoinPointResult(new Point(line.RightBegin.X, line.RightBegin.Y), myCenter, new Point(p2.X, p2.Y), myNodeId);
 										}
 										else
 										{
-												if (p2.IsOmited)
+												if (p2.IsOmitted)
 												{
 														result = new JoinPointResult(new Point(p1.X, p1.Y), myCenter, new Point(line.LeftBegin.X, line.LeftBegin.Y), myNodeId);
 												}

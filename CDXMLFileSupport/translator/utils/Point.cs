@@ -16,7 +16,7 @@ namespace translator.utils
 		
 		private double myZ;
 		
-		private bool myIsOmited = false;
+		private bool myIsOmitted = false;
 		
 		public Point() : 
 				this(POINT_DEFAULT_VALUE, POINT_DEFAULT_VALUE, POINT_DEFAULT_VALUE, false)
@@ -43,7 +43,7 @@ namespace translator.utils
 				this.myX = x;
 				this.myY = y;
 				this.myZ = z;
-				this.myIsOmited = omit;
+				this.myIsOmitted = omit;
 		}
 		
 		public Point(double x, double y, double z) : 
@@ -52,7 +52,7 @@ namespace translator.utils
 		}
 		
 		public Point(Point point) : 
-				this(point.X, point.Y, point.Z, point.IsOmited)
+				this(point.X, point.Y, point.Z, point.IsOmitted)
 		{
 		}
 		
@@ -71,7 +71,7 @@ namespace translator.utils
 						this.myZ = Double.Parse(split[2]);
 				}
 				
-				this.myIsOmited = omit;
+				this.myIsOmitted = omit;
 		}
 		
 		public override String ToString()
@@ -84,7 +84,7 @@ namespace translator.utils
 				return new Point(this.myX + point.X, this.myY + point.Y, this.myZ + point.Z);
 		}
 		
-		public Point Substract(Point point)
+		public Point Subtract(Point point)
 		{
 				return new Point(this.myX - point.X, this.myY - point.Y, this.myZ - point.Z);
 		}
@@ -175,15 +175,15 @@ namespace translator.utils
 				}
 		}
 		
-		public bool IsOmited
+		public bool IsOmitted
 		{
 				get
 				{
-						return this.myIsOmited;
+						return this.myIsOmitted;
 				}
 				set
 				{
-						this.myIsOmited = value;
+						this.myIsOmitted = value;
 				}
 		}
 	}

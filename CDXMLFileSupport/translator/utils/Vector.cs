@@ -34,12 +34,12 @@ namespace translator.utils
 		}
 		
 		public Vector(Point point) : 
-				base(point.X, point.Y, point.Z, point.IsOmited)
+				base(point.X, point.Y, point.Z, point.IsOmitted)
 		{
 		}
 
 		public Vector(Vector vector) : 
-				base(vector.X, vector.Y, vector.Z, vector.IsOmited)
+				base(vector.X, vector.Y, vector.Z, vector.IsOmitted)
 		{
 		}
 

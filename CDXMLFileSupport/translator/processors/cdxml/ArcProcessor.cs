@@ -270,7 +270,7 @@ namespace translator.processors.cdxml
                 arrowLength = GeometricOperations.Distance(arrowStart, arrowEnd);
                 if(arc.HasAttribute("HeadSize"))
                 {
-                    arrowHeadLength = CalculateStraightArrowHeadLenght();
+                    arrowHeadLength = CalculateStraightArrowHeadLength();
                 }
                 if(arc.HasAttribute("ArrowShaftSpacing"))
                 {
@@ -632,13 +632,13 @@ namespace translator.processors.cdxml
             return result;
         }
 
-        private double CalculateStraightArrowHeadLenght()
+        private double CalculateStraightArrowHeadLength()
         {
-            var arrowHeadLenght = 0d;
+            var arrowHeadLength = 0d;
             const bool getArrowWid = false;
-            arrowHeadLenght = CalculateProportionalArrowHeadLengthAndWid(getArrowWid);
-            arrowHeadLenght = arrowHeadLenght - 1;
-            return arrowHeadLenght;
+            arrowHeadLength = CalculateProportionalArrowHeadLengthAndWid(getArrowWid);
+            arrowHeadLength = arrowHeadLength - 1;
+            return arrowHeadLength;
         }
 
         protected double CalculateProportionalArrowHeadLengthAndWid(bool getArrowWid)

@@ -535,7 +535,7 @@ namespace translator.processors.cdxml
                 aux.Y = rotatedPoint.Y;
 
                 basePointOffsetted = inverseMatrix.Transform(aux);
-                endVector = new translator.utils.Vector(basePointOffsetted.Substract(center));
+                endVector = new translator.utils.Vector(basePointOffsetted.Subtract(center));
 
                 if (endVector.GetLength() > 0)
                 {
@@ -549,7 +549,7 @@ namespace translator.processors.cdxml
                 basePointOffsetted = new Point(basePoint);
                 basePointOffsetted = CDXMLEnvironment.FixedScale2D(basePointOffsetted, arrowEnd,
                             System.Math.Abs(arrowHeadWidth));
-                endVector = new translator.utils.Vector(basePointOffsetted.Substract(arrowEnd));
+                endVector = new translator.utils.Vector(basePointOffsetted.Subtract(arrowEnd));
 
                 if (endVector.GetLength() > 0)
                 {

@@ -488,7 +488,7 @@ namespace translator.processors.cdxml
 				// Unity scale as this isn't used in bitmap space
 				transformationMatrix.ScaleXY(Math.Sqrt(bioShapeBoundingBoxWidth * bioShapeBoundingBoxWidth + bioShapeBoundingBoxHeight * bioShapeBoundingBoxHeight)/TRANSFORMATION_MATRIX_SCALE_FACTOR, TRANSFORMATION_MATRIX_DEFAULT_VALUE);
 				transformationMatrix.Rotate(Math.Atan2((majorAxis.Y - minorAxis.Y), (majorAxis.X - minorAxis.X)));
-				transformationMatrix.Translate(position.Substract(majorAxis.Add(minorAxis)));
+				transformationMatrix.Translate(position.Subtract(majorAxis.Add(minorAxis)));
 			}
 			
 			// Create a spline for each composite
@@ -1330,7 +1330,7 @@ namespace translator.processors.cdxml
 				p0 = result0.IntersectionPoint2;
 			}
 			result.Add(p0);
-			result.Add(p0.Add(nPt.Substract(corner)));
+			result.Add(p0.Add(nPt.Subtract(corner)));
 			result.Add(nPt);
 			
 			return result;
@@ -1366,11 +1366,11 @@ namespace translator.processors.cdxml
 					sinx = Math.Asin(distance / circleRadius);
 				}
 
-				translator.utils.Point unitDx = linePoint2.Substract(linePoint1).ByScalar(1);
+				translator.utils.Point unitDx = linePoint2.Subtract(linePoint1).ByScalar(1);
 				unitDx = unitDx.ScaleTo(Math.Cos(sinx) * circleRadius);
 
 				result.IntersectionPoint1 = nearestPoint.Add(unitDx);
-				result.IntersectionPoint2 = nearestPoint.Substract(unitDx);
+				result.IntersectionPoint2 = nearestPoint.Subtract(unitDx);
 				result.NumberIntersections = TWO_INTERSECTION_POINTS;
 			}
 			
@@ -1394,11 +1394,11 @@ namespace translator.processors.cdxml
 				}
 			}
 
-			translator.utils.Point delta = point2.Substract(point1);
+			translator.utils.Point delta = point2.Subtract(point1);
 			
 			delta = delta.ByScalar(1/delta.DotProduct(delta));
 			
-			translator.utils.Point connectingVector = point.Substract(point1);
+			translator.utils.Point connectingVector = point.Subtract(point1);
 			
 			double t = connectingVector.DotProduct(delta);
 			translator.utils.Point closestPoint;
@@ -1413,7 +1413,7 @@ namespace translator.processors.cdxml
 			}
 			else
 			{
-				closestPoint = point1.Add(point2.Substract(point1).ByScalar(t));
+				closestPoint = point1.Add(point2.Subtract(point1).ByScalar(t));
 			}
 			
 			return closestPoint;

@@ -29,7 +29,7 @@ namespace translator.processors.cdxml
             List<Point> boundingBoxPoints = ParsePoints(BoundingBox, Element);
             Point topLeftCorner = boundingBoxPoints[TOP_LEFT_CORNER];
             Point bottomRightCorner = boundingBoxPoints[BOTTOM_RIGHT_CORNER];
-            Point orientationAxis = topLeftCorner.Substract(bottomRightCorner);
+            Point orientationAxis = topLeftCorner.Subtract(bottomRightCorner);
             Vector dir = new Vector(-orientationAxis.Y, orientationAxis.X);
             result = new Point(dir.X, dir.Y);            
             result = result.Add(bottomRightCorner);;

@@ -220,8 +220,8 @@ namespace translator.processors.cdxml
             basis3 = basisElementsPosition[3];
 
             center = basisElementsPosition[1].Add(basisElementsPosition[2]).ByScalar(0.5);
-            Vector startVec = new Vector(basisElementsPosition[0].Substract(basisElementsPosition[1]));
-            Vector endVec = new Vector(basisElementsPosition[3].Substract(basisElementsPosition[2]));
+            Vector startVec = new Vector(basisElementsPosition[0].Subtract(basisElementsPosition[1]));
+            Vector endVec = new Vector(basisElementsPosition[3].Subtract(basisElementsPosition[2]));
 
             CalcPropertiesFromGeometries(startVec, endVec);
         }
@@ -234,8 +234,8 @@ namespace translator.processors.cdxml
             basis2 = new Point(0, 0, 0);
 
             center = basisElementsPosition[1];
-            Vector startVec = new Vector(basisElementsPosition[0].Substract(center));
-            Vector endVec = new Vector(basisElementsPosition[2].Substract(center));
+            Vector startVec = new Vector(basisElementsPosition[0].Subtract(center));
+            Vector endVec = new Vector(basisElementsPosition[2].Subtract(center));
 
             CalcPropertiesFromGeometries(startVec, endVec);
         }
@@ -262,28 +262,28 @@ namespace translator.processors.cdxml
             if (basisElementsPosition.Count != 3)
             {
                 //Plane 3D
-                Vector normal = new Vector(basis1.Substract(basis2));
+                Vector normal = new Vector(basis1.Subtract(basis2));
                 normal = normal.Normalize();
                 Point temp = PointToPlane(start, center, normal);
-                start = start.Substract(temp);
+                start = start.Subtract(temp);
                 temp = PointToPlane(end, center, normal);
-                end = end.Substract(temp);
+                end = end.Subtract(temp);
 
                 radius = Math.Min(GeometricOperations.Distance(start, center), GeometricOperations.Distance(end, center));
 
-                startVec = new Vector(start.Substract(center));
+                startVec = new Vector(start.Subtract(center));
                 startVec = startVec.Normalize();
                 start = center.Add(startVec.ByScalar(radius));
-                endVec = new Vector(end.Substract(center));
+                endVec = new Vector(end.Subtract(center));
                 endVec = endVec.Normalize();
                 end = center.Add(endVec.ByScalar(radius));
 
-                Point temp2 = GeometricOperations.Intersection(basis0, basis1, start, start.Add(basis1).Substract(center));
+                Point temp2 = GeometricOperations.Intersection(basis0, basis1, start, start.Add(basis1).Subtract(center));
                 if (!Double.IsNaN(temp2.X) && !Double.IsNaN(temp2.Y))
                 {
                     basis0 = temp2;
                 }
-                Point temp3 = GeometricOperations.Intersection(basis3, basis2, end, end.Add(basis1).Substract(center));
+                Point temp3 = GeometricOperations.Intersection(basis3, basis2, end, end.Add(basis1).Subtract(center));
                 if (!Double.IsNaN(temp3.X) && !Double.IsNaN(temp3.Y))
                 {
                     basis3 = temp3;
@@ -294,8 +294,8 @@ namespace translator.processors.cdxml
 
         private List<Point> ComputeArc3D(Point center, Point startPoint, Point endPoint, Boolean largerSide)
         {
-            Vector startVec = new Vector(startPoint.Substract(center));
-            Vector endVec = new Vector(endPoint.Substract(center));
+            Vector startVec = new Vector(startPoint.Subtract(center));
+            Vector endVec = new Vector(endPoint.Subtract(center));
 
             Vector normal = new Vector(GeometricOperations.CrossProduct(startVec, endVec));
             double angleInRadian = GeometricOperations.GetAngle3D(startVec, endVec);

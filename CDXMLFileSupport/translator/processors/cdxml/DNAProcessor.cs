@@ -12,7 +12,7 @@ namespace translator.processors.cdxml
     {
         private const int DISTANCE_DEFAULT_VALUE = 0;
         private const double CONVERT_PERCENTAGE_MIN_VALUE = 0.10;
-        private const double CONVERT_PERCENTAGE_MIN_VALUE_LENGHT = 0.2;
+        private const double CONVERT_PERCENTAGE_MIN_VALUE_LENGTH = 0.2;
         private double waveLength;
         private double waveWidth;
         private double waveHeight;
@@ -28,7 +28,7 @@ namespace translator.processors.cdxml
         {
             CDXMLEnvironment cdxmlEnvironment = (CDXMLEnvironment)(object)Environment;
             double DNAWaveHeightMinValue = (cdxmlEnvironment.BondLength) * CONVERT_PERCENTAGE_MIN_VALUE;
-            double DNAWaveLenghtMinValue = (cdxmlEnvironment.BondLength) * CONVERT_PERCENTAGE_MIN_VALUE_LENGHT;
+            double DNAWaveLengthMinValue = (cdxmlEnvironment.BondLength) * CONVERT_PERCENTAGE_MIN_VALUE_LENGTH;
             double DNAWaveWidthMinValue = (cdxmlEnvironment.BondLength) * CONVERT_PERCENTAGE_MIN_VALUE;
             double DNAWaveOffsetMinValue = DISTANCE_DEFAULT_VALUE;
 
@@ -36,9 +36,9 @@ namespace translator.processors.cdxml
             {
                 waveHeight = DNAWaveHeightMinValue;
             }
-            if (waveLength < DNAWaveLenghtMinValue)
+            if (waveLength < DNAWaveLengthMinValue)
             {
-                waveLength = DNAWaveLenghtMinValue;
+                waveLength = DNAWaveLengthMinValue;
             }
             if (waveWidth < DNAWaveWidthMinValue)
             {
@@ -142,7 +142,7 @@ namespace translator.processors.cdxml
 
             Matrix2D rotation = new Matrix2D();
             rotation.Rotate(System.Math.Atan2(majorAxis.Y - position.Y, majorAxis.X - position.X));
-            rotation.Translate(position.Substract(majorAxis).Add(minorAxis));
+            rotation.Translate(position.Subtract(majorAxis).Add(minorAxis));
             double offset = programParameters[3].CDPParamValue;
 
             for (int index = 0; index < count; ++index)

@@ -69,7 +69,7 @@ namespace translator.processors.cdxml
                 double centerSize = ARROW_CENTER_SIZE * cdxmlEnvironment.LineWidth;
                 double angle = Utils.GeometricOperations.Angle(bondCenterPoint, endPoint);
                 Utils.Point baseTip = Utils.GeometricOperations.Offset(endPoint, angle, -centerSize);
-                Utils.Point headTip = baseTip.Substract(endPoint).ByScalar(System.Math.Abs(ARROW_HEAD_SIZE / ARROW_CENTER_SIZE)).Add(endPoint);
+                Utils.Point headTip = baseTip.Subtract(endPoint).ByScalar(System.Math.Abs(ARROW_HEAD_SIZE / ARROW_CENTER_SIZE)).Add(endPoint);
                 Utils.Point headLeft = Utils.GeometricOperations.Offset(baseTip, angle + (System.Math.PI / 2), lineWidth / 2);
                 Utils.Point headRight = Utils.GeometricOperations.Offset(baseTip, angle + (System.Math.PI / 2), -lineWidth / 2);
 

@@ -84,7 +84,7 @@ namespace translator.processors.cdxml
 				|| StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Orbital")) {
 				
 				//Calculate the line between center and the the forth point of bounding box
-				var axisLine = new Vector(substilutedPoints[0].Substract(substilutedPoints[1]));
+				var axisLine = new Vector(substilutedPoints[0].Subtract(substilutedPoints[1]));
 				var eccentriness = false;
 				if(this.Element.HasAttribute("OvalType")) {
 					var ovalType = this.Element.GetAttribute("OvalType");

@@ -214,26 +214,26 @@ namespace translator.processors.cdxml
 			
 			
 			
-			Point startMiddle = center.Substract(e2);
+			Point startMiddle = center.Subtract(e2);
 			
-			points.Add(startMiddle.Substract(a));
+			points.Add(startMiddle.Subtract(a));
 			points.Add(startMiddle);
 			points.Add(startMiddle.Add(a));
 			
 			Point topMiddle = center.Add(e1);
-			points.Add(topMiddle.Substract(b));
+			points.Add(topMiddle.Subtract(b));
 			points.Add(topMiddle);
 			points.Add(topMiddle.Add(b));
 			
 			Point endMiddle = center.Add(e2);
 			points.Add(endMiddle.Add(a));
 			points.Add(endMiddle);
-			points.Add(endMiddle.Substract(a));
+			points.Add(endMiddle.Subtract(a));
 			
-			Point bottomMiddle = center.Substract(e1);
+			Point bottomMiddle = center.Subtract(e1);
 			points.Add(bottomMiddle.Add(b));
 			points.Add(bottomMiddle);
-			points.Add(bottomMiddle.Substract(b));
+			points.Add(bottomMiddle.Subtract(b));
 			
 			return points;
 		}

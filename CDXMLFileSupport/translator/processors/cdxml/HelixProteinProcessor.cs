@@ -389,7 +389,7 @@ namespace translator.processors.cdxml
             Matrix2D transformationMatrix = new Matrix2D();
             transformationMatrix.ScaleXY(1, -1);
             transformationMatrix.Rotate(Math.Atan2(majorAxis.Y - position.Y, majorAxis.X - position.X));
-            transformationMatrix.Translate(position.Substract(majorAxis).Add(minorAxis));
+            transformationMatrix.Translate(position.Subtract(majorAxis).Add(minorAxis));
 
             // fit a circle inside cylinders tube.
             flipY = true;

@@ -55,7 +55,7 @@ namespace translator.processors.cdxml
 				var p0 = new Point(placement.Left, placement.Top);//automatic position
 				var p1 = new Point(r.Left, r.Top);
 				
-				pos = pT.Add(p0).Substract(p1);
+				pos = pT.Add(p0).Subtract(p1);
 			} else {
 				pos = base.GetPosition();
 			}

@@ -124,7 +124,7 @@ namespace translator.processors.cdxml
             Point p7 = new Point(deltaX, deltaY);
 
             List<Point> lobePoints = new List<Point>();
-            lobePoints.Add(center.Substract(p1));
+            lobePoints.Add(center.Subtract(p1));
             lobePoints.Add(center);
             lobePoints.Add(center.Add(p1));
 
@@ -136,9 +136,9 @@ namespace translator.processors.cdxml
             Point p8 = center.Add(p7);
             lobePoints.Add(p8.Add(p5));
             lobePoints.Add(p8);
-            lobePoints.Add(p8.Substract(p5));
+            lobePoints.Add(p8.Subtract(p5));
 
-            Point p9 = center.Substract(p2);
+            Point p9 = center.Subtract(p2);
             lobePoints.Add(p9.Add(p4));
             lobePoints.Add(p9.Add(p3));
             lobePoints.Add(p9.Add(pNear));

@@ -195,7 +195,7 @@ namespace translator.processors.cdxml
 		{
 			transformationMatrix.Rotate(Math.Atan2(this.majorAxis.Y - this.position.Y, this.majorAxis.X - this.position.X));
 			transformationMatrix.Scale(GeometricOperations.Distance(this.position, this.majorAxis) * 2 / SCALE_FACTOR);
-			transformationMatrix.Translate(this.position.Substract(this.majorAxis).Add(this.minorAxis));
+			transformationMatrix.Translate(this.position.Subtract(this.majorAxis).Add(this.minorAxis));
 			programControlParameters.Add(new CDPControl(new Point(BIO_SHAPE_MEMBRANE_LINE_CONTROL_POINT_X_VALUE, BIO_SHAPE_MEMBRANE_LINE_POINT_Y_DEFAULT_VALUE)));
 			shape.Add(new Point(BIO_SHAPE_MEMBRANE_LINE_POINT_X_FIRST_VALUE, BIO_SHAPE_MEMBRANE_LINE_POINT_Y_DEFAULT_VALUE));
 			shape.Add(new Point(BIO_SHAPE_MEMBRANE_LINE_POINT_X_FIRST_VALUE, BIO_SHAPE_MEMBRANE_LINE_POINT_Y_DEFAULT_VALUE));
@@ -292,7 +292,7 @@ namespace translator.processors.cdxml
 			points[0] = EllipsePoint(centerX, centerY, semiMajorAxis, semiMinoraxis, teta, startAngle);
 			points[3] = EllipsePoint(centerX, centerY, semiMajorAxis, semiMinoraxis, teta, endAngle);
 			points[1] = points[0].Add(EllipseDerivative(centerX, centerY, semiMajorAxis, semiMinoraxis, teta, startAngle).ByScalar(d));
-			points[2] = points[3].Substract(EllipseDerivative(centerX, centerY, semiMajorAxis, semiMinoraxis, teta, endAngle).ByScalar(d));
+			points[2] = points[3].Subtract(EllipseDerivative(centerX, centerY, semiMajorAxis, semiMinoraxis, teta, endAngle).ByScalar(d));
 			return points;
 		}
 

@@ -31,7 +31,7 @@ namespace translator.processors.cdxml
 		/// <returns>the offset of pt from the plane along the normal</returns>
 		protected Point PointToPlane(Point pt, Point planeOrigin, Point planeNormal)
 		{
-			Point v1 = pt.Substract(planeOrigin);
+			Point v1 = pt.Subtract(planeOrigin);
 			double dist = GeometricOperations.Distance(planeNormal);
 			//normal is not a unit vector so normalization is required
 			double distance = v1.DotProduct(planeNormal.ByScalar(1 / dist));

@@ -50,7 +50,7 @@ namespace translator.processors.cdxml
 
                     double distance = GeometricOperations.Distance(bondLine.Begin, bondLine.End);
 
-                    Vector diffCoords = new Vector(beginCoordinates.Substract(endCoordinates));
+                    Vector diffCoords = new Vector(beginCoordinates.Subtract(endCoordinates));
                     string connectivity = string.Empty;
 
                     if (source.HasAttribute("Connectivity"))
@@ -278,7 +278,7 @@ namespace translator.processors.cdxml
             Point pointBeginBond = CDXMLProcessor<CDXMLEnvironment>.ParseCoords(env.GetCoords(bond.GetAttribute("B")));
             Point pointEndBond = CDXMLProcessor<CDXMLEnvironment>.ParseCoords(env.GetCoords(bond.GetAttribute("E")));
 
-            Vector vectorDiff = new Vector(pointBeginBond.Substract(pointEndBond));
+            Vector vectorDiff = new Vector(pointBeginBond.Subtract(pointEndBond));
 
             double degreeAngle = (Math.Atan2(vectorDiff.Y, vectorDiff.X) * theDEGperRAD);
             double moduleFor90 = Math.Abs(degreeAngle) % littleAngle;

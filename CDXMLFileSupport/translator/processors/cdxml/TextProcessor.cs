@@ -202,7 +202,7 @@ namespace translator.processors.cdxml
 					}     
 				}
 				
-				compositeResultingConfiguration.BiggestWholeLineLenght = CalculateBiggestLineLenght(alignmentString);
+				compositeResultingConfiguration.BiggestWholeLineLength = CalculateBiggestLineLength(alignmentString);
 				if (alignmentString.Equals(FULL))
 					CalculateWordSpacing();
 				
@@ -399,12 +399,12 @@ namespace translator.processors.cdxml
 		/// <returns>
 		/// A <see cref="Double"/>
 		/// </returns>
-		private double CalculateBiggestLineLenght(String alignment){
+		private double CalculateBiggestLineLength(String alignment){
 	        int quantidadeLinhas = compositeResultingConfiguration.Lines.Count;
 	        double lineLength = 0d;
 	        double whiteSpacesSize = 0d;
 	        int whiteSpacesCount = 0;
-	        double biggestLineLength = compositeResultingConfiguration.BiggestWholeLineLenght;
+	        double biggestLineLength = compositeResultingConfiguration.BiggestWholeLineLength;
 	        
 	        for (int i = 0; i <= quantidadeLinhas - 1; i++){
 	        	TextConfiguration line = compositeResultingConfiguration.Lines[i];
@@ -436,7 +436,7 @@ namespace translator.processors.cdxml
 	                    }
 	                }
 	            }
-	            line.WholeLineLenght = lineLength + whiteSpacesSize;
+	            line.WholeLineLength = lineLength + whiteSpacesSize;
 	            line.WhiteSpacesCount = whiteSpacesCount;
 	            lineLength = 0d;
 	            whiteSpacesSize = 0d;
@@ -445,8 +445,8 @@ namespace translator.processors.cdxml
 		            
 	        for (int i = 0; i <= quantidadeLinhas - 1; i++){
 	        	TextConfiguration line = compositeResultingConfiguration.Lines[i];
-	            if (line.WholeLineLenght > biggestLineLength) {
-	                biggestLineLength = line.WholeLineLenght;
+	            if (line.WholeLineLength > biggestLineLength) {
+	                biggestLineLength = line.WholeLineLength;
 	            }
 	        }
 	        return biggestLineLength;
@@ -462,11 +462,11 @@ namespace translator.processors.cdxml
 		/// </get>
 		private void CalculateWordSpacing(){
 	        int maximumLinesCount = compositeResultingConfiguration.Lines.Count;
-	        double biggestLineLength = compositeResultingConfiguration.BiggestWholeLineLenght;
+	        double biggestLineLength = compositeResultingConfiguration.BiggestWholeLineLength;
 			for (int i = 0; i < maximumLinesCount -1; i++){
 	        	TextConfiguration line = compositeResultingConfiguration.Lines[i];
-	        	if (line.WhiteSpacesCount > 0 && line.WholeLineLenght < biggestLineLength){
-	        		line.WordSpacing = (biggestLineLength - line.WholeLineLenght) / line.WhiteSpacesCount;
+	        	if (line.WhiteSpacesCount > 0 && line.WholeLineLength < biggestLineLength){
+	        		line.WordSpacing = (biggestLineLength - line.WholeLineLength) / line.WhiteSpacesCount;
 	        	}
 	        }
 		}

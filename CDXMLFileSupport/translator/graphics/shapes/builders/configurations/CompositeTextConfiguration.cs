@@ -11,7 +11,7 @@ namespace translator.graphics.shapes.builders.configurations
 
         private int myRotationAngle;
         private double myLineHeight;
-        private double myBiggestWholeLineLenght;
+        private double myBiggestWholeLineLength;
 
         private BoundingBox myBoundingBox;
 
@@ -39,9 +39,9 @@ namespace translator.graphics.shapes.builders.configurations
             int size = 0;
             foreach (TextConfiguration lineConfiguration in myLines)
             {
-                foreach (string runConfiguration in lineConfiguration.Parts)
+                foreach (string part in lineConfiguration.Parts)
                 {
-                    size += runConfiguration.Length;
+                    size += part.Length;
                 }
             }
             return size;
@@ -77,10 +77,10 @@ namespace translator.graphics.shapes.builders.configurations
             set { myLineHeight = value; }
         }
 
-        public double BiggestWholeLineLenght
+        public double BiggestWholeLineLength
         {
-            get { return myBiggestWholeLineLenght; }
-            set { myBiggestWholeLineLenght = value; }
+            get { return myBiggestWholeLineLength; }
+            set { myBiggestWholeLineLength = value; }
         }
 
         public BoundingBox BoundingBox

@@ -29,7 +29,7 @@ namespace translator.graphics.shapes.builders.configurations {
 		private Dictionary<string, Color> myColors = new();
 
 		private double myWordSpacing;
-		private double myWholeLineLenght;
+		private double myWholeLineLength;
 		private double myWhiteSpacesCount;
 
 		public TextConfiguration(double x, double y, int size)
@@ -81,12 +81,12 @@ namespace translator.graphics.shapes.builders.configurations {
 			}
 		}
 
-		public double WholeLineLenght {
+		public double WholeLineLength {
 			get {
-				return myWholeLineLenght;
+				return myWholeLineLength;
 			}
 			set {
-				myWholeLineLenght = value;
+				myWholeLineLength = value;
 			}
 		}
 
