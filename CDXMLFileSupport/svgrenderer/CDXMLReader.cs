@@ -39,7 +39,7 @@ namespace svgrenderer
         private void Read(ISource source)
         {
             ParserFactory parserFactory = ParserFactory.Instance;
-            CDXMLEnvironment.Instance.SetPreferences((XMLDomainConfiguration)(object)parserFactory.DomainConfiguration);
+            CDXMLEnvironment.Instance.SetPreferences((XMLDomainConfiguration)parserFactory.DomainConfiguration);
             IParser parser = parserFactory.GetParser(source);
 
             translator.Parser = parser;

@@ -31,7 +31,7 @@ namespace translator.cdxml
 
         private const int RENDER_CONTEXT_WIDTH = 100;
 
-        private const int RENDER_CONTEXT_HIGHT = 100;
+        private const int RENDER_CONTEXT_HEIGHT = 100;
 
         public const string OVERLAP_JOIN_POINT_RIGHT_1 = "overlapJoinPoint1Right";
 
@@ -71,7 +71,7 @@ namespace translator.cdxml
 
         public const double WEDGED_WIDTH_BOLD_RATIO = 1.5;
 
-        public const double COMPARISON_RECISION = 0.00001;
+        public const double COMPARISON_PRECISION = 0.00001;
 
         public const int CD_KBONDSCALE = 12;
 
@@ -519,11 +519,11 @@ namespace translator.cdxml
         /// Returns a list of bonds joined to the bond.
         /// </summary>
         /// <param name="bond">A ParsedElement representing a Bond.</param>
-        /// <param name="begining">If true, it returns the bonds that are joined to the begining of the input bond.
+        /// <param name="beginning">If true, it returns the bonds that are joined to the beginning of the input bond.
         /// If false, it returns the bonds that are joined to the end of the input bond.
         /// </param>
         /// <returns>A list with joined bonds</returns>
-        private List<ParsedElement> FindJoinedBonds(ParsedElement bond, bool begining)
+        private List<ParsedElement> FindJoinedBonds(ParsedElement bond, bool beginning)
         {
             if (!bond.Name.EndsWith("Bond"))
             {
@@ -537,7 +537,7 @@ namespace translator.cdxml
                 throw new System.ArgumentException("Element is corrupt");
             }
 
-            if (begining)
+            if (beginning)
             {
                 String begin = bond.GetAttribute("B");
 
@@ -761,10 +761,10 @@ namespace translator.cdxml
                 {
                     Point P1 = new Point(coordinatesByNodeId[bond.GetAttribute("B")]);
                     Point P2 = new Point(coordinatesByNodeId[bond.GetAttribute("E")]);
-                    double WithP2 = BondProcessor<CDXMLEnvironment>.GetEndWidth(bond);
-                    double WithP1 = BondProcessor<CDXMLEnvironment>.GetBeginWidth(bond);
+                    double WidthP2 = BondProcessor<CDXMLEnvironment>.GetEndWidth(bond);
+                    double WidthP1 = BondProcessor<CDXMLEnvironment>.GetBeginWidth(bond);
                     List<translator.utils.Line> linesCurrent = new List<translator.utils.Line>();
-                    translator.utils.GeometricLine line1 = new translator.utils.GeometricLine(bond.Id,P1, P2, WithP1, WithP2);
+                    translator.utils.GeometricLine line1 = new translator.utils.GeometricLine(bond.Id,P1, P2, WidthP1, WidthP2);
                     linesCurrent.Add(new translator.utils.Line(line1.LeftBegin, line1.LeftEnd));
                     linesCurrent.Add(new translator.utils.Line(line1.LeftEnd, line1.RightEnd));
                     linesCurrent.Add(new translator.utils.Line(line1.RightEnd, line1.RightBegin));
@@ -791,10 +791,10 @@ namespace translator.cdxml
                         }
                         Point P1Another = new Point(coordinatesByNodeId[bondAnother.GetAttribute("B")]);
                         Point P2Another = new Point(coordinatesByNodeId[bondAnother.GetAttribute("E")]);
-                        double WithP2Another = BondProcessor<CDXMLEnvironment>.GetEndWidth(bondAnother);
-                        double WithP1Another = BondProcessor<CDXMLEnvironment>.GetBeginWidth(bondAnother);
+                        double WidthP2Another = BondProcessor<CDXMLEnvironment>.GetEndWidth(bondAnother);
+                        double WidthP1Another = BondProcessor<CDXMLEnvironment>.GetBeginWidth(bondAnother);
                         List<translator.utils.Line> linesAnother = new List<translator.utils.Line>();
-                        translator.utils.GeometricLine line2 = new translator.utils.GeometricLine(bondAnother.Id,P1Another, P2Another, WithP1Another, WithP2Another);
+                        translator.utils.GeometricLine line2 = new translator.utils.GeometricLine(bondAnother.Id,P1Another, P2Another, WidthP1Another, WidthP2Another);
                         linesAnother.Add(new translator.utils.Line(line2.LeftBegin, line2.LeftEnd));
                         linesAnother.Add(new translator.utils.Line(line2.LeftEnd, line2.RightEnd));
                         linesAnother.Add(new translator.utils.Line(line2.RightEnd, line2.RightBegin));
@@ -1911,14 +1911,14 @@ namespace translator.cdxml
                 styles |= 2;
             }
 
-            Font platformFond = new Font(font.Name, Single.Parse(font.Size), (FontStyle)styles,
+            Font platformFont = new Font(font.Name, Single.Parse(font.Size), (FontStyle)styles,
                                          GraphicsUnit.Pixel);
             System.Windows.Forms.Control control1 = new System.Windows.Forms.Control();
             Graphics test = control1.CreateGraphics();
             test.PageUnit = GraphicsUnit.Pixel;
             StringFormat stringFormat = new StringFormat(StringFormat.GenericTypographic);
             stringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
-            advance = test.MeasureString(part, platformFond, new PointF(0, 0), stringFormat).Width;
+            advance = test.MeasureString(part, platformFont, new PointF(0, 0), stringFormat).Width;
             test.Dispose();
             control1.Dispose();
             if (style.IsSuperscript() || style.IsSubscript())
@@ -2304,22 +2304,22 @@ namespace translator.cdxml
 
                 for (int i = 0; i <= pathLength - 1; i++)
                 {
-                    var action = pathPoints[i];
+                    var pathPoint = pathPoints[i];
                     if (path.PathTypes[i] == start)
                     {
                         pointsTypes.Add(PathPointType.Start);
-                        Points.Add(new Point(action.X, action.Y));
+                        Points.Add(new Point(pathPoint.X, pathPoint.Y));
                     }
 
                     if (path.PathTypes[i] == line)
                     {
                         pointsTypes.Add(PathPointType.Line);
-                        Points.Add(new Point(action.X, action.Y));
+                        Points.Add(new Point(pathPoint.X, pathPoint.Y));
                     }
                     else if (path.PathTypes[i] == closeSub || path.PathTypes[i] == closeSubLine)
                     {
                         pointsTypes.Add(PathPointType.CloseSubpath);
-                        Points.Add(new Point(action.X, action.Y));
+                        Points.Add(new Point(pathPoint.X, pathPoint.Y));
                     }
                 }
             }
@@ -2465,10 +2465,10 @@ namespace translator.cdxml
                 Point p = FixedScale2D(beginPoint.Add(delta), beginPoint, lineWidth / 2);
                 double updDx = p.X - beginPointX;
                 double updDy = p.Y - beginPointY;
-                if (updDx > 0 && updDx < COMPARISON_RECISION)
+                if (updDx > 0 && updDx < COMPARISON_PRECISION)
                     updDx = 0;
 
-                if (updDy > 0 && updDy < COMPARISON_RECISION)
+                if (updDy > 0 && updDy < COMPARISON_PRECISION)
                     updDy = 0;
 
                 delta.X = updDx;

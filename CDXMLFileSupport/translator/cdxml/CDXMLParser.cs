@@ -1943,12 +1943,12 @@ namespace translator.cdxml
 				arrow.AddAttribute( "ArrowheadType", arrowNode.ArrowheadType );
 			}
 
-			bool isEquilbrium = false;
+			bool isEquilibrium = false;
 			bool isHollow = false;
 
 			if(graphicNode != null && graphicNode.ArrowType != null && graphicNode.ArrowType.Equals( "Equilibrium" ) ) 
 			{
-                isEquilbrium = true;
+                isEquilibrium = true;
 			}
 			
 			if( arrowNode.ArrowheadType != null && arrowNode.ArrowheadType.Equals( "Hollow" ) )
@@ -1956,7 +1956,7 @@ namespace translator.cdxml
 				isHollow = true;
 			}
 
-			if( isHollow && !isEquilbrium)
+			if( isHollow && !isEquilibrium)
 			{
 				if(graphicNode == null || !( graphicNode.ArrowType != null && !StringUtils.EqualsIgnoreCase( graphicNode.ArrowType, "Hollow" ) && arrowNode.ArrowShaftSpacing == null ) )
 				{
@@ -2432,23 +2432,23 @@ namespace translator.cdxml
 				    else if( o is graphic ) 
 					{
 						
-						graphic graomObj = (graphic) o;
+						graphic graphicObj = (graphic) o;
 
-                        if (graomObj.SupersededBy != null)
+                        if (graphicObj.SupersededBy != null)
                         {
-                            string id = graomObj.SupersededBy;
-                            graphics.Add(id, graomObj);
-                            if (!this.GraphicHasSupersededByArrow(graomObj, page)) {
+                            string id = graphicObj.SupersededBy;
+                            graphics.Add(id, graphicObj);
+                            if (!this.GraphicHasSupersededByArrow(graphicObj, page)) {
                                 // Hack to remove references to a graphic object that has gone,
                                 // as observed in a ChemDraw file where a "dative" arrow was used.
-                                graomObj.SupersededBy = null;
+                                graphicObj.SupersededBy = null;
                             }
                         }
                         else
 						{
 							try 
 							{
-                                if (graomObj.SupersededBy == null)
+                                if (graphicObj.SupersededBy == null)
                                 {
                                     ParsedElement graphicElement = ParseGraphic((graphic)o, resultant);
                                     resultant.AddElement(SetPageProperties(graphicElement));
@@ -2798,9 +2798,9 @@ namespace translator.cdxml
 			for (int i=0; i<bondIDs.Length;i++) {
 				string bondID = bondIDs[i]; 
 				int zt = 0;
-				List<ParsedElement> joinningBonds = environment.GetJoinedBonds ( bondID );
-				if (joinningBonds != null) {
-					for(int x = 0; x< joinningBonds.Count;x++){
+				List<ParsedElement> joiningBonds = environment.GetJoinedBonds ( bondID );
+				if (joiningBonds != null) {
+					for(int x = 0; x< joiningBonds.Count;x++){
 						zt = environment.GetJoinedBonds(bondID)[x].ZOrder;
 						if(zt > z){
 							z = zt;
@@ -3073,7 +3073,7 @@ namespace translator.cdxml
                 resultant.AddAttribute( "EnzymeReceptorSize", bioShape.EnzymeReceptorSize );
             }
 			resultant.AddElement(ParseColor(bioShape.fgRGBA, bioShape.color));
-			int element = 10;
+			int curveId = 10;
             if ( bioShape.Items != null )
             {
                 foreach ( object o in bioShape.Items )
@@ -3082,7 +3082,7 @@ namespace translator.cdxml
                     {
                         curve cur = ( curve )o;
                         ParsedElement curveElement = new ParsedElement();
-                        curveElement.Id = Convert.ToString( element++ );
+                        curveElement.Id = Convert.ToString( curveId++ );
                         curveElement.Name = "Curve";
                         if ( cur.LineType != null )
                         {

@@ -58,12 +58,12 @@ namespace translator.processors
 		/// <returns>
 		/// Specific routine to bearings the expected position of the Objecttag outside the rectangle.
 		/// </returns>
-		public Rectangle GetTagRect(double wid, double theta, Rectangle rectangle)
+		public Rectangle GetTagRect(double tagWidth, double theta, Rectangle rectangle)
 		{
 			Rectangle objectTagRect = new Rectangle();
 			CDPoint center = new CDPoint(rectangle.Center());
-			double weight = 7.3;
-			int separation = (int)(weight / 3.0d + 0.75);
+			double tagHeight = 7.3;
+			int separation = (int)(tagHeight / 3.0d + 0.75);
 
 			double dy = rectangle.Bottom - rectangle.Top;
 			double dx = rectangle.Right - rectangle.Left;
@@ -71,26 +71,26 @@ namespace translator.processors
 
 			if (theta <= adjTheta || theta > 2 * Math.PI - adjTheta)
 			{
-				objectTagRect.Left = rectangle.Right + Math.Cos(theta) * separation - (1 - Math.Cos(theta)) * wid + 0.75;
-				objectTagRect.Top = (center.Y + Math.Sin(theta) * separation) + ((Math.Abs(Math.Cos(theta)) < 0.001) ? 0 : ((Math.Tan(theta) - 1) * weight / 2));
+				objectTagRect.Left = rectangle.Right + Math.Cos(theta) * separation - (1 - Math.Cos(theta)) * tagWidth + 0.75;
+				objectTagRect.Top = (center.Y + Math.Sin(theta) * separation) + ((Math.Abs(Math.Cos(theta)) < 0.001) ? 0 : ((Math.Tan(theta) - 1) * tagHeight / 2));
 			}
 			else if (theta > adjTheta && theta < Math.PI - adjTheta)
 			{
-				objectTagRect.Left = center.X + Math.Cos(theta) * separation - wid / 2;
+				objectTagRect.Left = center.X + Math.Cos(theta) * separation - tagWidth / 2;
 				objectTagRect.Top = rectangle.Bottom + Math.Sin(theta) * separation;
 			}
 			else if (Math.Abs(Math.PI - theta) <= adjTheta)
 			{
-				objectTagRect.Left = rectangle.Left + Math.Cos(theta) * separation + Math.Cos(theta) * wid - 0.75;
-				objectTagRect.Top = (center.Y + Math.Sin(theta) * separation) - ((Math.Abs(Math.Cos(theta)) < 0.001) ? 0 : ((Math.Tan(theta) + 1) * weight / 2));
+				objectTagRect.Left = rectangle.Left + Math.Cos(theta) * separation + Math.Cos(theta) * tagWidth - 0.75;
+				objectTagRect.Top = (center.Y + Math.Sin(theta) * separation) - ((Math.Abs(Math.Cos(theta)) < 0.001) ? 0 : ((Math.Tan(theta) + 1) * tagHeight / 2));
 			}
 			else
 			{
-				objectTagRect.Left = (center.X + Math.Cos(theta) * separation) - ((Math.Abs(Math.Sin(theta)) < 0.001) ? 0 : ((Math.Cos(theta) / Math.Sin(theta)) * weight)) - wid / 2;
-				objectTagRect.Top = rectangle.Top + Math.Sin(theta) * separation - weight + 1.56;
+				objectTagRect.Left = (center.X + Math.Cos(theta) * separation) - ((Math.Abs(Math.Sin(theta)) < 0.001) ? 0 : ((Math.Cos(theta) / Math.Sin(theta)) * tagHeight)) - tagWidth / 2;
+				objectTagRect.Top = rectangle.Top + Math.Sin(theta) * separation - tagHeight + 1.56;
 			}
-			objectTagRect.Bottom = objectTagRect.Top + weight;
-			objectTagRect.Right = objectTagRect.Left + wid;
+			objectTagRect.Bottom = objectTagRect.Top + tagHeight;
+			objectTagRect.Right = objectTagRect.Left + tagWidth;
 
 			return objectTagRect;
 		}

@@ -31,7 +31,7 @@ namespace svgrenderer.shapes.converters
 
         protected StringBuilder BuildColor(Color color) {
             var result = new StringBuilder();
-            if ((object)color != null) {
+            if (color != null) {
                 result.Append("rgb(");
                 result.Append(color.Red);
                 result.Append(", ");
@@ -54,7 +54,7 @@ namespace svgrenderer.shapes.converters
         protected XmlElement CreateRadialGradientDefinition()
         {
             XmlElement radialGradient = parentDocument.CreateElement("defs", parentDocument.NamespaceURI);
-            RadialGradient rg = (RadialGradient)(object) shape.ShapeGradient;
+            RadialGradient rg = (RadialGradient)shape.ShapeGradient;
             radialGradient.AppendChild(CreateDOMElement(rg, parentDocument));
             return radialGradient;
         }
@@ -69,7 +69,7 @@ namespace svgrenderer.shapes.converters
             gradientElement.SetAttribute("r", gradient.Radius.ToString());
             gradientElement.SetAttribute("fx",SvgFormatting.FormatCoordinate(gradient.Focus.X));
             gradientElement.SetAttribute("fy",SvgFormatting.FormatCoordinate(gradient.Focus.Y));
-            foreach (GradientStop stop in ((Gradient)gradient).Stops)
+            foreach (GradientStop stop in gradient.Stops)
             {
                 XmlElement stopElement = parentDocument.CreateElement("stop", parentDocument.NamespaceURI);
                 stopElement.SetAttribute("offset", stop.Offset+"%");

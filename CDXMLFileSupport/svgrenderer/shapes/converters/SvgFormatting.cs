@@ -20,8 +20,7 @@ namespace CDXMLFileSupport.svgrenderer.shapes.converters
 			// Format with rounding to COORDINATE_PRECISION digits after the dot.
 			// Example: 4.777805807143555 ==> 4.78
 			//
-			string formattedCoordinate = Decimal.Round(new decimal(coordinate), COORDINATE_PRECISION).ToString(FORMAT_PROVIDER);
-			return formattedCoordinate;
+			return Decimal.Round(new decimal(coordinate), COORDINATE_PRECISION).ToString(FORMAT_PROVIDER);
 		}
 	}
 }

@@ -58,7 +58,7 @@ namespace translator.processors.cdxml
         /// <summary>
         /// The height of the render context used in the calculation of the closest point.
         /// </summary>
-        private const int RENDER_CONTEXT_HIGHT = 100;
+        private const int RENDER_CONTEXT_HEIGHT = 100;
 
         /// <summary>
         /// The width of the line representing the distance of two parallel lines of a double bond is the line width multiplied by the RATE.
@@ -1233,40 +1233,40 @@ namespace translator.processors.cdxml
 
             var lines = new List<Line>();
 
-            var overlapLEO = new Point(cdxmlenv.GetOverlapJoinPointLeft1(crossBond.Id));
-            var overlapPEO = new Point(cdxmlenv.GetOverlapJoinPointCenter1(crossBond.Id));
-            var overlapREO = new Point(cdxmlenv.GetOverlapJoinPointRight1(crossBond.Id));
-            var overlapLID = new Point(cdxmlenv.GetOverlapJoinPointLeft2(crossBond.Id));
-            var overlapPID = new Point(cdxmlenv.GetOverlapJoinPointCenter2(crossBond.Id));
-            var overlapRID = new Point(cdxmlenv.GetOverlapJoinPointRight2(crossBond.Id));
+            var overlapLeft1 = new Point(cdxmlenv.GetOverlapJoinPointLeft1(crossBond.Id));
+            var overlapCenter1 = new Point(cdxmlenv.GetOverlapJoinPointCenter1(crossBond.Id));
+            var overlapRight1 = new Point(cdxmlenv.GetOverlapJoinPointRight1(crossBond.Id));
+            var overlapLeft2 = new Point(cdxmlenv.GetOverlapJoinPointLeft2(crossBond.Id));
+            var overlapCenter2 = new Point(cdxmlenv.GetOverlapJoinPointCenter2(crossBond.Id));
+            var overlapRight2 = new Point(cdxmlenv.GetOverlapJoinPointRight2(crossBond.Id));
 
             /* Translate using the double position */
             var offset = CalculateDoublePositionOffset(crossBond, Element);
 
-            overlapLEO = GeometricOperations.Offset(overlapLEO, bondAngle, offset);
-            overlapPEO = GeometricOperations.Offset(overlapPEO, bondAngle, offset);
-            overlapREO = GeometricOperations.Offset(overlapREO, bondAngle, offset);
-            overlapLID = GeometricOperations.Offset(overlapLID, bondAngle, offset);
-            overlapPID = GeometricOperations.Offset(overlapPID, bondAngle, offset);
-            overlapRID = GeometricOperations.Offset(overlapRID, bondAngle, offset);
+            overlapLeft1 = GeometricOperations.Offset(overlapLeft1, bondAngle, offset);
+            overlapCenter1 = GeometricOperations.Offset(overlapCenter1, bondAngle, offset);
+            overlapRight1 = GeometricOperations.Offset(overlapRight1, bondAngle, offset);
+            overlapLeft2 = GeometricOperations.Offset(overlapLeft2, bondAngle, offset);
+            overlapCenter2 = GeometricOperations.Offset(overlapCenter2, bondAngle, offset);
+            overlapRight2 = GeometricOperations.Offset(overlapRight2, bondAngle, offset);
 
 
             /* Reduces the thickness of the lines inside the overlaped polygon */
-            var angle = GeometricOperations.Angle(overlapLEO, overlapRID);
+            var angle = GeometricOperations.Angle(overlapLeft1, overlapRight2);
 
-            overlapLEO = GeometricOperations.Offset(overlapLEO, angle + (Math.PI / 2), LineWidth / 2);
-            overlapRID = GeometricOperations.Offset(overlapRID, angle + (Math.PI / 2), LineWidth / 2);
-            overlapREO = GeometricOperations.Offset(overlapREO, angle - (Math.PI / 2), LineWidth / 2);
-            overlapLID = GeometricOperations.Offset(overlapLID, angle - (Math.PI / 2), LineWidth / 2);
+            overlapLeft1 = GeometricOperations.Offset(overlapLeft1, angle + (Math.PI / 2), LineWidth / 2);
+            overlapRight2 = GeometricOperations.Offset(overlapRight2, angle + (Math.PI / 2), LineWidth / 2);
+            overlapRight1 = GeometricOperations.Offset(overlapRight1, angle - (Math.PI / 2), LineWidth / 2);
+            overlapLeft2 = GeometricOperations.Offset(overlapLeft2, angle - (Math.PI / 2), LineWidth / 2);
 
-            var center1To2 = new Line(overlapLEO, overlapRID);
-            var center2To1 = new Line(overlapREO, overlapLID);
+            var center1To2 = new Line(overlapLeft1, overlapRight2);
+            var center2To1 = new Line(overlapRight1, overlapLeft2);
 
-            var center1ToCenter = new Line(overlapLEO, overlapPEO);
-            var center2ToCenter = new Line(overlapREO, overlapPEO);
+            var center1ToCenter = new Line(overlapLeft1, overlapCenter1);
+            var center2ToCenter = new Line(overlapRight1, overlapCenter1);
 
-            var center2To1JoinCenter = new Line(overlapLID, overlapPID);
-            var center1To2JoinCenter = new Line(overlapRID, overlapPID);
+            var center2To1JoinCenter = new Line(overlapLeft2, overlapCenter2);
+            var center1To2JoinCenter = new Line(overlapRight2, overlapCenter2);
 
             lines.Add(center1To2);
             lines.Add(center2To1);
@@ -1282,15 +1282,15 @@ namespace translator.processors.cdxml
         {
             var cdxmlenv = (CDXMLEnvironment)(object)Environment;
 
-            var closestPoint = double.MaxValue;
+            var closestDistance = double.MaxValue;
             Point point = null;
 
             foreach (var p in cdxmlenv.GetPerimeterOfShape(cdxmlenv.CreateAreaFromText(textElement)))
             {
                 var distance = GeometricOperations.Distance(beginPoint.X, beginPoint.Y, p.X, p.Y);
-                if (distance < closestPoint)
+                if (distance < closestDistance)
                 {
-                    closestPoint = distance;
+                    closestDistance = distance;
                     point = p;
                 }
             }
@@ -1728,12 +1728,12 @@ namespace translator.processors.cdxml
                     p1 = new Point(line.End.X, line.End.Y);
                 }
 
-                var anyway = GeometricOperations.Angle(p1, p2);
-                var anyway2 = anyway + (Math.PI / 2);
-                var p3 = GeometricOperations.Offset(p1, anyway2, -offset);
-                var p4 = GeometricOperations.Offset(p2, anyway2, -offset);
-                var p5 = GeometricOperations.Offset(p1, anyway2, offset);
-                var p6 = GeometricOperations.Offset(p2, anyway2, offset);
+                var appendageAngle = GeometricOperations.Angle(p1, p2);
+                var normalAngle = appendageAngle + (Math.PI / 2);
+                var p3 = GeometricOperations.Offset(p1, normalAngle, -offset);
+                var p4 = GeometricOperations.Offset(p2, normalAngle, -offset);
+                var p5 = GeometricOperations.Offset(p1, normalAngle, offset);
+                var p6 = GeometricOperations.Offset(p2, normalAngle, offset);
 
                 var intersection1 = GeometricOperations.RealIntersection(p3, p4, doubleBondBegin, doubleBondEnd);
                 var intersection2 = GeometricOperations.RealIntersection(p5, p6, doubleBondBegin, doubleBondEnd);
@@ -1772,12 +1772,12 @@ namespace translator.processors.cdxml
                     p1 = new Point(line.End.X, line.End.Y);
                 }
 
-                var anyway = GeometricOperations.Angle(p1, p2);
-                var anyway2 = anyway + (Math.PI / 2);
-                var p3 = GeometricOperations.Offset(p1, anyway2, -offset);
-                var p4 = GeometricOperations.Offset(p2, anyway2, -offset);
-                var p5 = GeometricOperations.Offset(p1, anyway2, offset);
-                var p6 = GeometricOperations.Offset(p2, anyway2, offset);
+                var appendageAngle = GeometricOperations.Angle(p1, p2);
+                var normalAngle = appendageAngle + (Math.PI / 2);
+                var p3 = GeometricOperations.Offset(p1, normalAngle, -offset);
+                var p4 = GeometricOperations.Offset(p2, normalAngle, -offset);
+                var p5 = GeometricOperations.Offset(p1, normalAngle, offset);
+                var p6 = GeometricOperations.Offset(p2, normalAngle, offset);
 
                 var intersection1 = GeometricOperations.RealIntersection(p3, p4, doubleBondBegin, doubleBondEnd);
                 var intersection2 = GeometricOperations.RealIntersection(p5, p6, doubleBondBegin, doubleBondEnd);
@@ -1828,12 +1828,12 @@ namespace translator.processors.cdxml
                     p1 = new Point(line.End.X, line.End.Y);
                 }
 
-                var anyway = GeometricOperations.Angle(p1, p2);
-                var anyway2 = anyway + (Math.PI / 2);
-                var p3 = GeometricOperations.Offset(p1, anyway2, -offset);
-                var p4 = GeometricOperations.Offset(p2, anyway2, -offset);
-                var p5 = GeometricOperations.Offset(p1, anyway2, offset);
-                var p6 = GeometricOperations.Offset(p2, anyway2, offset);
+                var appendageAngle = GeometricOperations.Angle(p1, p2);
+                var normalAngle = appendageAngle + (Math.PI / 2);
+                var p3 = GeometricOperations.Offset(p1, normalAngle, -offset);
+                var p4 = GeometricOperations.Offset(p2, normalAngle, -offset);
+                var p5 = GeometricOperations.Offset(p1, normalAngle, offset);
+                var p6 = GeometricOperations.Offset(p2, normalAngle, offset);
 
                 var intersection1 = GeometricOperations.RealIntersection(p3, p4, doubleBondBegin, doubleBondEnd);
                 var intersection2 = GeometricOperations.RealIntersection(p5, p6, doubleBondBegin, doubleBondEnd);
@@ -1872,12 +1872,12 @@ namespace translator.processors.cdxml
                     p1 = new Point(line.End.X, line.End.Y);
                 }
 
-                var anyway = GeometricOperations.Angle(p1, p2);
-                var anyway2 = anyway + (Math.PI / 2);
-                var p3 = GeometricOperations.Offset(p1, anyway2, -offset);
-                var p4 = GeometricOperations.Offset(p2, anyway2, -offset);
-                var p5 = GeometricOperations.Offset(p1, anyway2, offset);
-                var p6 = GeometricOperations.Offset(p2, anyway2, offset);
+                var appendageAngle = GeometricOperations.Angle(p1, p2);
+                var normalAngle = appendageAngle + (Math.PI / 2);
+                var p3 = GeometricOperations.Offset(p1, normalAngle, -offset);
+                var p4 = GeometricOperations.Offset(p2, normalAngle, -offset);
+                var p5 = GeometricOperations.Offset(p1, normalAngle, offset);
+                var p6 = GeometricOperations.Offset(p2, normalAngle, offset);
 
                 var intersection1 = GeometricOperations.RealIntersection(p3, p4, doubleBondBegin, doubleBondEnd);
                 var intersection2 = GeometricOperations.RealIntersection(p5, p6, doubleBondBegin, doubleBondEnd);
@@ -1985,19 +1985,19 @@ namespace translator.processors.cdxml
             var path = new GraphicsPath();
             var first = true;
             var second = true;
-            var beginni = new PointF();
+            var firstPoint = new PointF();
             foreach (var point in points)
             {
                 if (first)
                 {
-                    beginni = new PointF((float)point.X, (float)point.Y);
+                    firstPoint = new PointF((float)point.X, (float)point.Y);
                     first = false;
                 }
                 else
                 {
                     if (second)
                     {
-                        path.AddLine(beginni, new PointF((float)point.X, (float)point.Y));
+                        path.AddLine(firstPoint, new PointF((float)point.X, (float)point.Y));
                         second = false;
                     }
                     else
@@ -2015,28 +2015,28 @@ namespace translator.processors.cdxml
         {
             var points = new List<Point>();
 
-            var overlapLEO = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointLeft1(crossBond.Id));
-            var overlapPEO = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointCenter1(crossBond.Id));
-            var overlapREO = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointRight1(crossBond.Id));
-            var overlapLID = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointLeft2(crossBond.Id));
-            var overlapPID = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointCenter2(crossBond.Id));
-            var overlapRID = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointRight2(crossBond.Id));
+            var overlapLeft1 = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointLeft1(crossBond.Id));
+            var overlapCenter1 = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointCenter1(crossBond.Id));
+            var overlapRight1 = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointRight1(crossBond.Id));
+            var overlapLeft2 = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointLeft2(crossBond.Id));
+            var overlapCenter2 = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointCenter2(crossBond.Id));
+            var overlapRight2 = new Point(((CDXMLEnvironment)(object)Environment).GetOverlapJoinPointRight2(crossBond.Id));
 
             /* Translate using the double position */
             var offset = CalculateDoublePositionOffset(crossBond, Element);
 
-            overlapLEO = GeometricOperations.Offset(overlapLEO, bondAngle, offset);
-            overlapPEO = GeometricOperations.Offset(overlapPEO, bondAngle, offset);
-            overlapREO = GeometricOperations.Offset(overlapREO, bondAngle, offset);
-            overlapLID = GeometricOperations.Offset(overlapLID, bondAngle, offset);
-            overlapPID = GeometricOperations.Offset(overlapPID, bondAngle, offset);
-            overlapRID = GeometricOperations.Offset(overlapRID, bondAngle, offset);
-            points.Add(overlapLEO);
-            points.Add(overlapPEO);
-            points.Add(overlapREO);
-            points.Add(overlapLID);
-            points.Add(overlapPID);
-            points.Add(overlapRID);
+            overlapLeft1 = GeometricOperations.Offset(overlapLeft1, bondAngle, offset);
+            overlapCenter1 = GeometricOperations.Offset(overlapCenter1, bondAngle, offset);
+            overlapRight1 = GeometricOperations.Offset(overlapRight1, bondAngle, offset);
+            overlapLeft2 = GeometricOperations.Offset(overlapLeft2, bondAngle, offset);
+            overlapCenter2 = GeometricOperations.Offset(overlapCenter2, bondAngle, offset);
+            overlapRight2 = GeometricOperations.Offset(overlapRight2, bondAngle, offset);
+            points.Add(overlapLeft1);
+            points.Add(overlapCenter1);
+            points.Add(overlapRight1);
+            points.Add(overlapLeft2);
+            points.Add(overlapCenter2);
+            points.Add(overlapRight2);
 
             var path = CreateGraphicsPath(points);
             return new Region((GraphicsPath)path);

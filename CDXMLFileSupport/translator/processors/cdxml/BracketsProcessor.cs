@@ -18,14 +18,14 @@ namespace translator.processors.cdxml
 
 		private const double BRACKET_AND_BRACE_LIP_ANGLE = Math.PI / 2;
 
-		private const double PARANTHESIS_LIP_ANGLE = Math.PI / 3;
+		private const double PARENTHESIS_LIP_ANGLE = Math.PI / 3;
 
 		private const int UPPER_BELOW_BRACE_NUMBER_OF_POINTS = 4;
 
 		private const int CENTER_BRACE_NUMBER_OF_POINTS = 6;
 
 		private const int UPPER_BELOW_BRACE_FIRST_POINT = 0;
-		private const int UPPER_BELOW_BRACE_FISRT_CONTROL_POINT = 1;
+		private const int UPPER_BELOW_BRACE_FIRST_CONTROL_POINT = 1;
 		private const int UPPER_BELOW_BRACE_SECOND_CONTROL_POINT = 2;
 		private const int UPPER_BELOW_BRACE_LAST_POINT = 3;
 
@@ -117,7 +117,7 @@ namespace translator.processors.cdxml
         {
             List<SegmentConfiguration> result = new List<SegmentConfiguration>();
 
-			double roundBracketLipAngle = bracketAngle +PARANTHESIS_LIP_ANGLE;
+			double roundBracketLipAngle = bracketAngle +PARENTHESIS_LIP_ANGLE;
 			Point roundBracketLip = GeometricOperations.Offset(beginPoint, roundBracketLipAngle, bracketSize);
 			double roundBracketHeight = GeometricOperations.Distance(beginPoint, roundBracketLip);
 			bool forceOrientation = false;
@@ -164,7 +164,7 @@ namespace translator.processors.cdxml
 
             result.Add(new CubicCurveConfiguration(firstBrace[UPPER_BELOW_BRACE_FIRST_POINT], 
                 firstBrace[UPPER_BELOW_BRACE_LAST_POINT], 
-                firstBrace[UPPER_BELOW_BRACE_FISRT_CONTROL_POINT], 
+                firstBrace[UPPER_BELOW_BRACE_FIRST_CONTROL_POINT], 
                 firstBrace[UPPER_BELOW_BRACE_SECOND_CONTROL_POINT]));
             result.Add(new SegmentConfiguration(firstBrace[UPPER_BELOW_BRACE_LAST_POINT], 
                 thirdBrace[CENTER_BRACE_CENTER_TOP_POINT]));
@@ -180,7 +180,7 @@ namespace translator.processors.cdxml
                 secondBrace[UPPER_BELOW_BRACE_FIRST_POINT]));
             result.Add(new CubicCurveConfiguration(secondBrace[UPPER_BELOW_BRACE_FIRST_POINT], 
                 secondBrace[UPPER_BELOW_BRACE_LAST_POINT], 
-                secondBrace[UPPER_BELOW_BRACE_FISRT_CONTROL_POINT], 
+                secondBrace[UPPER_BELOW_BRACE_FIRST_CONTROL_POINT], 
                 secondBrace[UPPER_BELOW_BRACE_SECOND_CONTROL_POINT]));
 
             return result;
@@ -196,7 +196,7 @@ namespace translator.processors.cdxml
             braceCurve[UPPER_BELOW_BRACE_FIRST_POINT] = GeometricOperations.Offset(isUpperBrace ? endPoint : beginPoint, 
                 isUpperBrace ? lipAngle : bracketAngle, braceLipOffset);
 
-            braceCurve[UPPER_BELOW_BRACE_FISRT_CONTROL_POINT] = GeometricOperations.Offset(isUpperBrace ? endPoint : beginPoint, 
+            braceCurve[UPPER_BELOW_BRACE_FIRST_CONTROL_POINT] = GeometricOperations.Offset(isUpperBrace ? endPoint : beginPoint, 
                 isUpperBrace ? lipAngle : bracketAngle, braceLipOffset * BRACE_LIP_SCALE_FACTOR);
             
             braceCurve[UPPER_BELOW_BRACE_SECOND_CONTROL_POINT] = GeometricOperations.Offset(isUpperBrace ? endPoint : beginPoint, 

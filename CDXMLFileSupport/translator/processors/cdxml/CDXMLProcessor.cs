@@ -216,9 +216,7 @@ namespace translator.processors.cdxml
             }
 
             String[] data = pointsCoordinates.Split(' ');
-            translator.utils.Rectangle point = new translator.utils.Rectangle(double.Parse(data[1]) + yOffset, double.Parse(data[0]) + xOffset, double.Parse(data[3]) + yOffset, double.Parse(data[2]) + xOffset);
-
-            return point;
+            return new translator.utils.Rectangle(double.Parse(data[1]) + yOffset, double.Parse(data[0]) + xOffset, double.Parse(data[3]) + yOffset, double.Parse(data[2]) + xOffset);
         }
 
         protected SplineConfiguration BuildSplineBeziers(System.Collections.Generic.List<translator.utils.Point> splinePoints)

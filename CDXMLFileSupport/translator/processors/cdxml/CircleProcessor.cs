@@ -105,7 +105,7 @@ namespace translator.processors.cdxml
             if (Shadowed)
             {
                 // Apertura del haz de luz procedente de la fuente artificial de luz (situada en la parte superior izquierda del objeto)
-                double doorOperLight = Math.Sqrt(Math.Pow(ShadowSize, 2) + Math.Pow(ShadowSize, 2)) * LineWidth;
+                double lightBeamAperture = Math.Sqrt(Math.Pow(ShadowSize, 2) + Math.Pow(ShadowSize, 2)) * LineWidth;
 
                 // Coordenadas del punto de fuga del foco y, a su vez, centro del haz de luz
                 Point darkObject = GeometricOperations.Offset(center, Math.PI, drawWidth / 2);
@@ -135,7 +135,7 @@ namespace translator.processors.cdxml
                 }
 
                 // Cálculo del punto de fuga en sentido opuesto al del haz de luz.
-                Point centerLight = GeometricOperations.Offset(darkObject, averageAngle, doorOperLight - this.width * 3/2);
+                Point centerLight = GeometricOperations.Offset(darkObject, averageAngle, lightBeamAperture - this.width * 3/2);
 
 
                 // Se convierten las elipses mediante las regiones y los spline.

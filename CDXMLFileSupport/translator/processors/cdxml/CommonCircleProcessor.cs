@@ -47,24 +47,24 @@ namespace translator.processors.cdxml {
             base.Configure();
 
             ParsedElement currentClassElement = Element;
-            CDXMLEnvironment cdxmlParser = (CDXMLEnvironment)(object)Environment;
+            CDXMLEnvironment cdxmlEnvironment = (CDXMLEnvironment)(object)Environment;
 
             if (currentClassElement.HasAttribute("LineWidth")) {
                 LineWidth = Double.Parse(currentClassElement.GetAttribute("LineWidth"));
             } else {
-                LineWidth = cdxmlParser.LineWidth;
+                LineWidth = cdxmlEnvironment.LineWidth;
             }
             if (currentClassElement.HasAttribute("BoldWidth")) {
                 BoldWidth = Double.Parse(currentClassElement.GetAttribute("BoldWidth"));
             } else {
-                BoldWidth = cdxmlParser.BoldWidth;
+                BoldWidth = cdxmlEnvironment.BoldWidth;
             }
 
             if (currentClassElement.HasAttribute("OrbitalType")) {
                 orbitalType = currentClassElement.GetAttribute("OrbitalType");
             }
 
-            if (cdxmlParser != null) {
+            if (cdxmlEnvironment != null) {
                 ovalPoints = CDXMLProcessor<E>.ParsePoints(SUBSTITUTED_BOUNDING_BOX, currentClassElement);
             }
         }

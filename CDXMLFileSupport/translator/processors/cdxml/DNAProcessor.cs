@@ -176,18 +176,18 @@ namespace translator.processors.cdxml
                 lowerColor = dNACurveParameters[dNACurveParameters.Count > 1 ? 1 : 0].Color;
             }
 
-            for (int literator = 0; literator < resultingShapes.Count; literator++)
+            for (int shapeIndex = 0; shapeIndex < resultingShapes.Count; shapeIndex++)
             {
-                string gradientID = Element.Id + literator.ToString();
-                SplineConfiguration spline = (SplineConfiguration)resultingShapes[literator];
-                if (literator >= resultingShapes.Count / 2)
+                string gradientID = Element.Id + shapeIndex.ToString();
+                SplineConfiguration spline = (SplineConfiguration)resultingShapes[shapeIndex];
+                if (shapeIndex >= resultingShapes.Count / 2)
                 {
                     spline.FillColor = ConvertColor(cdxmlEnvironment.BackgroundColor);
                     bool drawUpperLine = false;
                     if (Utils.AlgebraicOperations.IsOdd(resultingShapes.Count / 2))
-                        drawUpperLine = Utils.AlgebraicOperations.IsOdd(literator);
+                        drawUpperLine = Utils.AlgebraicOperations.IsOdd(shapeIndex);
                     else
-                        drawUpperLine = !Utils.AlgebraicOperations.IsOdd(literator);
+                        drawUpperLine = !Utils.AlgebraicOperations.IsOdd(shapeIndex);
                     if (dNACurveParameters.Count > 0)
                     {
                         Color upperOrLowerColor;
@@ -208,9 +208,9 @@ namespace translator.processors.cdxml
                 {
                     bool drawUpperLine = false;
                     if (Utils.AlgebraicOperations.IsOdd(resultingShapes.Count / 2))
-                        drawUpperLine = !Utils.AlgebraicOperations.IsOdd(literator + 1);
+                        drawUpperLine = !Utils.AlgebraicOperations.IsOdd(shapeIndex + 1);
                     else
-                        drawUpperLine = Utils.AlgebraicOperations.IsOdd(literator);
+                        drawUpperLine = Utils.AlgebraicOperations.IsOdd(shapeIndex);
                     if (dNACurveParameters.Count > 0)
                     {
                         Color upperOrLowerColor;

@@ -34,7 +34,7 @@ namespace translator.processors.cdxml
                 if (display != null && Utils.StringUtils.EqualsIgnoreCase(display, "Dash")
                     && element.HasAttribute("Display2")
                     && display != null && Utils.StringUtils.EqualsIgnoreCase(display, "Dash")
-                    && doublePosition == 2 && (Order.Equals("2") || Order.Equals("1.5")))
+                    && doublePosition == CENTER_DOUBLE_POSITION && (Order.Equals("2") || Order.Equals("1.5")))
                 {
                     shapes.AddRange(DoubleBondProcess());
 

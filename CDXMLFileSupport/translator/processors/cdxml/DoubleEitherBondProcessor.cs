@@ -27,7 +27,7 @@ namespace translator.processors.cdxml
 
                 double width = CalculateBondSpacing(BondSpacing, pointBeginCenter.X, pointBeginCenter.Y, pointEndCenter.X, pointEndCenter.Y);
 
-                if (doublePosition == 2)
+                if (doublePosition == CENTER_DOUBLE_POSITION)
                 {
                     Point dialA1 = GeometricOperations.Offset(pointBeginCenter.X, pointBeginCenter.Y, bondAngle + (Math.PI / 2.0), width / 2);
                     Point dialA2 = GeometricOperations.Offset(pointBeginCenter.X, pointBeginCenter.Y, bondAngle - (Math.PI / 2.0), width / 2);
@@ -46,7 +46,7 @@ namespace translator.processors.cdxml
                 {
                     double orientation = Math.PI / 2.0;
 
-                    if (doublePosition == 0)
+                    if (doublePosition == RIGHT_DOUBLE_POSITION)
                     {
                         orientation *= -1.0;
                     }

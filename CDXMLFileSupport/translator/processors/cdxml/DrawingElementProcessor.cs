@@ -44,47 +44,47 @@ namespace translator.processors.cdxml
 		}
 		
 		private void CalculateDefaultCenter () {
-			var substilutedPoints = CDXMLProcessor<E>.ParsePoints(this.SUBSTITUTED_BOUNDING_BOX
+			var substitutedPoints = CDXMLProcessor<E>.ParsePoints(this.SUBSTITUTED_BOUNDING_BOX
 			                                                      , this.Element);
 			
 			if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Oval")
 				|| StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Orbital")) {
 				//Assuming that CDXML object the bound is always set to form a square (not rectangle)
 				
-				center = substilutedPoints[1];
+				center = substitutedPoints[1];
 			} else if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Rectangle")) {
 				
-				var majorAxisLength = (GeometricOperations.Distance(substilutedPoints[1], substilutedPoints[0]));
-				var majorAxisAngle = (GeometricOperations.Angle(substilutedPoints[1], substilutedPoints[0]));
-				center = GeometricOperations.Offset(substilutedPoints[1], majorAxisAngle, majorAxisLength/2);
+				var majorAxisLength = (GeometricOperations.Distance(substitutedPoints[1], substitutedPoints[0]));
+				var majorAxisAngle = (GeometricOperations.Angle(substitutedPoints[1], substitutedPoints[0]));
+				center = GeometricOperations.Offset(substitutedPoints[1], majorAxisAngle, majorAxisLength/2);
 			}
 		}
 
 		private void CalculateDefaultMajorAxis () {
-			var substilutedPoints = CDXMLProcessor<E>.ParsePoints(this.SUBSTITUTED_BOUNDING_BOX
+			var substitutedPoints = CDXMLProcessor<E>.ParsePoints(this.SUBSTITUTED_BOUNDING_BOX
 			                                                      , this.Element);
 			
 			if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Oval")
 				|| StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Orbital")) {
 
-				majorAxisEnd = substilutedPoints[0];
+				majorAxisEnd = substitutedPoints[0];
 				
 			} else if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Rectangle")) {
 				
 				//Calculate orthogonal point at the same heigh as D.
-				majorAxisEnd = new Point(substilutedPoints[0].X, center.Y);
+				majorAxisEnd = new Point(substitutedPoints[0].X, center.Y);
 			}
 		}
 		
 		private void CalculateDefaultMinorAxis () {
-			var substilutedPoints = CDXMLProcessor<E>.ParsePoints(this.SUBSTITUTED_BOUNDING_BOX
+			var substitutedPoints = CDXMLProcessor<E>.ParsePoints(this.SUBSTITUTED_BOUNDING_BOX
 			                                                      , this.Element);
 			
 			if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Oval")
 				|| StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Orbital")) {
 				
 				//Calculate the line between center and the the forth point of bounding box
-				var axisLine = new Vector(substilutedPoints[0].Subtract(substilutedPoints[1]));
+				var axisLine = new Vector(substitutedPoints[0].Subtract(substitutedPoints[1]));
 				var eccentriness = false;
 				if(this.Element.HasAttribute("OvalType")) {
 					var ovalType = this.Element.GetAttribute("OvalType");
@@ -101,11 +101,11 @@ namespace translator.processors.cdxml
 					axisLine = axisLine.ScaleTo(axisLine.GetLength() * GraphicProcessor<E>.DEFAULT_OVAL_ECCENTRICITY);
 				}
 				
-				minorAxisEnd = new Point(substilutedPoints[1].X - axisLine.Y, substilutedPoints[1].Y + axisLine.X);
+				minorAxisEnd = new Point(substitutedPoints[1].X - axisLine.Y, substitutedPoints[1].Y + axisLine.X);
 				
 			} else if (StringUtils.EqualsIgnoreCase(Element.GetAttribute("GraphicType"), "Rectangle")) {
 
-				minorAxisEnd = new Point(center.X, substilutedPoints[1].Y);
+				minorAxisEnd = new Point(center.X, substitutedPoints[1].Y);
 			}
 		}
 		

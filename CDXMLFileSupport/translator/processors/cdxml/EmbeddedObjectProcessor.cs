@@ -70,7 +70,7 @@ namespace translator.processors.cdxml
         {
             ImageConfiguration image = new ImageConfiguration();
             image.ImageName = imageName;
-            image.ImageBytes = GetImageBytesCconvertedToBase64();
+            image.ImageBytes = GetImageBytesConvertedToBase64();
             image.CornerPoint = boundingBoxPoints[0];
             image.Height = imageHeight;
             image.Width = imageWidth;
@@ -82,7 +82,7 @@ namespace translator.processors.cdxml
             return image;
         }
 
-        private string GetImageBytesCconvertedToBase64() 
+        private string GetImageBytesConvertedToBase64() 
         {
             string convertedBytes;
             int stringLength = imageBytes.Length;

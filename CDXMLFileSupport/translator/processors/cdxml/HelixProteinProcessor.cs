@@ -18,14 +18,14 @@ namespace translator.processors.cdxml
 
         private const int CDPPARAM_DEFAULT_VALUE = 0;
 
-        private const int TRANSFORMATION__MATRIX_X_SCALE_DEFAULT_VALUE = 1;
+        private const int TRANSFORMATION_MATRIX_X_SCALE_DEFAULT_VALUE = 1;
 
-        private const int TRANSFORMATION__MATRIX_Y_SCALE_DEFAULT_VALUE = -1;
+        private const int TRANSFORMATION_MATRIX_Y_SCALE_DEFAULT_VALUE = -1;
 
         /// <summary>
         /// Bio shape code for helix protein, because helix protein don't have bio shape id property
         /// </summary>
-        public const int BIO_SHAPE_HELIX_PROTEIN_7_HELIX_BOUNDLE = 7;
+        public const int BIO_SHAPE_HELIX_PROTEIN_7_HELIX_BUNDLE = 7;
 
         private const double MIN_PIPE_DIAMETER = 0D;
 

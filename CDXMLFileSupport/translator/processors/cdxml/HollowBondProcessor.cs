@@ -51,7 +51,7 @@ namespace translator.processors.cdxml
         /// <summary>
         /// Join point to define right extreme of widest node of the bond.
         /// </summary>
-        private Point joinPointRightWidestNOde;
+        private Point joinPointRightWidestNode;
 
         /// <summary>
         /// Join point to define left extreme of narrowest node of the bond.
@@ -113,7 +113,7 @@ namespace translator.processors.cdxml
                             new Point(joinPointRightNarrowestNode.X, joinPointRightNarrowestNode.Y),
                             (double)lineWidth * 2);						
                         rightOriginalLine = new GeometricLine(RIGHT_LINE,
-                            new Point(joinPointRightWidestNOde.X, joinPointRightWidestNOde.Y),
+                            new Point(joinPointRightWidestNode.X, joinPointRightWidestNode.Y),
                             new Point(joinPointLeftNarrowestNode.X, joinPointLeftNarrowestNode.Y),
                             (double)lineWidth * 2);
                         leftToCenterNarrowest = new GeometricLine(SHORT_LEFT_LINE,
@@ -122,7 +122,7 @@ namespace translator.processors.cdxml
                             (double)lineWidth * 2);
                         leftToCenterWidest = new GeometricLine(SHORT_RIGHT_LINE,
                             new Point(joinPointCenterWidestNode.X, joinPointCenterWidestNode.Y),
-                            new Point(joinPointRightWidestNOde.X, joinPointRightWidestNOde.Y),
+                            new Point(joinPointRightWidestNode.X, joinPointRightWidestNode.Y),
                             (double)lineWidth * 2);									
 						
                         additionalPointSharedByConfigurationsOne = GeometricOperations.Intersection(
@@ -182,7 +182,7 @@ namespace translator.processors.cdxml
                         List<Point> points = new List<Point>();
                         points.Add(joinPointLeftWidestNode);
                         points.Add(joinPointCenterWidestNode);
-                        points.Add(joinPointRightWidestNOde);
+                        points.Add(joinPointRightWidestNode);
                         points.Add(joinPointLeftNarrowestNode);
                         points.Add(joinPointCenterNarrowestNode);
                         points.Add(joinPointRightNarrowestNode);
@@ -217,7 +217,7 @@ namespace translator.processors.cdxml
         {
             joinPointLeftWidestNode = null;
             joinPointCenterWidestNode = null;
-            joinPointRightWidestNOde = null;
+            joinPointRightWidestNode = null;
             joinPointLeftNarrowestNode = null;
             joinPointCenterNarrowestNode = null;
             joinPointRightNarrowestNode = null;
@@ -235,13 +235,13 @@ namespace translator.processors.cdxml
                 joinPointRightNarrowestNode = pointBeginRight;
                 joinPointLeftWidestNode = pointEndLeft;
                 joinPointCenterWidestNode = pointEndCenter;
-                joinPointRightWidestNOde = pointEndRight;			
+                joinPointRightWidestNode = pointEndRight;			
             }
             else
             {
                 joinPointLeftWidestNode = pointBeginLeft;
                 joinPointCenterWidestNode = pointBeginCenter;
-                joinPointRightWidestNOde = pointBeginRight;
+                joinPointRightWidestNode = pointBeginRight;
                 joinPointLeftNarrowestNode = pointEndLeft;
                 joinPointCenterNarrowestNode = pointEndCenter;
                 joinPointRightNarrowestNode = pointEndRight;				

@@ -97,15 +97,15 @@ namespace translator.processors.cdxml
 
             float[] matrixValue = MatrixValues;
 
-            float tVertient = tWidth * matrixValue[0] + matrixValue[1];
-            float tDominant = tWidth * matrixValue[2] + matrixValue[3];
-            float tIntermediate = tHeight * matrixValue[1] + matrixValue[0];
-            float tdIntermediate = tHeight * matrixValue[3] + matrixValue[2];
+            float m12 = tWidth * matrixValue[0] + matrixValue[1];
+            float m22 = tWidth * matrixValue[2] + matrixValue[3];
+            float m11 = tHeight * matrixValue[1] + matrixValue[0];
+            float m21 = tHeight * matrixValue[3] + matrixValue[2];
 
-            matrixValue[0] = tIntermediate;
-            matrixValue[1] = tVertient;
-            matrixValue[2] = tdIntermediate;
-            matrixValue[3] = tDominant;
+            matrixValue[0] = m11;
+            matrixValue[1] = m12;
+            matrixValue[2] = m21;
+            matrixValue[3] = m22;
             transform = new System.Drawing.Drawing2D.Matrix(matrixValue[0], matrixValue[1], matrixValue[2], matrixValue[3],
                 matrixValue[4], matrixValue[5]);
         }

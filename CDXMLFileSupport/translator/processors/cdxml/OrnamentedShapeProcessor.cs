@@ -34,7 +34,7 @@ namespace translator.processors.cdxml
         private const double ORNAMENT_CENTER_DIRECTION_FACTOR = 0.001;
         private const double CLOSED_DISTANCE = 0.05;
         private const double MIN_INTERNAL_RADIUS = 0.1;
-        private const int BORDER_WIDTH_DECIMAL_PRESITION = 10;       
+        private const int BORDER_WIDTH_DECIMAL_PRECISION = 10;       
         #endregion
 
        	#region Constants BaseShape
@@ -414,7 +414,7 @@ namespace translator.processors.cdxml
             }
             CircleConfiguration shape = new CircleConfiguration(point, diameterBorder);
             shape.IsFill = true;
-            lineWidthOvalBorder = Math.Round(lineWidthOvalBorder, OrnamentedShapeProcessor<E>.BORDER_WIDTH_DECIMAL_PRESITION);
+            lineWidthOvalBorder = Math.Round(lineWidthOvalBorder, OrnamentedShapeProcessor<E>.BORDER_WIDTH_DECIMAL_PRECISION);
             shape.StrokeWidth = lineWidthOvalBorder;
             if ("Solid".Equals(this.fillType))
             {

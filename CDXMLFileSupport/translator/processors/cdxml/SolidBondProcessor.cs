@@ -87,7 +87,7 @@ namespace translator.processors.cdxml
 
                         if (Order.Equals("2") || (Order.Equals("1.5") && source.GetAttribute("Display2").Equals("Dash")))
                         {
-                            if (doublePosition != 2)
+                            if (doublePosition != CENTER_DOUBLE_POSITION)
                             {
                                 resultRegion.Union(CreateBondRegionFromConfigurations(DoubleBondProcess()));
                             }
@@ -114,7 +114,7 @@ namespace translator.processors.cdxml
                         {
                             doublePosition = CalculateDoublePosition(source);
 
-                            if (doublePosition != 2)
+                            if (doublePosition != CENTER_DOUBLE_POSITION)
                             {
                                 configurations.Add(new SplineConfiguration(bondPoints, true));
                                 configurations.AddRange(DoubleBondProcess());
@@ -172,7 +172,7 @@ namespace translator.processors.cdxml
                     {
                         if (Order.Equals("2") || (Order.Equals("1.5") && source.GetAttribute("Display2").Equals("Dash")))
                         {
-                            if (doublePosition != 2)
+                            if (doublePosition != CENTER_DOUBLE_POSITION)
                             {
                                 Point start = new Point(X1, Y1);
                                 Point end = new Point(X2, Y2);
@@ -308,15 +308,15 @@ namespace translator.processors.cdxml
 
                 double rectAngleInRadians = GeometricOperations.DegreesToRadians(rectangleAngle);
 
-                double desp = dist / Math.Sin(rectAngleInRadians);
+                double displacement = dist / Math.Sin(rectAngleInRadians);
 
-                Point pointRectLeftLBeginBond = GeometricOperations.Offset(pointBeginTopPerpBond, rectAngleInRadians, desp);
-                Point pointRectRightLBeginBond = GeometricOperations.Offset(pointBeginTopPerpBond, rectAngleInRadians, -desp);
+                Point pointRectLeftLBeginBond = GeometricOperations.Offset(pointBeginTopPerpBond, rectAngleInRadians, displacement);
+                Point pointRectRightLBeginBond = GeometricOperations.Offset(pointBeginTopPerpBond, rectAngleInRadians, -displacement);
 
                 rectAngleInRadians += Math.PI / 2;
 
-                Point pointRectLeftLEndBond = GeometricOperations.Offset(pointEndTopPerpBond, rectAngleInRadians, desp);
-                Point pointRectRightLEndBond = GeometricOperations.Offset(pointEndTopPerpBond, rectAngleInRadians, -desp);
+                Point pointRectLeftLEndBond = GeometricOperations.Offset(pointEndTopPerpBond, rectAngleInRadians, displacement);
+                Point pointRectRightLEndBond = GeometricOperations.Offset(pointEndTopPerpBond, rectAngleInRadians, -displacement);
 
                 double distCenters = GeometricOperations.Distance(pointBeginBond, pointBeginCenter);
 

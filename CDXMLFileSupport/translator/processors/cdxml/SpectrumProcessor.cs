@@ -77,15 +77,15 @@ namespace translator.processors.cdxml
             List<SegmentConfiguration> graphConfigurations = new List<SegmentConfiguration>();
 
             // get the color of the graph foreground
-            translator.graphics.Color cari = ConvertColor(Element.GetElements("Color")[0]);
+            translator.graphics.Color graphColor = ConvertColor(Element.GetElements("Color")[0]);
 
             xLogicalLow = double.Parse(Element.GetAttribute("XLow"));
 
             // count the isolated peaks (non-zero values with 0.0 on both sides) and
             //  the runs of consecutive non-zero values. a spectrum made of isolated
             //  peaks is drawn as vertical lines from the baseline.
-            int nullBeginning = 0;
-            int nullEnd = 0;
+            int isolatedPeakCount = 0;
+            int peakRunCount = 0;
             int i = 1;
 
             while (i < yCoordinates.Count - 1)
@@ -94,7 +94,7 @@ namespace translator.processors.cdxml
                 {
                     if (yCoordinates[i + 1] == 0.0)
                     {
-                        nullBeginning++;
+                        isolatedPeakCount++;
                     }
                     else
                     {
@@ -102,13 +102,13 @@ namespace translator.processors.cdxml
                         {
                             i++;
                         }
-                        nullEnd++;
+                        peakRunCount++;
                     }
                 }
                 i++;
             }
 
-            bool anyNulls = (nullBeginning > 0) && (nullEnd <= 1);
+            bool drawAsIsolatedPeaks = (isolatedPeakCount > 0) && (peakRunCount <= 1);
 
             // compute xHigh and yHigh and yLow
             xLogicalHigh = xLogicalLow;
@@ -154,7 +154,7 @@ namespace translator.processors.cdxml
                 if (previous != null)
                 {
                     // draw isolated peaks as vertical lines rising from the baseline
-                    if (anyNulls)
+                    if (drawAsIsolatedPeaks)
                     {
                         SegmentConfiguration configOne = new SegmentConfiguration(
                             new Point(previous.X, firstY), new Point(temp.X, firstY));
@@ -199,7 +199,7 @@ namespace translator.processors.cdxml
                     xPhysicalHigh,
                     YLogicalToyPhysical(yLogicalHigh + (BOUNDING_RECTANGLE_PERCENT * deltaY))));
             bounding.StrokeWidth = 1.0;
-            bounding.Color = cari;
+            bounding.Color = graphColor;
             parts.Add(bounding);
 
             CalculateXTicks();
@@ -222,7 +222,7 @@ namespace translator.processors.cdxml
                     TextConfiguration line =
                         new TextConfiguration(XLogicalToxPhysical(tick),
                             YLogicalToyPhysical(yLogicalHigh + (BOUNDING_RECTANGLE_PERCENT * deltaY)) + GetXTickLengthShort(), 1);
-                    line.AddPart(tick.ToString("F" + decimals), labelFont, cari);
+                    line.AddPart(tick.ToString("F" + decimals), labelFont, graphColor);
                     text.Justification = TextConfiguration.theCenterJustification;
                     text.AddLine(line);
                     parts.Add(text);
@@ -246,7 +246,7 @@ namespace translator.processors.cdxml
                 TextConfiguration line =
                     new TextConfiguration(XLogicalToxPhysical(((xLogicalHigh - xLogicalLow) / 2) + xLogicalLow), tickY + (GetXTickLengthLong() / 4) + (GetXTickGap() * 2) + fontHeight, 1);
 
-                line.AddPart(xLabel, labelFont, cari);
+                line.AddPart(xLabel, labelFont, graphColor);
                 textOne.Justification = TextConfiguration.theCenterJustification;
                 textOne.AddLine(line);
                 parts.Add(textOne);
@@ -275,7 +275,7 @@ namespace translator.processors.cdxml
                         TextConfiguration line =
                             new TextConfiguration(xOffsetForTicks - (GetYTickLengthLong() / 4),
                                 YLogicalToyPhysical(current) + (fontHeight / 2), 1);
-                        line.AddPart(Convert.ToString((int)(height - current)), labelFont, cari);
+                        line.AddPart(Convert.ToString((int)(height - current)), labelFont, graphColor);
                         text.Justification = TextConfiguration.theRightJustification;
                         text.AddLine(line);
                         parts.Add(text);
@@ -297,7 +297,7 @@ namespace translator.processors.cdxml
             CompositeShapeConfiguration config = new CompositeShapeConfiguration(
                 "Spectrum",
                 parts);
-            config.Color = cari;
+            config.Color = graphColor;
             config.ZOrder = (zOrder);
 
             ResultingConfiguration = config;
@@ -337,7 +337,7 @@ namespace translator.processors.cdxml
         {
             double yLength = Math.Abs(yPhysicalLow - yPhysicalHigh);
             int yTickCount = (int)(Math.Floor(yLength / MIN_TICK_SPACING));
-            if (yTickCount < 2) { yTickCount = 2; }
+            if (yTickCount < MIN_TICK_COUNT) { yTickCount = MIN_TICK_COUNT; }
 
             double distanceBetweenYCoordinates = Math.Abs(yLogicalLow - yLogicalHigh);
             if (yTickCount < MIN_TICK_COUNT)
@@ -398,7 +398,7 @@ namespace translator.processors.cdxml
             double distanceBetweenXCoordinates = Math.Abs(xLogicalLow - xLogicalHigh);
 
             int xTickCount = (int)(Math.Floor(span / MIN_TICK_SPACING));
-            if (xTickCount < 2) { xTickCount = 2; }
+            if (xTickCount < MIN_TICK_COUNT) { xTickCount = MIN_TICK_COUNT; }
 
             if (xTickCount < MIN_TICK_COUNT)
             {
@@ -703,18 +703,18 @@ namespace translator.processors.cdxml
         /// <returns></returns>
         private double GetYAxisThickness()
         {
-            double distanceBetweenYCoordinates = ((double)xPhysicalHigh * 20)
-                - ((double)xPhysicalLow * 20);
+            double physicalWidth = (xPhysicalHigh * 20)
+                - (xPhysicalLow * 20);
 
-            if (distanceBetweenYCoordinates < 750)
+            if (physicalWidth < 750)
             {
                 return 100;
             }
-            if (distanceBetweenYCoordinates < 1500)
+            if (physicalWidth < 1500)
             {
                 return 200;
             }
-            if (distanceBetweenYCoordinates < 3000)
+            if (physicalWidth < 3000)
             {
                 return 450;
             }

@@ -229,7 +229,7 @@ namespace translator.processors.cdxml
         {
             double gridSegmentWidth = 0.0;
 
-            double gridWcaptionWithd = 0.0;
+            double captionRowHeight = 0.0;
 
             double horizontalInitY = 0.0;
 
@@ -270,11 +270,11 @@ namespace translator.processors.cdxml
 
                     if (updateYPoints)
                     {
-                        gridWcaptionWithd = rowFinalyPoints.Y - rowInitPoints.Y;
+                        captionRowHeight = rowFinalyPoints.Y - rowInitPoints.Y;
 
-                        rowSegmentYOffset = gridWcaptionWithd / OFFSET_FACTOR_FOR_GRID_Y_OFFSET;
+                        rowSegmentYOffset = captionRowHeight / OFFSET_FACTOR_FOR_GRID_Y_OFFSET;
 
-                        rowSegmentXOffset = gridWcaptionWithd / OFFSET_FACTOR_FOR_GRID_X_OFFSET;
+                        rowSegmentXOffset = captionRowHeight / OFFSET_FACTOR_FOR_GRID_X_OFFSET;
 
                         horizontalInitY = rowInitPoints.Y - rowSegmentYOffset;
 
@@ -310,7 +310,7 @@ namespace translator.processors.cdxml
                         CompositeTextConfiguration textTitle = new CompositeTextConfiguration(this.Element.Id + gridType);
 
                         TextConfiguration textLine =
-                            new TextConfiguration(verticalInitX + rowSegmentXOffset, horizontalInitY - gridWcaptionWithd / 2, ROW_TEXT_SIZE);
+                            new TextConfiguration(verticalInitX + rowSegmentXOffset, horizontalInitY - captionRowHeight / 2, ROW_TEXT_SIZE);
 
                         Font font = new Font();
                         font.Name = castEnvironmentProperty.CaptionFont;

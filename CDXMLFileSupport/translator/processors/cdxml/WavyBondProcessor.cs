@@ -16,9 +16,9 @@ namespace translator.processors.cdxml
     public class WavyBondProcessor<E> : BondProcessor<E> where E : translator.Environment
     {
         /// <summary>
-        /// The value of how precised the comparison will be calculated is theComparisonRecision
+        /// The value of how precised the comparison will be calculated is theComparisonPrecision
         /// </summary>
-        private static double theComparisonRecision = 1e-5;
+        private static double theComparisonPrecision = 1e-5;
 
         /// <summary>
         /// Constructor to initalize the Processor

@@ -79,22 +79,22 @@ namespace translator.processors.cdxml
 
 			//Add mininum width for overlapping
 			double lineTotalWidth = BoldWidth * 3.0 / 2.0;
-			Point lTempTempLeft = new Point(wedgeBegin.X, wedgeBegin.Y);
-			Point lTempTempRight = new Point(wedgeEnd.X, wedgeEnd.Y);
-			GeometricLine bondLine = new GeometricLine(BOND_LINE, lTempTempLeft, lTempTempRight, lineTotalWidth, LineWidth);
+			Point bondLineBegin = new Point(wedgeBegin.X, wedgeBegin.Y);
+			Point bondLineEnd = new Point(wedgeEnd.X, wedgeEnd.Y);
+			GeometricLine bondLine = new GeometricLine(BOND_LINE, bondLineBegin, bondLineEnd, lineTotalWidth, LineWidth);
 
 
 			//Create the segments as small irregularly-shaped quadrilaterals
 			for (int i = 0; i < segmentCount; i++)
 			{
-				//Calc the n00b1, n00b2, new0, and new1 points
-				Point n00b1 = GeometricOperations.Offset(wedgeBegin.X, wedgeBegin.Y, bondAngle, (CDXMLBondDistance*i*(normalSegmentFactor + gapSegmentFactor)));
-				Point n00b2 = GeometricOperations.Offset(wedgeBegin.X, wedgeBegin.Y, bondAngle, (CDXMLBondDistance*((i + 1)*normalSegmentFactor + i*gapSegmentFactor)));
+				//Calc the segmentStart, segmentEnd, new0, and new1 points
+				Point segmentStart = GeometricOperations.Offset(wedgeBegin.X, wedgeBegin.Y, bondAngle, (CDXMLBondDistance*i*(normalSegmentFactor + gapSegmentFactor)));
+				Point segmentEnd = GeometricOperations.Offset(wedgeBegin.X, wedgeBegin.Y, bondAngle, (CDXMLBondDistance*((i + 1)*normalSegmentFactor + i*gapSegmentFactor)));
 
-				Point new0 = GeometricOperations.Offset(n00b1.X, n00b1.Y, segmentAngle, LineWidth);
+				Point new0 = GeometricOperations.Offset(segmentStart.X, segmentStart.Y, segmentAngle, LineWidth);
 
-				new0 = GeometricOperations.Intersection (n00b1.X,
-				                                         n00b1.Y,
+				new0 = GeometricOperations.Intersection (segmentStart.X,
+				                                         segmentStart.Y,
 				                                         new0.X,
 				                                         new0.Y,
 				                                         bondLine.LeftBegin.X,
@@ -102,8 +102,8 @@ namespace translator.processors.cdxml
 				                                         bondLine.LeftEnd.X,
 				                                         bondLine.LeftEnd.Y);
 
-				Point new1 = GeometricOperations.Intersection (n00b1.X,
-				                                         n00b1.Y,
+				Point new1 = GeometricOperations.Intersection (segmentStart.X,
+				                                         segmentStart.Y,
 				                                         new0.X,
 				                                         new0.Y,
 				                                         bondLine.RightBegin.X,
@@ -111,9 +111,9 @@ namespace translator.processors.cdxml
 				                                         bondLine.RightEnd.X,
 				                                         bondLine.RightEnd.Y);
 
-				Point new2 = GeometricOperations.Offset(n00b2.X, n00b2.Y, segmentAngle, LineWidth);
-				new2 = GeometricOperations.Intersection (n00b2.X,
-				                                         n00b2.Y,
+				Point new2 = GeometricOperations.Offset(segmentEnd.X, segmentEnd.Y, segmentAngle, LineWidth);
+				new2 = GeometricOperations.Intersection (segmentEnd.X,
+				                                         segmentEnd.Y,
 				                                         new2.X,
 				                                         new2.Y,
 				                                         bondLine.LeftBegin.X,
@@ -122,8 +122,8 @@ namespace translator.processors.cdxml
 				                                         bondLine.LeftEnd.Y);
 
 
-				Point new3 = GeometricOperations.Intersection(n00b2.X,
-				                                              n00b2.Y,
+				Point new3 = GeometricOperations.Intersection(segmentEnd.X,
+				                                              segmentEnd.Y,
 				                                              new2.X,
 				                                              new2.Y,
 				                                              bondLine.RightBegin.X,
