@@ -1187,14 +1187,12 @@ namespace translator.processors.cdxml
 
         protected bool HasTailArrow()
         {
-            var result = false;
-            return result;
+            return false;
         }
 
         protected bool HasHeadArrow()
         {
-            var result = false;
-            return result;
+            return false;
         }
 
         private Point CalculateArrowEnd(Point arrowStart, Point arrowCenter, double angularSize)

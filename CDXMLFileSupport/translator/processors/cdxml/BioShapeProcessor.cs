@@ -653,8 +653,7 @@ namespace translator.processors.cdxml
 
 		protected virtual bool UseMinorAxis()
 		{
-			bool minor = true;
-			return minor;
+			return true;
 		}
 		
 		protected List<translator.utils.Point> CalculateExtremeCoordinates(List<translator.utils.Point> points)

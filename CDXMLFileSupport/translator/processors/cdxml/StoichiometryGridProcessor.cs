@@ -138,7 +138,7 @@ namespace translator.processors.cdxml
 
             bool setGridFirstRowHeight = true;
 
-            Point rowInitPoints, rowFinalyPoints, totalFinalyPoints, totalInitPoints = new Point();
+            Point rowInitPoints, rowFinalPoints, totalFinalPoints, totalInitPoints = new Point();
 
             for (int i = 0; i < gridFirstColumn.GetElements("TextComponent").Count; ++i)
             {
@@ -146,11 +146,11 @@ namespace translator.processors.cdxml
 
                 rowInitPoints = rowPoints[0];
 
-                rowFinalyPoints = rowPoints[1];
+                rowFinalPoints = rowPoints[1];
 
                 if (setGridFirstRowHeight)
                 {
-                    generalRowHeight = Math.Abs(rowFinalyPoints.Y - rowInitPoints.Y);
+                    generalRowHeight = Math.Abs(rowFinalPoints.Y - rowInitPoints.Y);
 
                     setGridFirstRowHeight = false;
                 }
@@ -162,9 +162,9 @@ namespace translator.processors.cdxml
 
                 if (i == gridFirstColumn.GetElements("TextComponent").Count - 1)
                 {
-                    totalFinalyPoints = rowFinalyPoints;
+                    totalFinalPoints = rowFinalPoints;
 
-                    gridFirstColumnHeight = Math.Abs(totalFinalyPoints.Y - totalInitPoints.Y);
+                    gridFirstColumnHeight = Math.Abs(totalFinalPoints.Y - totalInitPoints.Y);
                 }
             }
 
@@ -175,7 +175,7 @@ namespace translator.processors.cdxml
         {
             Point initPoints = new Point();
 
-            Point finalyPoints = new Point();
+            Point finalPoints = new Point();
 
             bool setInitPoint = true;
 
@@ -191,7 +191,7 @@ namespace translator.processors.cdxml
 
                             Point rowInitPoints = rowPoints[0];
 
-                            Point rowFinalyPoints = rowPoints[1];
+                            Point rowFinalPoints = rowPoints[1];
 
                             if (setInitPoint)
                             {
@@ -200,21 +200,21 @@ namespace translator.processors.cdxml
                                 setInitPoint = false;
                             }
 
-                            if (rowFinalyPoints.X > finalyPoints.X)
+                            if (rowFinalPoints.X > finalPoints.X)
                             {
-                                finalyPoints.X = rowFinalyPoints.X;
+                                finalPoints.X = rowFinalPoints.X;
                             }
 
-                            if (rowFinalyPoints.Y > finalyPoints.Y)
+                            if (rowFinalPoints.Y > finalPoints.Y)
                             {
-                                finalyPoints.Y = rowFinalyPoints.Y;
+                                finalPoints.Y = rowFinalPoints.Y;
                             }
                         }
                     }
                 }
             }
 
-            RectangleConfiguration gridBackground = new RectangleConfiguration(new Point(initPoints.X - generalRowHeight, initPoints.Y - generalRowHeight), new Point(finalyPoints.X + generalRowHeight, finalyPoints.Y + generalRowHeight));
+            RectangleConfiguration gridBackground = new RectangleConfiguration(new Point(initPoints.X - generalRowHeight, initPoints.Y - generalRowHeight), new Point(finalPoints.X + generalRowHeight, finalPoints.Y + generalRowHeight));
 
             gridBackground.IsFill = true;
 
@@ -233,7 +233,7 @@ namespace translator.processors.cdxml
 
             double horizontalInitY = 0.0;
 
-            double horizontalFinalyY = 0.0;
+            double horizontalFinalY = 0.0;
 
             double rowSegmentYOffset = 0.0;
 
@@ -253,13 +253,13 @@ namespace translator.processors.cdxml
 
                     gridWidth = gridWidth + gridSegmentWidth;
 
-                    double verticalInitX = 0, verticalFinalyX = 0;
+                    double verticalInitX = 0, verticalFinalX = 0;
 
                     List<Point> rowTextPoint = ParsePoints(component.GetElements("TextComponent")[0].GetAttribute("BoundingBox"), components);
 
                     Point rowInitPoints = rowTextPoint[0];
 
-                    Point rowFinalyPoints = rowTextPoint[1];
+                    Point rowFinalPoints = rowTextPoint[1];
 
                     if (gridWidth >= pageBottomPoints.X)
                     {
@@ -270,7 +270,7 @@ namespace translator.processors.cdxml
 
                     if (updateYPoints)
                     {
-                        captionRowHeight = rowFinalyPoints.Y - rowInitPoints.Y;
+                        captionRowHeight = rowFinalPoints.Y - rowInitPoints.Y;
 
                         rowSegmentYOffset = captionRowHeight / OFFSET_FACTOR_FOR_GRID_Y_OFFSET;
 
@@ -278,22 +278,22 @@ namespace translator.processors.cdxml
 
                         horizontalInitY = rowInitPoints.Y - rowSegmentYOffset;
 
-                        horizontalFinalyY = rowInitPoints.Y + totalHeight + rowSegmentYOffset;
+                        horizontalFinalY = rowInitPoints.Y + totalHeight + rowSegmentYOffset;
 
                         updateYPoints = false;
                     }
 
                     verticalInitX = rowInitPoints.X - rowSegmentXOffset;
 
-                    verticalFinalyX = rowInitPoints.X + gridSegmentWidth - rowSegmentXOffset;
+                    verticalFinalX = rowInitPoints.X + gridSegmentWidth - rowSegmentXOffset;
 
-                    segments.Add(new SegmentConfiguration(new Point(verticalInitX, horizontalInitY), new Point(verticalFinalyX, horizontalInitY)));
+                    segments.Add(new SegmentConfiguration(new Point(verticalInitX, horizontalInitY), new Point(verticalFinalX, horizontalInitY)));
 
-                    segments.Add(new SegmentConfiguration(new Point(verticalFinalyX, horizontalInitY), new Point(verticalFinalyX, horizontalFinalyY)));
+                    segments.Add(new SegmentConfiguration(new Point(verticalFinalX, horizontalInitY), new Point(verticalFinalX, horizontalFinalY)));
 
-                    segments.Add(new SegmentConfiguration(new Point(verticalFinalyX, horizontalFinalyY), new Point(verticalInitX, horizontalFinalyY)));
+                    segments.Add(new SegmentConfiguration(new Point(verticalFinalX, horizontalFinalY), new Point(verticalInitX, horizontalFinalY)));
 
-                    segments.Add(new SegmentConfiguration(new Point(verticalInitX, horizontalFinalyY), new Point(verticalInitX, horizontalInitY)));
+                    segments.Add(new SegmentConfiguration(new Point(verticalInitX, horizontalFinalY), new Point(verticalInitX, horizontalInitY)));
 
                     SplineConfiguration rowShape = new SplineConfiguration(segments);
 

@@ -50,16 +50,16 @@ namespace translator.processors.cdxml
 
                 Point initBoundsPoint = boundsPoints[0];
 
-                Point finalyBoundsPoint = boundsPoints[boundsPoints.Count - 1];
+                Point finalBoundsPoint = boundsPoints[boundsPoints.Count - 1];
 
                 if (!horizontalLinesCoordinates.Contains(initBoundsPoint.X))
                 {
                     horizontalLinesCoordinates.Add(initBoundsPoint.X);
                 }
 
-                if (!horizontalLinesCoordinates.Contains(finalyBoundsPoint.X))
+                if (!horizontalLinesCoordinates.Contains(finalBoundsPoint.X))
                 {
-                    horizontalLinesCoordinates.Add(finalyBoundsPoint.X);
+                    horizontalLinesCoordinates.Add(finalBoundsPoint.X);
                 }
 
                 horizontalLinesCoordinates.Sort();
@@ -69,16 +69,16 @@ namespace translator.processors.cdxml
                     verticalLinesCoordinates.Add(initBoundsPoint.Y);
                 }
 
-                if (!verticalLinesCoordinates.Contains(finalyBoundsPoint.Y))
+                if (!verticalLinesCoordinates.Contains(finalBoundsPoint.Y))
                 {
-                    verticalLinesCoordinates.Add(finalyBoundsPoint.Y);
+                    verticalLinesCoordinates.Add(finalBoundsPoint.Y);
                 }
 
                 verticalLinesCoordinates.Sort();
 
                 // Background color
                 RectangleConfiguration background =
-                    new RectangleConfiguration(initBoundsPoint, finalyBoundsPoint);
+                    new RectangleConfiguration(initBoundsPoint, finalBoundsPoint);
 
                 background.ShapeRendering = ShapeRendering.crispEdges;
 
@@ -97,20 +97,20 @@ namespace translator.processors.cdxml
 
                     if (side.Equals("right"))
                     {
-                        borderId = CreateId(finalyBoundsPoint.X, initBoundsPoint.Y, finalyBoundsPoint.Y);
+                        borderId = CreateId(finalBoundsPoint.X, initBoundsPoint.Y, finalBoundsPoint.Y);
                     }
                     else if (side.Equals("left"))
                         {
-                            borderId = CreateId(initBoundsPoint.X, initBoundsPoint.Y, finalyBoundsPoint.Y);
+                            borderId = CreateId(initBoundsPoint.X, initBoundsPoint.Y, finalBoundsPoint.Y);
                         }
                         else if (side.Equals("top"))
                             {
-                                borderId = CreateId(initBoundsPoint.Y, initBoundsPoint.X, finalyBoundsPoint.X);
+                                borderId = CreateId(initBoundsPoint.Y, initBoundsPoint.X, finalBoundsPoint.X);
 
                             }
                             else if (side.Equals("bottom"))
                             {
-                                borderId = CreateId(finalyBoundsPoint.Y, initBoundsPoint.X, finalyBoundsPoint.X);
+                                borderId = CreateId(finalBoundsPoint.Y, initBoundsPoint.X, finalBoundsPoint.X);
 
                             }
 
@@ -149,11 +149,11 @@ namespace translator.processors.cdxml
 
             double segmentInitY = 0.0;
 
-            double segmentFinalyY = 0.0;
+            double segmentFinalY = 0.0;
 
             double segmentInitX = 0.0;
 
-            double segmentFinalyX = 0.0;
+            double segmentFinalX = 0.0;
 
             foreach (double valueX in horizontalLinesCoordinates)
             {
@@ -171,14 +171,14 @@ namespace translator.processors.cdxml
                     }
                     else
                     {
-                        segmentFinalyY = valueY;
+                        segmentFinalY = valueY;
 
                         SegmentConfiguration segment =
-                            new SegmentConfiguration(new Point(segmentInitX, segmentInitY), new Point(segmentInitX, segmentFinalyY));
+                            new SegmentConfiguration(new Point(segmentInitX, segmentInitY), new Point(segmentInitX, segmentFinalY));
 
                         segment.ShapeRendering = ShapeRendering.crispEdges;
 
-                        line = CreateId(segmentInitX, segmentInitY, segmentFinalyY);
+                        line = CreateId(segmentInitX, segmentInitY, segmentFinalY);
 
                         BorderProperty borderProperty;
 
@@ -204,7 +204,7 @@ namespace translator.processors.cdxml
 
                         allConfigurations.Add(segment);
 
-                        segmentInitY = segmentFinalyY;
+                        segmentInitY = segmentFinalY;
                     }
                 }
             }
@@ -231,9 +231,9 @@ namespace translator.processors.cdxml
                     }
                     else
                     {
-                        segmentFinalyX = horizontalLineCoordinate;
+                        segmentFinalX = horizontalLineCoordinate;
 
-                        double initX = 0, finalyX = 0;
+                        double initX = 0, finalX = 0;
 
                         if (yPosition < verticalLinesCoordinatesCopy.Count - 1)
                         {
@@ -248,15 +248,15 @@ namespace translator.processors.cdxml
                                 initX = borderProperties[line].StrokeWidth / 2.0;
                             }
 
-                            line = CreateId(segmentFinalyX, verticalLineCoordinate, verticalLinesCoordinatesCopy[yPosition + 1]);
+                            line = CreateId(segmentFinalX, verticalLineCoordinate, verticalLinesCoordinatesCopy[yPosition + 1]);
 
                             if (!borderProperties.ContainsKey(line) || borderProperties[line] == null)
                             {
-                                finalyX = defaultProperty.StrokeWidth / 2.0;
+                                finalX = defaultProperty.StrokeWidth / 2.0;
                             }
                             else
                             {
-                                finalyX = borderProperties[line].StrokeWidth / 2.0;
+                                finalX = borderProperties[line].StrokeWidth / 2.0;
                             }
                         }
                         else
@@ -272,19 +272,19 @@ namespace translator.processors.cdxml
                                 initX = borderProperties[line].StrokeWidth / 2.0;
                             }
 
-                            line = CreateId(segmentFinalyX, verticalLinesCoordinatesCopy[yPosition - 1], verticalLineCoordinate);
+                            line = CreateId(segmentFinalX, verticalLinesCoordinatesCopy[yPosition - 1], verticalLineCoordinate);
 
                             if (!borderProperties.ContainsKey(line) || borderProperties[line] == null)
                             {
-                                finalyX = defaultProperty.StrokeWidth / 2.0;
+                                finalX = defaultProperty.StrokeWidth / 2.0;
                             }
                             else
                             {
-                                finalyX = borderProperties[line].StrokeWidth / 2.0;
+                                finalX = borderProperties[line].StrokeWidth / 2.0;
                             }
                         }
 
-                        line = CreateId(verticalLineCoordinate, segmentInitX, segmentFinalyX);
+                        line = CreateId(verticalLineCoordinate, segmentInitX, segmentFinalX);
 
                         BorderProperty borderProperty;
 
@@ -298,7 +298,7 @@ namespace translator.processors.cdxml
                             }
 
                         SegmentConfiguration segment =
-                            new SegmentConfiguration(new Point(segmentInitX - initX, verticalLineCoordinate), new Point(segmentFinalyX + finalyX, verticalLineCoordinate));
+                            new SegmentConfiguration(new Point(segmentInitX - initX, verticalLineCoordinate), new Point(segmentFinalX + finalX, verticalLineCoordinate));
 
                         segment.ShapeRendering = ShapeRendering.crispEdges;
 
@@ -315,7 +315,7 @@ namespace translator.processors.cdxml
 
                         allConfigurations.Add(segment);
 
-                        segmentInitX = segmentFinalyX;
+                        segmentInitX = segmentFinalX;
                     }
                 }
 

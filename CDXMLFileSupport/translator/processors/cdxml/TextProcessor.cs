@@ -86,9 +86,9 @@ namespace translator.processors.cdxml
 							ff.FontFamily.GetCellAscent(System.Drawing.FontStyle.Regular);
 						double strHeight = size*cellAscent/
 							ff.FontFamily.GetEmHeight(FontStyle.Regular);
-						double halfOWith = (oWidth)/2.0;
+						double halfOWidth = (oWidth)/2.0;
 						double halfStrHeight = (strHeight)/2.0;
-						px = px - (halfOWith);
+						px = px - (halfOWidth);
 						py = py + (halfStrHeight);
 					}
 				}
@@ -257,7 +257,7 @@ namespace translator.processors.cdxml
 	            
 	            Font aFont1 = null;
 	            float higher = 0f;
-	            float heigherFigure = 0f;
+	            float higherFigure = 0f;
 	            for (int j = 0; j <= line.Parts.Count - 1; j++){
 	                String part = line.Parts[j];
 	                aFont1 = line.GetFont(Convert.ToString(j));
@@ -265,18 +265,18 @@ namespace translator.processors.cdxml
 	                	castEnvironmentProperty.CreatePlatformFontFromFont(aFont1, part, lineHeight);
 	                float higherFont = 0f;
 	                if (aFont1.Style.IsSubscript() || aFont1.Style.IsSuperscript()){
-	                    if (heigherFigure == 0f){heigherFigure = val.GetBounds().Height;}
+	                    if (higherFigure == 0f){higherFigure = val.GetBounds().Height;}
 	                    if (aFont1.Style.IsSubscript()){
-	                        higherFont = heigherFigure / 4f;
+	                        higherFont = higherFigure / 4f;
 	                    } else {
 	                    	if (aFont1.Style.IsSuperscript()) {
-	                        	higherFont = heigherFigure * 0.45f;
+	                        	higherFont = higherFigure * 0.45f;
 	                        }
 	                    }
 	                }else {
-	                    heigherFigure = val.GetBounds().Height;
+	                    higherFigure = val.GetBounds().Height;
 	                }
-	                higher = Math.Max(higher, heigherFigure + higherFont);
+	                higher = Math.Max(higher, higherFigure + higherFont);
 	                
 	            }
 	            Boolean fequalsCalculado = false;
@@ -333,7 +333,7 @@ namespace translator.processors.cdxml
 	            
 	            Font aFont1 = null;
 	            float higher = 0f;
-	            float heigherFigure = 0f;
+	            float higherFigure = 0f;
 	
 	            for (int j = 0; j <= line.Parts.Count - 1; j++){
 	                String part = line.Parts[j];
@@ -342,20 +342,20 @@ namespace translator.processors.cdxml
 	                	castEnvironmentProperty.CreatePlatformFontFromFont(aFont1, part, lineHeight);
 	                float higherFont = 0f;
 	                if (aFont1.Style.IsSubscript() || aFont1.Style.IsSuperscript()){
-	                    if (heigherFigure == 0f) {
-	                    	heigherFigure = val.GetBounds().Height;
+	                    if (higherFigure == 0f) {
+	                    	higherFigure = val.GetBounds().Height;
 	                    }
 	                    if (aFont1.Style.IsSubscript()){
-	                        higherFont = heigherFigure / 4f;
+	                        higherFont = higherFigure / 4f;
 	                    }else {
 	                        if (aFont1.Style.IsSuperscript()) {
-	                            higherFont = heigherFigure * 0.45f;
+	                            higherFont = higherFigure * 0.45f;
 	                        }
 	                    }
 	                }else {
-	                    heigherFigure = val.GetBounds().Height;
+	                    higherFigure = val.GetBounds().Height;
 	                }
-	                higher = Math.Max(higher, heigherFigure + higherFont);
+	                higher = Math.Max(higher, higherFigure + higherFont);
 	            }
 	            
 	            if (higher > 0f) {
