@@ -136,7 +136,6 @@ namespace Translator.Tests
 
             Assert.Single(Nodes("//s:tspan[text()='ori']"));
         }
-    
 
         [Fact]
         public void SolidHelixProteinIsFilledWithItsColour()

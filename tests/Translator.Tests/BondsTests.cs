@@ -157,7 +157,6 @@ namespace Translator.Tests
             // every shape, the turned caption too, lies inside the drawing's bounding box
             Assert.Equal("85 80 175 120", svg.DocumentElement.GetAttribute("viewBox"));
         }
-    
 
         [Fact]
         public void EachTextKeepsItsOwnLineSpacing()

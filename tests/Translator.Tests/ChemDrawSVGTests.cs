@@ -77,7 +77,6 @@ namespace Translator.Tests
             Assert.False(File.Exists(output));
             File.Delete(input);
         }
-    
 
         // each of these once cost the whole drawing: a bond of linear connectivity, a right-aligned label whose bracket
         // stays open, an attachment point in a drawing without label font, an oval of no size, DNA of one strand colour,

@@ -92,7 +92,6 @@ namespace Translator.Tests
             Assert.Equal("11.5", Node("//s:g[@id='Oval']/s:circle[@cx='250' and @cy='250']").GetAttribute("r"));
             Assert.Equal("rgb(255, 255, 255)", Node("//s:g[@id='Oval']/s:path[starts-with(@d,'M275.5 250 C')]").GetAttribute("fill"));
         }
-    
 
         [Fact]
         public void ObjectsOfOneZOrderPaintInDrawingOrder()
