@@ -673,7 +673,7 @@ internal partial class Module1
 
     internal static unsafe int DefWindowProc(CWnd* wnd, uint message, uint wParam, int lParam)
     {
-        return SendMessageA(wnd->m_hWnd, message, wParam, lParam);
+        return DefWindowProcA(wnd->m_hWnd, message, wParam, lParam);
     }
 
     internal static unsafe void ConstructChartFilters(ChartFilters* filters)
