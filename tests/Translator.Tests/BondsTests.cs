@@ -52,6 +52,14 @@ namespace Translator.Tests
             XmlElement dashedDouble = Bond("Solid", "157.6 180", "172 171.7");
             Assert.Equal(2, dashedDouble.SelectNodes("s:path", ns).Count);
             Assert.Equal(2, dashedDouble.SelectNodes("s:line", ns).Count);
+
+            // a single bond kept centred from an earlier double bond has no mitred ends: still one line, also where it is crossed
+            XmlNamespaceManager pageNs;
+            XmlDocument page = Drawing.ConvertPage("<fragment id=\"2\"><n id=\"3\" p=\"110 130\"/><n id=\"4\" p=\"130 130\"/><n id=\"5\" p=\"120 120\"/>"
+                + "<n id=\"6\" p=\"120 140\"/><n id=\"7\" p=\"150 100\"/><n id=\"8\" p=\"160 110\"/><b id=\"9\" B=\"3\" E=\"4\" Z=\"5\" DoublePosition=\"Center\"/>"
+                + "<b id=\"10\" B=\"5\" E=\"6\" Z=\"9\"/><b id=\"11\" B=\"7\" E=\"8\" DoublePosition=\"Center\"/></fragment>", out pageNs);
+            Assert.Equal(2, page.SelectNodes("//s:g[@id=\"Bond's parts\"]/s:path", pageNs).Count);
+            Assert.NotNull(page.SelectSingleNode("//s:g[@id='Solid']/s:line[@x1='150' and @y2='110']", pageNs));
         }
 
         [Fact]

@@ -160,6 +160,16 @@ namespace translator.processors.cdxml
                         {
                             resultRegion = CreateBondRegionFromConfigurations(QuadrupleBondProcess());
                         }
+                        else
+                        {
+                            SegmentConfiguration line = new SegmentConfiguration(pointBeginCenter, pointEndCenter);
+                            line.StrokeWidth = LineWidth;
+                            resultRegion = CreateBondRegionFromConfigurations(line);
+                            if (Order.Equals("3"))
+                            {
+                                resultRegion.Union(CreateBondRegionFromConfigurations(TripleBondProcess()));
+                            }
+                        }
 
                         foreach (ParsedElement crossBond in crossBonds)
                         {
@@ -191,6 +201,16 @@ namespace translator.processors.cdxml
                         else if (Order.Equals("4"))
                         {
                             configurations.AddRange(QuadrupleBondProcess());
+                        }
+                        else
+                        {
+                            SegmentConfiguration line = new SegmentConfiguration(pointBeginCenter, pointEndCenter);
+                            line.StrokeWidth = LineWidth;
+                            configurations.Add(line);
+                            if (Order.Equals("3"))
+                            {
+                                configurations.AddRange(TripleBondProcess());
+                            }
                         }
                     }
 
